@@ -1,0 +1,120 @@
+namespace DexiLibrary;
+
+using DexiUtils;
+using System.Collections.Generic;
+
+public class DexiTreeQQEvaluationReport : DexiTreeReport
+{
+    private List<DexiOffAlternative> fAlternatives;
+
+    protected override string GetReportType() => "TREEEVALQQ";
+
+    /// <summary>
+    /// Additionally excludes attributes whose scale is missing or not discrete. A null attribute is
+    /// also restricted.
+    /// </summary>
+    protected override bool AttributeRestricted(DexiAttribute aAtt)
+    {
+        return base.AttributeRestricted(aAtt) || aAtt?.Scale == null || aAtt.Scale as DexiDiscreteScale == null;
+    }
+
+    protected override string MakeTitle(int[] aColumns)
+    {
+        return Parameters.MakeTitle ? "Qualitative-Quantitative evaluation results" : null;
+    }
+
+    /// <summary>
+    /// Writes one cell per evaluated alternative, so aColumns needs at least fAlternatives.Count
+    /// entries. A negative column entry writes "Undefined". Inputs are visited whether or not this
+    /// attribute is written.
+    /// </summary>
+    protected override void TabAtt(RptTable aTable, int[] aColumns, DexiAttribute aAtt)
+    {
+        RptRow row;
+        RptCell rptCell;
+        int num;
+        if (Parameters.IsSelected(aAtt) && !AttributeRestricted(aAtt))
+        {
+            row = aTable.NewRow();
+            rptCell = row.NewCell();
+            WrTreeAttribute(rptCell, aAtt, fIncludeTreeIndent, aBold: true);
+            // fAlternatives must already hold the evaluation for the current column group, as set
+            // in MakeReport.
+            num = fAlternatives.Count - 1;
+            for (int i = 0; i <= num; i++)
+            {
+                rptCell = row.NewCell();
+
+                int num2 = aColumns[i];
+                if (num2 >= 0)
+                    rptCell.Wr(fScaleStrings.ValueOnScaleComposite(fAlternatives[i].AsIntOffsets(aAtt), aAtt?.Scale));
+                else
+                    rptCell.Wr("Undefined");
+            }
+        }
+
+        num = aAtt.InpCount - 1;
+        for (int j = 0; j <= num; j++)
+        {
+            TabAtt(aTable, aColumns, aAtt[j]);
+        }
+    }
+
+    public override void MakeReport(bool aClear = true)
+    {
+        BeginReport(aClear);
+        Columns = Parameters.SelectedColumns;
+        int[] array = PrepareColumns(Columns);
+        // Columns are split into groups of at most MaxColumns. Each group gets its own section and
+        // table.
+        var columnGroups = DexiReport.BreakColumns(array, Parameters.MaxColumns);
+
+        // No groups means nothing is written after BeginReport.
+        if (columnGroups == null || columnGroups.Count == 0)
+            return;
+
+        if (columnGroups != null)
+        {
+            using List<int[]>.Enumerator enumerator = columnGroups.GetEnumerator();
+            while (enumerator.MoveNext())
+            {
+                int[] current = enumerator.Current;
+                // Re-evaluated per group, which replaces fAlternatives. After MakeReport,
+                // Alternatives holds only the last group.
+                fAlternatives = Model.EvaluateWithOffsets(current, true);
+                string text = MakeTitle(current);
+                RptSection sect = Report.NewSection(text, Report.SectionBreak);
+                sect.NewLine().Wr(text, FormatSection);
+                sect.NewLine();
+                RptTable table = sect.NewTable(text);
+                TabColumns(table, current);
+                TabHead(table, current);
+                List<DexiAttribute> root = Rooted(Root);
+                if (root != null)
+                {
+                    using List<DexiAttribute>.Enumerator enumerator2 = root.GetEnumerator();
+                    while (enumerator2.MoveNext())
+                    {
+                        DexiAttribute current2 = enumerator2.Current;
+                        TabAtt(table, current, current2);
+                    }
+                }
+
+                sect.NewLine();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Holds the evaluation of the most recently written column group; null before MakeReport.
+    /// </summary>
+    public List<DexiOffAlternative> Alternatives => fAlternatives;
+
+    public DexiTreeQQEvaluationReport(DexiReportParameters aParameters, DexiReportFormat aFormat = null) : base(aParameters, aFormat)
+    {
+    }
+
+    public DexiTreeQQEvaluationReport(string aTitle, DexiReportParameters aParameters, DexiReportFormat aFormat = null) : base(aTitle, aParameters, aFormat)
+    {
+    }
+}

@@ -1,0 +1,15 @@
+namespace DexiUtils
+{
+
+/// <summary>
+/// Global access to a <code>Double</code> value.
+/// </summary>
+static class Float
+{
+/// <summary>
+/// Shared static value; defaults to 0.0.
+/// </summary>
+public static double Value;
+} // Float
+
+} // DexiUtils

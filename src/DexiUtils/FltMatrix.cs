@@ -1,0 +1,15 @@
+namespace DexiUtils
+{
+
+/// <summary>
+/// Global access to a <code>Double</code> matrix.
+/// </summary>
+static class FltMatrix
+{
+/// <summary>
+/// Jagged matrix; rows may differ in length.
+/// </summary>
+public static double[][] Value;
+} // FltMatrix
+
+} // DexiUtils
