@@ -4,8 +4,6 @@ using System.Text;
 
 namespace DexiUtils;
 
-public delegate string RptMacroMapper(string aKey);
-public delegate void FmtNotify(FmtState aState, FmtBox aBox, int aBoxNumber, int anBoxTotal, int aPageNumber);
 
 public partial class RptFormatter {
 

@@ -5,7 +5,7 @@ using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 
-using RemObjects.Elements.RTL;
+using System.IO;
 
 namespace DexiUtils
 {
