@@ -44,6 +44,15 @@ if (Underline) lResult |= Drawing.FontStyle.Underline;
 return lResult;
 }
 
+/// <summary>
+/// Each call allocates a new Font that the caller must dispose.
+/// </summary>
+public virtual Drawing.Font NewFont()
+{
+Drawing.Font lFont = new Drawing.Font(Name, (float)Size, WinStyle());
+return lFont;
+}
+
 } // FontData
 
 #endregion

@@ -204,6 +204,48 @@ public partial class RptFormatter {
     return res;
   }
 
+  /// <summary>
+  /// Lengths in character cells: one line as wide as the text. Null or empty text takes no space.
+  /// </summary>
+  protected virtual FmtLengths MeasureText (string aText){
+    return string.IsNullOrEmpty(aText) ? new FmtLengths(0, 0) : new FmtLengths(aText.Length, 1);
+  }
+
+  /// <summary>
+  /// The text a box shows: macros are mapped, tree indents drawn in the report's tree pattern,
+  /// TreeIndent characters per level, and a composite string is shown as plain text.
+  /// </summary>
+  protected string DisplayedText (FmtBox aBox){
+    RptElement? elem = aBox?.Element;
+
+    if (elem is RptMacro){
+      return DoMapMacro(elem.Text);
+    }
+    if (elem is RptTree){
+      return (elem as RptTree).PatternText(fReport.TreePattern, fTreeIndent);
+    }
+    return elem?.Text;
+  }
+
+  /// <summary>
+  /// Values for the RptMacro keys at the current point of formatting: page number, page count,
+  /// report date and time (local), number of the current section ("1.2") and report title.
+  /// Unknown keys give "".
+  /// </summary>
+  protected virtual string MapMacro (string aKey){
+    var date = ((System.DateTime)ReportDate).ToLocalTime();
+
+    switch (aKey){
+      case RptMacro.PageKey: return Utils.IntToStr(ffPageNumber);
+      case RptMacro.PagesKey: return Utils.IntToStr(PageCount);
+      case RptMacro.DateKey: return date.ToString("yyyy-MM-dd");
+      case RptMacro.TimeKey: return date.ToString("HH:mm");
+      case RptMacro.SectionKey: return SectionNumber();
+      case RptMacro.TitleKey: return fReport.Title ?? "";
+      default: return "";
+    }
+  }
+
   protected virtual FmtLengths MeasureText (FmtBox aBox){
     FmtLengths res = MeasureText(DisplayedText(aBox));
 
@@ -649,7 +691,7 @@ public partial class RptFormatter {
           aBox[i].Offset[sec] = 0;
           break;
         }
-        case RptAlign.Center: {
+        case RptAlign.Middle: {
           aBox[i].Offset[sec] = (aBox.ExtLengths[sec] - aBox[i].ExtLengths[sec]) / 2;
           break;
         }
@@ -1070,6 +1112,12 @@ public partial class RptFormatter {
   public FmtLengths PageLengths {
     get {
       return fPageLengths;
+    }
+  }
+
+  protected FmtLengths PageOffset {
+    get {
+      return fPageOffset;
     }
   }
 

@@ -88,6 +88,25 @@ namespace DexiUtils
       WrLn("</tr>");
     }
 
+    // WriteCell() --
+
+    protected void WriteCell(RptCell aRpt)
+    {
+      Wr("<td");
+      if (aRpt.ColCount > 1)
+        Wr(string.Format(" colspan=\"{0}\"", aRpt.ColCount));
+      if (ElementIsAligned(aRpt, RptAlign.Last))
+        Wr(" align=\"right\"");
+      else if (ElementIsAligned(aRpt, RptAlign.Middle))
+        Wr(" align=\"center\"");
+      // Cells written between a begin and end liner are underlined.
+      if (fInLiner)
+        Wr(" style=\"border-bottom:1px solid black\"");
+      Wr(">");
+      WriteGroup(aRpt);
+      Wr("</td>");
+    }
+
     // WriteLine() --
 
     protected void WriteLine(RptLine aRpt)
@@ -220,6 +239,88 @@ namespace DexiUtils
     {
       // Writes an anchor whose id is the parent's stable id, so other elements can refer to it.
       Wr(string.Format("<span id=\"{0}\"/>", AddParent(aRpt)));
+    }
+
+    // WriteComposite --
+
+    protected void WriteComposite(RptComposite aRpt)
+    {
+      var lStr = aRpt.Composite;
+      if (lStr == null)
+        return;
+      // Each piece goes in a span of the class its tag maps to; unmapped pieces are plain text.
+      for (int i = 0; i < lStr.Count; i++)
+      {
+        var lClass = fParameters.TagMapper(lStr[i].Tag);
+        if (lClass != null)
+          Wr(string.Format("<span class=\"{0}\">", lClass));
+        WriteText(lStr[i].Str);
+        if (lClass != null)
+          Wr("</span>");
+      }
+    }
+
+    // WriteTree --
+
+    protected void WriteTree(RptTree aRpt)
+    {
+      // Blanks must not collapse, so they are written as non-breaking spaces.
+      if (Report.TreePattern != RptTreePattern.Lines)
+        WriteText(aRpt.PatternText(Report.TreePattern, fParameters.TreeIndent).Replace(' ', '\u00A0'));
+      else
+      {
+        // Blank space for the page script to draw lines in: data-tree holds the indent characters
+        // and data-parent the id of the parent's anchor.
+        Wr(string.Format("<span class=\"tree\" data-tree=\"{0}\" data-parent=\"{1}\">",
+          Utils.HtmlString(aRpt.Text), AddParent(aRpt.TreeParent)));
+        WriteText(aRpt.PatternText(RptTreePattern.None, fParameters.TreeIndent).Replace(' ', '\u00A0'));
+        Wr("</span>");
+      }
+    }
+
+    // WriteMacro --
+
+    protected void WriteMacro(RptMacro aRpt)
+    {
+      WriteText(DoMapMacro(aRpt.Text));
+    }
+
+    // WriteImage --
+
+    protected void WriteImage(RptImage aRpt)
+    {
+      var lImage = aRpt.Image;
+      if (lImage == null)
+        return;
+      Wr(string.Format("<img src=\"data:image/{0};base64,{1}\" alt=\"{2}\"", lImage.ImageType, lImage.ImageString, Utils.HtmlString(aRpt.Text)));
+      // An auto-scaled image shrinks to the page width instead of keeping its size.
+      if (aRpt.AutoScale)
+        Wr(string.Format(" style=\"max-width:100%;height:auto\" width=\"{0}\"/>", lImage.Width));
+      else
+        Wr(string.Format(" width=\"{0}\" height=\"{1}\"/>", lImage.Width, lImage.Height));
+    }
+
+    // BeginFormat --
+
+    /// <summary>
+    /// Opens the tags that EndFormat closes, in reverse order.
+    /// </summary>
+    protected void BeginFormat(RptFormatSettings aFmt)
+    {
+      if (aFmt == null)
+        return;
+      var lStyle = "";
+      if (!string.IsNullOrEmpty(aFmt.FontName))
+        lStyle += string.Format("font-family:{0};", aFmt.FontName);
+      if (aFmt.SizeFactor != 1.0)
+        lStyle += string.Format("font-size:{0}%;", Utils.FltToStr(100.0 * aFmt.SizeFactor, 0));
+      Wr(lStyle == "" ? "<span>" : string.Format("<span style=\"{0}\">", Utils.HtmlString(lStyle)));
+      if (aFmt.Bold)
+        Wr("<b>");
+      if (aFmt.Italic)
+        Wr("<i>");
+      if (aFmt.Underlined)
+        Wr("<u>");
     }
 
     // ElementIsAligned -- for horizontal align.

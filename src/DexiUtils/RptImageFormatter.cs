@@ -64,10 +64,10 @@ public class RptImageFormatter : RptFormatter
 				{
 				RptUnit.Pixel		=> aDimension.Distance,
 				RptUnit.Line		=> CurrentLineHeight * aDimension.Distance,
-				RptUnit.Millimeter	=> OfDpi / 25.4 * aDimension.Distance,
+				RptUnit.MM			=> OfDpi / 25.4 * aDimension.Distance,
 				RptUnit.Inch		=> OfDpi * aDimension.Distance,
-				RptUnit.Point		=> OfDpi / 72.27 * aDimension.Distance, // typographical points (1/72.27 inch)
-				RptUnit.Chr			=> MeasureText("9")[aDir],
+				RptUnit.Pt			=> OfDpi / 72.27 * aDimension.Distance, // typographical points (1/72.27 inch)
+				RptUnit.NumChar		=> MeasureText("9")[aDir],
 				RptUnit.Em			=> MeasureText("M")[aDir],
 				_					=> aDimension.Distance
 				}
@@ -171,6 +171,18 @@ public class RptImageFormatter : RptFormatter
 		// a line treats as empty.
 		return !String.IsNullOrEmpty(aText) && ffCurrentGraphics != null && fFontStack.Count > 0 ? MeasureString(aText, CurrentFont()) : new FmtLengths(0, 0);
 		} // MeasureText
+
+	protected FmtLengths MeasureString(string aText, Font aFont)
+		{ // MeasureString
+		// Typographic measuring leaves out GDI+'s padding; trailing blanks are counted, since
+		// word breaks are blank texts of their own.
+		using (var lFormat = new StringFormat(StringFormat.GenericTypographic))
+			{
+			lFormat.FormatFlags |= StringFormatFlags.MeasureTrailingSpaces;
+			SizeF lSize = ffCurrentGraphics.MeasureString(aText, aFont, PointF.Empty, lFormat);
+			return new FmtLengths(Utils.RoundUp(lSize.Width), Utils.RoundUp(lSize.Height));
+			} // using
+		} // MeasureString
 
 	protected FmtLengths MeasureImage(RptImage aRptImage)
 		{ // MeasureImage
@@ -657,7 +669,59 @@ public class RptImageFormatter : RptFormatter
 			new RptDimension(aPageLengths.Vertical, RptUnit.Pixel));
 		} // RptImageFormatter
 
+	/// <summary>
+	/// The page and borders are given in any units; they are turned into pixels at the device
+	/// DPI, which is known only once the other constructor has run.
+	/// </summary>
+	public RptImageFormatter(RptReport aReport, RptDimensions aPageDimensions, RptBorders aBorders, FmtLengths aDeviceDpi = null, Font aFont = null)
+		: this(aReport, new FmtLengths(0, 0), new FmtLengths(0, 0), aDeviceDpi, aFont)
+		{ // RptImageFormatter
+		fPageDimensions = aPageDimensions;
+		fBorders = aBorders;
+		PageLengths.Horizontal = DimensionToLength(aPageDimensions.Horizontal, RptDirection.Horizontal);
+		PageLengths.Vertical = DimensionToLength(aPageDimensions.Vertical, RptDirection.Vertical);
+		PageOffset.Horizontal = DimensionToLength(aBorders.Left, RptDirection.Horizontal);
+		PageOffset.Vertical = DimensionToLength(aBorders.Top, RptDirection.Vertical);
+		} // RptImageFormatter
+
 	// methods
+
+	public void Format()
+		{ // Format
+		MakeBoxes();
+		FormatBoxes();
+		PaginateBoxes();
+		} // Format
+
+	/// <summary>
+	/// One file per page: the page number replaces '#' in the file name (as in "report_#.png"),
+	/// or is added before the extension.
+	/// </summary>
+	protected string PageFileName(string aFileName, int aIdx)
+		{ // PageFileName
+		string lNumber = (aIdx + FirstPageNumber).ToString();
+		return aFileName.Contains("#") ? aFileName.Replace("#", lNumber) :
+			Path.Combine(Path.GetDirectoryName(aFileName), Path.GetFileNameWithoutExtension(aFileName) + "_" + lNumber + Path.GetExtension(aFileName));
+		} // PageFileName
+
+	public void SaveToBitmaps(string aFileName)
+		{ // SaveToBitmaps
+		for (int i = 0; i < ImagePageCount; i++) {
+			using (var lBitmap = GetImageAsBitmap(i)) {
+				lBitmap?.Save(PageFileName(aFileName, i), ImageFormat.Png);
+				}
+			} // for
+		} // SaveToBitmaps
+
+	/// <summary>Writes the pages that were recorded as metafiles.</summary>
+	public void SaveToMetafiles(string aFileName)
+		{ // SaveToMetafiles
+		for (int i = 0; i < ImagePageCount; i++) {
+			if (this[i].IsMetafile) {
+				File.WriteAllBytes(PageFileName(aFileName, i), this[i].MetafileData);
+				}
+			} // for
+		} // SaveToMetafiles
 
 	public virtual void Render()
 		{ // Render

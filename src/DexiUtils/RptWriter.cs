@@ -1,6 +1,6 @@
 namespace DexiUtils
 {
-  public abstract partial class RptWriter
+  public abstract partial class RptWriter : System.IDisposable
   {
     private RptReport fReport;
     private System.Text.StringBuilder fBuild;
@@ -113,6 +113,55 @@ namespace DexiUtils
     }
 
     public abstract void WrRptElement(RptElement aRpt);
+
+    /// <summary>
+    /// Null appends nothing.
+    /// </summary>
+    protected void Wr(string aText)
+    {
+      fBuild.Append(aText);
+    }
+
+    /// <summary>
+    /// WrLn(null) writes just the line break.
+    /// </summary>
+    protected void WrLn(string aText)
+    {
+      fBuild.Append(aText).Append(System.Environment.NewLine);
+    }
+
+    /// <summary>
+    /// A written document has no pages or page context, so only the report date, time and title
+    /// are known; other keys give "".
+    /// </summary>
+    protected virtual string MapMacro(string aKey)
+    {
+      var lDate = ((System.DateTime)fReportDate).ToLocalTime();
+      switch (aKey)
+      {
+        case RptMacro.DateKey: return lDate.ToString("yyyy-MM-dd");
+        case RptMacro.TimeKey: return lDate.ToString("HH:mm");
+        case RptMacro.TitleKey: return fReport?.Title ?? "";
+        default: return "";
+      }
+    }
+
+    /// <summary>
+    /// Drops the written text and the parent ids.
+    /// </summary>
+    public void Dispose()
+    {
+      fBuild.Clear();
+      ClearParents();
+    }
+
+    /// <summary>
+    /// The text written so far, for writers that must adjust it.
+    /// </summary>
+    protected System.Text.StringBuilder Build
+    {
+      get { return fBuild; }
+    }
 
     public RptReport Report
     {

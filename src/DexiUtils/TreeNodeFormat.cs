@@ -401,6 +401,19 @@ namespace DexiUtils
 		}
 
 		/// <summary>
+		/// Depth-first search by FormatClass; returns null if no format in this subtree has the class.
+		/// </summary>
+		public TreeNodeFormat Find(string aClass)
+		{
+			if (fFormatClass == aClass)
+				return this;
+			TreeNodeFormat found = null;
+			for (int i = 0; found == null && i < ChildCount; i++)
+				found = this[i].Find(aClass);
+			return found;
+		}
+
+		/// <summary>
 		/// Returns the chain from the root down to this format, this format last.
 		/// </summary>
 		public List<TreeNodeFormat> ParentPath()

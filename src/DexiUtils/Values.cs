@@ -17,6 +17,11 @@ namespace DexiUtils
             return aArr == null ? 0 : aArr.Length;
         }
 
+        public static bool WithinBounds(int aInt, int aLow, int aHigh)
+        {
+            return aLow <= aInt && aInt <= aHigh;
+        }
+
         public static PrefCompare IntToPrefCompare(int aCompare)
         {
             return aCompare < 0 ? PrefCompare.Lower : aCompare > 0 ? PrefCompare.Greater : PrefCompare.Equal;
@@ -1154,7 +1159,7 @@ namespace DexiUtils
             DistrClean(ref aDistr);
             switch (aNorm)
             {
-                case Normalization.normCount:
+                case Normalization.normSet:
                     for (int i = 0; i < Len(aDistr.Distr); i++)
                         if (aDistr.Distr[i] > 0)
                             aDistr.Distr[i] = 1;
