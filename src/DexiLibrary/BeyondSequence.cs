@@ -7,9 +7,9 @@ public enum BeyondSequence {
 /// <summary>Take the last defined value.</summary>
 Stay,
 /// <summary>Make a cyclic jump to the first value.</summary>
-Cycle,
+Repeat,
 /// <summary>Return nil value (for discrete values).</summary>
-NilValue,
+Nil,
 /// <summary>Return undefined value.</summary>
 Undefined		
 } // BeyondSequence

@@ -219,6 +219,11 @@ namespace DexiLibrary {
             DexiValue Vl = (fScale != null ? (!fScale.IsContinuous ? DexiValue.MetaClass.Instance.FromIntString(aString, true) : DexiValue.MetaClass.Instance.FromFltString(aString, true)) : DexiValue.MetaClass.Instance.FromString(aString, true));
             SetAltValue(aIdx, Vl);
         }
+
+        // old "option" synonyms of GetAltText/SetAltText
+        protected String GetOptText(Int32 aIdx) => GetAltText(aIdx);
+
+        protected void SetOptText(Int32 aIdx, String aString) => SetAltText(aIdx, aString);
         
         public static bool AttributeIsBasic (DexiLibrary.DexiAttribute aAtt) {
             return DexiAttribute.MetaClass.Instance.AttributeIsBasic(aAtt);
@@ -1455,6 +1460,4 @@ namespace DexiLibrary {
             }
         }
     }
-
-    public delegate bool AttributeCondition (DexiLibrary.DexiAttribute att);
 }

@@ -9,9 +9,9 @@ public enum DexiGenCheck {
 /// </summary>
 Proceed, 
 /// <summary>
-/// Next combination is handled.
+/// Next combination is skipped (not emitted).
 /// </summary>
-Handled, 
+Skip, 
 /// <summary>
 /// Generation is terminated.
 /// </summary>

@@ -4,24 +4,24 @@ namespace DexiLibrary {
 /// Node status.
 /// </summary>
 public enum DexiNodeStatus {
-/// <summary>Basic attribute with no value assigned</summary>
-TermUndef,
-/// <summary>Basic attribute with discrete value assigned</summary>
-TermDiscr,
-/// <summary>Basic attribute with continuous value assigned</summary>
-TermCont,
 /// <summary>Linked attribute</summary>
-TermLink,
-/// <summary>Aggregate attribute, function is not computed</summary>
-AggUndef,
-/// <summary>Aggregate attribute, function is not computed, database is complete, complete inputs</summary>
-AggUndefOK,
-/// <summary>Aggregate attribute, function is not computed, database is incomplete</summary>
-AggUndefIncomplete,
-/// <summary>Aggregate attribute, function is computed, but nondeterministic</summary>
-AggDefUndet,
-/// <summary>Aggregate attribute, function is determined</summary>
-AggDefDet
+Linked,
+/// <summary>Basic attribute without a scale</summary>
+InputType,
+/// <summary>Basic attribute with a discrete scale</summary>
+DiscreteType,
+/// <summary>Basic attribute with a continuous scale</summary>
+ContinuousType,
+/// <summary>Aggregate attribute without a scale, so no function can be defined</summary>
+FunctionUndefined,
+/// <summary>Aggregate attribute with a scale, but no function can be created on its inputs</summary>
+FunctionSelectable,
+/// <summary>Aggregate attribute with a scale, a function can be created</summary>
+FunctionCreatable,
+/// <summary>Aggregate attribute, function is not fully determined</summary>
+PartiallyFunctional,
+/// <summary>Aggregate attribute, function is fully determined</summary>
+FullyFunctional
 } // DexiNodeStatus
 
 } // DexiLibrary

@@ -1,6 +1,7 @@
 using DexiUtils;
 using RemObjects.Elements.RTL;
 using System;
+using Math = System.Math;
 
 namespace DexiLibrary
 {

@@ -3,7 +3,7 @@
 namespace DexiLibrary {
     using System;
     using RemObjects.Elements.RTL;
-    using Echoes;
+    using Math = System.Math;
     using DexiUtils;
     using System.Collections.Generic;
 
@@ -177,6 +177,15 @@ namespace DexiLibrary {
             return result;
         }
 
+        /// <summary>
+        /// The scale as one string, used when searching: its name (if any) followed by ScaleText.
+        /// </summary>
+        protected virtual string GetScaleString() {
+            var me = this;
+            var result = Utils.AppendStr(me.Name, me.ScaleText, ": ");
+            return result;
+        }
+
         public static DexiDiscreteScale NewDiscreteScale() => new DexiDiscreteScale(new []{"value1", "value2"});
 
         public static DexiContinuousScale NewContinuousScale() => new DexiContinuousScale();
@@ -287,6 +296,24 @@ namespace DexiLibrary {
               (me.Count == aScl.Count) &&
               (me.LowFloat == aScl.LowFloat) &&
               (me.HighFloat == aScl.HighFloat);
+            return result;
+        }
+
+        /// <summary>
+        /// Structural equality: same class, order, unit, interval flag, thresholds and decimals
+        /// (discrete scales add their values). Name and description are not compared: EqualStateAs
+        /// checks them, and FormScaleSelect treats equally built scales as one.
+        /// </summary>
+        public virtual bool EqualTo(DexiScale aScl) {
+            var me = this;
+            var result = (aScl is not null) &&
+              (me.GetType() == aScl.GetType()) &&
+              (me.Order == aScl.Order) &&
+              (me.ScaleUnit == aScl.ScaleUnit) &&
+              (me.IsInterval == aScl.IsInterval) &&
+              (me.BGLow == aScl.BGLow) &&
+              (me.BGHigh == aScl.BGHigh) &&
+              (me.FltDecimals == aScl.FltDecimals);
             return result;
         }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using RemObjects.Elements.System;
 
 using DexiUtils;
 
@@ -746,6 +745,36 @@ namespace DexiLibrary {
     public void SetUndoState(IUndoable aState) {
       DexiSettings state = (DexiSettings)aState;
       Assign(state);
+    }
+
+    /// <summary>
+    /// Compares every field that Assign copies; colours by value, fonts by name, size and style.
+    /// </summary>
+    public bool EqualStateAs(IUndoable aObj) {
+      if (!(aObj is DexiSettings s))
+        return false;
+      bool SameColor(ColorInfo a, ColorInfo b) => a == null ? b == null : b != null && a.ARGB == b.ARGB;
+      bool SameFont(FontInfo a, FontInfo b) => a == null ? b == null : b != null && a.Name == b.Name && a.Size == b.Size && a.Style == b.Style;
+      return fLinking == s.fLinking && fUndoing == s.fUndoing && fRptHtml == s.fRptHtml && fDefBrowser == s.fDefBrowser &&
+        Utils.IntArrayEq(fSelectedReports, s.fSelectedReports) && Utils.IntArrayEq(fSelectedWeights, s.fSelectedWeights) &&
+        fPagebreak == s.fPagebreak && SameColor(fBadColor, s.fBadColor) && SameColor(fNeutralColor, s.fNeutralColor) &&
+        SameColor(fGoodColor, s.fGoodColor) && fWeiDecimals == s.fWeiDecimals && fMaxColumns == s.fMaxColumns &&
+        fEvalTrim == s.fEvalTrim && fFncShowWeights == s.fFncShowWeights && fFncShowNumbers == s.fFncShowNumbers &&
+        fFncComplex == s.fFncComplex && fFncEnteredOnly == s.fFncEnteredOnly && fFontSize == s.fFontSize &&
+        fFontName == s.fFontName && fValueType == s.fValueType && fAltDataAll == s.fAltDataAll &&
+        fAltTranspose == s.fAltTranspose && fAltLevels == s.fAltLevels && fFncDataType == s.fFncDataType &&
+        fFncDataAll == s.fFncDataAll && fFncStatus == s.fFncStatus && fModelProtect == s.fModelProtect &&
+        fEvalType == s.fEvalType && fExpandUndef == s.fExpandUndef && fExpandEmpty == s.fExpandEmpty &&
+        fCheckBounds == s.fCheckBounds && fWarnings == s.fWarnings && fRepresentation == s.fRepresentation &&
+        fMemDecimals == s.fMemDecimals && fDefDetDecimals == s.fDefDetDecimals && fFltDecimals == s.fFltDecimals &&
+        fUseReportHeader == s.fUseReportHeader && fTreePattern == s.fTreePattern && fSectionBreak == s.fSectionBreak &&
+        fTableBreak == s.fTableBreak && fCsvInvariant == s.fCsvInvariant && fFncCsvInvariant == s.fFncCsvInvariant &&
+        fFncExportEntered == s.fFncExportEntered && SameFont(fReportFontInfo, s.fReportFontInfo) &&
+        fBadStyle == s.fBadStyle && fNeutralStyle == s.fNeutralStyle && fGoodStyle == s.fGoodStyle &&
+        fFncNormalizedWeights == s.fFncNormalizedWeights && fFncShowNumericValues == s.fFncShowNumericValues &&
+        fFncShowProperties == s.fFncShowProperties && fFncShowDerivatives == s.fFncShowDerivatives &&
+        fCanMoveTabs == s.fCanMoveTabs && fAttId == s.fAttId && fUseDexiStringValues == s.fUseDexiStringValues &&
+        (fJsonSettings == null ? s.fJsonSettings == null : fJsonSettings.EqualStateAs(s.fJsonSettings));
     }
 
   } // DexiSettings

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using RemObjects.Elements.RTL;
 using DexiUtils;
 
 namespace DexiLibrary {

@@ -4,16 +4,16 @@ namespace DexiLibrary {
 /// Category type of value. 
 /// </summary>
 public enum ValueCategoryType {
-/// <summary>No particular category</summary>
-None, 
+/// <summary>No category: undefined or empty value</summary>
+Empty, 
 /// <summary>Bad</summary>
 Bad, 
 /// <summary>Neutral</summary>
 Neutral, 
 /// <summary>Good</summary>
 Good, 
-/// <summary>Mixed</summary>
-Mixed
+/// <summary>Value spans more than one category</summary>
+Multiple
 } // ValueCategoryType
 
 } // DexiLibrary

@@ -1,7 +1,5 @@
 using System;
-using RemObjects.Elements.System;
 using DexiUtils;
-using DEXiCore;
 
 namespace DexiWin
 {

@@ -2,6 +2,7 @@ namespace DexiWin
 {
   using DexiLibrary;
   using RemObjects.Elements.RTL;
+  using System.Collections.Generic;
   using System.Windows.Forms;
 
   public partial class FormReportParameters : System.Windows.Forms.Form

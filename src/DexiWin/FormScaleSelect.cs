@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using BrightIdeasSoftware;
 using DexiLibrary;
-using RemObjects.Elements.RTL;
 using static DexiWin.RichTextBoxExtend;
 
 namespace DexiWin

@@ -6,8 +6,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using DexiLibrary;
 using DexiUtils;
-using ImportExport;
-using Settings;
 using BrightIdeasSoftware;
 namespace DexiWin
 {
