@@ -77,6 +77,17 @@ namespace DexiLibrary {
 		}
 		
 		/// <summary>
+		/// The main alternative against the other one as an operator ("&lt;": the main one is worse,
+		/// "=", "&gt;", "?" incomparable), followed in parentheses by the comparison of the
+		/// attributes below when that differs. Empty when all is equal or nothing was compared.
+		/// </summary>
+		protected String CompareString(DeepComparison aComparison) {
+			String Op(PrefCompare aCmp) => aCmp == PrefCompare.Equal ? "=" : aCmp == PrefCompare.Lower ? "<" : aCmp == PrefCompare.Greater ? ">" : "?";
+			if (aComparison == null || (aComparison.Here == PrefCompare.Equal && aComparison.Below == PrefCompare.Equal)) return "";
+			return Op(aComparison.Here) + (aComparison.Below != aComparison.Here ? "(" + Op(aComparison.Below) + ")" : "") + " ";
+		}
+
+		/// <summary>
 		/// Rebuilt for every chunk, so fDeepComparisons[I] always matches aColumns[I].
 		/// </summary>
 		protected void MakeComparisons(Int32[] aColumns) {

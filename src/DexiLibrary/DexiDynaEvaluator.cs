@@ -251,6 +251,26 @@ namespace DexiLibrary
             return fTrace;
         }
 
+        /// <summary>
+        /// A basic unlinked attribute named like an aggregate attribute is fed, from one state to
+        /// the next, with that aggregate's value; the lag is the "LAG=n" entry of the basic
+        /// attribute's description (0 without one).
+        /// </summary>
+        protected void MakeDynaLinks()
+        {
+            fDynaLinks = new List<DexiDynaLink>();
+            fMaxLag = 0;
+            var aggregates = Model.Root.CollectAggregate();
+            foreach (var input in Model.Root.CollectBasicNonLinked())
+                foreach (var att in aggregates)
+                    if (att.Name == input.Name)
+                    {
+                        var lag = LagOf(input.Description ?? "");
+                        fDynaLinks.Add(new DexiDynaLink(att, input, lag));
+                        fMaxLag = Math.Max(fMaxLag, lag);
+                    }
+        }
+
         public List<DexiDynaLink> DynaLinks { get { return fDynaLinks; } }
         public int DynaLinkCount { get { return fDynaLinks.Count; } }
         public int MaxLag { get { return fMaxLag; } }

@@ -154,7 +154,7 @@ namespace DexiLibrary {
             aCount2 = 0;
         }
 
-        private static string CsvSeparator(bool aInvariant) => aInvariant ? "," : CultureInfo.CurrentCulture.TextInfo.ListSeparator;
+        internal static string CsvSeparator(bool aInvariant) => aInvariant ? "," : CultureInfo.CurrentCulture.TextInfo.ListSeparator;
 
         public void SaveToFile(string aFileName, DexiSettings aSettings, bool aAsCsv) {
             var lInvariant = !aAsCsv || aSettings.FncCsvInvariant;
@@ -175,7 +175,7 @@ namespace DexiLibrary {
             LoadRows(lRows, aSettings, lInvariant, out aCount1, out aCount2);
         }
 
-        private static string[] SplitCsv(string aLine, string aSep) {
+        internal static string[] SplitCsv(string aLine, string aSep) {
             var lFields = new List<string>();
             var lField = new StringBuilder();
             var lQuoted = false;

@@ -37,13 +37,13 @@ namespace DexiLibrary {
 
 
     protected DexiValue GetValue(DexiAttribute aAtt) { // 2016-02-11 // 2017-08-22
-      DexiValue result = aAtt.AltValue[fIndex];
+      DexiValue result = aAtt.get_AltValue(fIndex);
       return result;
     }
 
 
     protected void SetValue(DexiAttribute aAtt, DexiValue aValue) { // 2016-02-11 // 2017-08-22
-      aAtt.AltValue[fIndex] = aValue;
+      aAtt.set_AltValue(fIndex, aValue);
     }
 
 

@@ -715,6 +715,7 @@ namespace DexiLibrary
         private struct TreeContext
         {
             public RptLine lLine;
+            public string Indent;
             public DexiTabularFunction aFunct;
         }
 
@@ -1334,6 +1335,147 @@ namespace DexiLibrary
             }
 
             return result;
+        }
+
+        /// <summary>
+        /// The page header: software, model file name and page number over a rule; null when the
+        /// model settings do not ask for one (or the report has no model yet).
+        /// </summary>
+        public RptGroup ReportHeader()
+        {
+            if (Model?.Settings?.UseReportHeader != true)
+                return null;
+            var lHeader = new RptVerticalGroup(null);
+            var lLine = lHeader.NewLine();
+            lLine.Liner(1);
+            lLine.Wr(Software, FormatHead);
+            lLine.Fill(RptDirection.Horizontal);
+            lLine.Wr(" " + FileName + " ");
+            lLine.Fill(RptDirection.Horizontal);
+            lLine.Wr("Page ");
+            lLine.Macro(RptMacro.PageKey);
+            lLine.Wr("/");
+            lLine.Macro(RptMacro.PagesKey);
+            lLine.EndLiner();
+            lHeader.NewLine();
+            return lHeader;
+        }
+
+        /// <summary>
+        /// One line "aObjectIntro: name", the name in aFormat (bold by default); nothing when the
+        /// object has no name.
+        /// </summary>
+        protected void WrName(RptSection aSection, DexiObject aObj, string aObjectIntro = null, RptFormatSettings aFormat = null)
+        {
+            if (string.IsNullOrEmpty(aObj?.Name))
+                return;
+            var lLine = aSection.NewLine();
+            if (!string.IsNullOrEmpty(aObjectIntro))
+                lLine.Wr(aObjectIntro + ": ");
+            lLine.Wr(aObj.Name, aFormat ?? RptFormatSettings.BoldFormat);
+        }
+
+        /// <summary>
+        /// The head row of the tabular function, cell for cell as AddTabularColumns.
+        /// </summary>
+        private static void WrTabularHeader(ref TabularContext ctx, RptTable aTable)
+        {
+            var lRow = aTable.NewRow();
+            lRow.Liner(1);
+            if (ctx.Owner.Parameters.FncShowNumbers)
+                lRow.NewCell();
+            for (var i = 0; i < ctx.aAtt.InpCount; i++)
+                lRow.NewCell().Wr(ctx.aAtt[i]?.Name, ctx.Owner.FormatTableHead);
+            lRow.NewCell().Wr(ctx.aAtt?.Name, ctx.Owner.FormatTableHead);
+            if (ctx.NumInfo != null)
+            {
+                if (ctx.NumInfo.Linear)
+                    lRow.NewCell().Wr("Linear", ctx.Owner.FormatTableHead);
+                if (ctx.NumInfo.QQ1)
+                    lRow.NewCell().Wr("QQ1", ctx.Owner.FormatTableHead);
+                if (ctx.NumInfo.QQ2)
+                    lRow.NewCell().Wr("QQ2", ctx.Owner.FormatTableHead);
+            }
+            if (ctx.MultiLin != null)
+                for (var i = 0; i < ctx.aAtt.InpCount; i++)
+                    lRow.NewCell().Wr($"d{i + 1}", ctx.Owner.FormatTableHead);
+            lRow.EndLiner();
+        }
+
+        /// <summary>
+        /// A row of the inputs' weights in percent, under the head row; normalized or plain as
+        /// Parameters.UseNormalizedWeights says.
+        /// </summary>
+        private static void WrTabularWeights(ref TabularContext ctx, RptTable aTable, DexiTabularFunction aFunct)
+        {
+            aFunct.CalcActualWeights(!ctx.Owner.Parameters.FncEnteredOnly);
+            var lWeights = ctx.Owner.Parameters.UseNormalizedWeights ? aFunct.NormActualWeights : aFunct.ActualWeights;
+            var lRow = aTable.NewRow();
+            if (ctx.Owner.Parameters.FncShowNumbers)
+                lRow.NewCell();
+            for (var i = 0; i < ctx.aAtt.InpCount; i++)
+            {
+                var lCell = lRow.NewCell();
+                lCell.Wr(Utils.FltToStr(lWeights[i], ctx.Owner.Parameters.WeiDecimals) + "%");
+                lCell.HIntAlign = RptAlign.Last;
+            }
+        }
+
+        /// <summary>
+        /// A property table of the function: size, entered and defined parts, status, value
+        /// distribution and, for tables, the symmetric input pairs.
+        /// </summary>
+        protected void WrFunctionCharacteristics(RptSection aSection, DexiAttribute aAtt, DexiFunction aFunct = null)
+        {
+            PropertiesContext ctx;
+            ctx = new PropertiesContext();
+            ctx.Owner = this;
+            ctx.aAtt = aAtt;
+            if (aFunct == null)
+                aFunct = aAtt.Funct;
+            aSection.NewLine();
+            var lSect = aSection.NewSection("Characteristics", Model.Settings.SectionBreak);
+            var lTable = lSect.NewTable("Characteristics");
+            AddPropertyColumns(ref ctx, lTable);
+            WrPropertyHeader(ref ctx, lTable);
+            WrProperty(ref ctx, lTable, "Entered/all", aFunct.ItemRatio);
+            WrProperty(ref ctx, lTable, "Defined", Utils.FltToStr(100 * aFunct.Defined, Parameters.DefDetDecimals) + "%");
+            WrProperty(ref ctx, lTable, "Determined", Utils.FltToStr(100 * aFunct.Determined, Parameters.DefDetDecimals) + "%");
+            WrProperty(ref ctx, lTable, "Status", aFunct.FunctStatus);
+            var lTabFunct = aFunct as DexiTabularFunction;
+            WrProperty(ref ctx, lTable, "Values", aFunct.FunctClassDistr, lTabFunct == null);
+            if (lTabFunct != null)
+                WrProperty(ref ctx, lTable, "Symmetric", SymmetryText(ref ctx, lTabFunct), true);
+        }
+
+        /// <summary>
+        /// Writes aNode into the current line (the output name on the first, a leaf's value after
+        /// "input = value" on the others), then one line per child, indented as a tree.
+        /// </summary>
+        private static void WrDecisionTreeNode(ref TabularContext ctx, ref TreeContext tree, DecisionTreeNode aNode, int aLevel)
+        {
+            if (aLevel == 0)
+                tree.lLine.Wr(ctx.aAtt?.Name, ctx.Owner.AttFormat(ctx.aAtt));
+            if (aNode.IsLeaf)
+            {
+                tree.lLine.Wr(": ");
+                tree.lLine.Wr(ctx.Owner.fScaleStrings.ValueOnScaleComposite(aNode.Value, ctx.aAtt?.Scale));
+                return;
+            }
+            var lIndent = tree.Indent ?? "";
+            var lInput = ctx.aAtt[aNode.Arg];
+            for (var i = 0; i < aNode.Children.Count; i++)
+            {
+                var lChild = aNode.Children[i];
+                var lLast = i == aNode.Children.Count - 1;
+                StartLine(ref ctx, ref tree);
+                tree.lLine.Tree(lIndent + (lLast ? "+" : "*"));
+                tree.lLine.Wr(lInput?.Name + " = ");
+                tree.lLine.Wr(ctx.Owner.fScaleStrings.ValueOnScaleComposite(lChild.ArgValue, lInput?.Scale));
+                tree.Indent = lIndent + (lLast ? "." : "|");
+                WrDecisionTreeNode(ref ctx, ref tree, lChild, aLevel + 1);
+            }
+            tree.Indent = lIndent;
         }
 
         private struct ColumnsContext

@@ -49,6 +49,16 @@ public partial class DexiStatisticsReport : DexiReport
     {
     }
 
+    /// <summary>
+    /// A new row whose first cell is aText after aLev indents; level 0 rows are bold.
+    /// </summary>
+    private static RptRow nb(ref StatisticsContext aContext, string aText, int aLev)
+    {
+        RptRow row = aContext.Table.NewRow();
+        row.NewCell().Wr(Utils.ChString(aLev, aContext.Indent) + aText, aLev == 0 ? RptFormatSettings.BoldFormat : null);
+        return row;
+    }
+
     private static void AddColumns(ref StatisticsContext aContext)
     {
         aContext.Table.AddColumn("Indicator");

@@ -67,7 +67,7 @@ public class DexiTabEvaluationReport : DexiReport
     /// </summary>
     protected void TabAlt(RptTable aTable, int aAlt)
     {
-        IDexiAlternative dexiAlternative = Model.Alternative(aAlt);
+        IDexiAlternative dexiAlternative = Model.get_Alternative(aAlt);
         RptRow row = aTable.NewRow();
         RptCell rptCell = row.NewCell();
         rptCell.Wr(dexiAlternative.Name);

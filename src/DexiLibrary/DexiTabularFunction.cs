@@ -295,7 +295,7 @@ namespace DexiLibrary {
         /// elimination; a coefficient the data cannot determine (a constant input) is 0. Returns
         /// c without the intercept.
         /// </summary>
-        private static double[] Regression(List<double[]> aX, List<double> aY, int aCount) {
+        internal static double[] Regression(List<double[]> aX, List<double> aY, int aCount) {
             var n = aCount + 1;
             var lEq = Enumerable.Range(0, n).Select(i => new double[n + 1]).ToArray();
             for (var s = 0; s < aX.Count; s++) {

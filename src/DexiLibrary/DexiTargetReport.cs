@@ -30,7 +30,7 @@ public class DexiTargetReport : DexiReport {
 	/// </summary>
 	protected DexiGenCheck OnEmitCheck(int[] aAssignment, List<int[]> aFound) {
 		this.fEmitCount++;
-		return this.fEmitCount > this.Parameters.MaxGenerate ?  DexiGenCheck.gcTooMuch : DexiGenCheck.gcOk;
+		return this.fEmitCount > this.Parameters.MaxGenerate ?  DexiGenCheck.Terminate : DexiGenCheck.Proceed;
 	}
 
 	/// <summary>
@@ -108,7 +108,7 @@ public class DexiTargetReport : DexiReport {
 		cell.Wr(fScaleStrings.ValueOnScaleComposite(curValue, att?.Scale));
 		foreach (var i in aColumns) {
 			cell = row.NewCell();
-			DexiValue value = fGenerated[i][att];
+			DexiValue value = fGenerated[i, att];
 			// An unchanged value is marked "." only for constants. Other unchanged cells stay
 			// blank.
 			if (DexiValue.ValuesAreEqual(curValue, value)) {

@@ -37,7 +37,7 @@ public class DexiTreeQQEvaluationReport : DexiTreeReport
         {
             row = aTable.NewRow();
             rptCell = row.NewCell();
-            WrTreeAttribute(rptCell, aAtt, fIncludeTreeIndent, aBold: true);
+            WrTreeAttribute(rptCell, aAtt, fIncludeTreeIndent, true);
             // fAlternatives must already hold the evaluation for the current column group, as set
             // in MakeReport.
             num = fAlternatives.Count - 1;

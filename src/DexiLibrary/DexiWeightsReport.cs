@@ -25,6 +25,15 @@ namespace DexiLibrary {
 		}
 	
 		/// <summary>
+		/// A local and/or a global column of one weight type; a null global head becomes the local
+		/// head with " (glob.)".
+		/// </summary>
+		protected void AddWeight(DexiUtils.RptTable aTable, DexiWeightType aType, String aLocalHead, String aGlobalHead, Boolean aLocal, Boolean aGlobal) {
+			if (aLocal) AddColumn(aTable, aType, aLocalHead, true);
+			if (aGlobal) AddColumn(aTable, aType, aGlobalHead ?? aLocalHead + " (glob.)", false);
+		}
+
+		/// <summary>
 		/// Rebuilds the parallel lists. The order of the calls below fixes the column order.
 		/// </summary>
 		protected void TabColumns(DexiUtils.RptTable aTable) {

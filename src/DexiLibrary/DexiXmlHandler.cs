@@ -1,4 +1,4 @@
-using RemObjects.Elements.RTL;
+using System.Xml;
 
 namespace DexiLibrary {
   /// <summary>

@@ -3,6 +3,37 @@ using Utils = DexiUtils.Utils;
 
 namespace DexiLibrary
 {
+  /// <summary>
+  /// Typed access to the members of a parsed JSON object. A missing key, or a JSON null, reads
+  /// as null.
+  /// </summary>
+  public class JsonReader
+  {
+    protected string ReadString(JsonObject aObj, string aKey)
+    {
+      return aObj[aKey]?.StringValue;
+    }
+
+    protected bool? ReadBool(JsonObject aObj, string aKey)
+    {
+      var node = aObj[aKey];
+      return node is JsonBooleanValue ? node.FloatValue != 0 : (bool?)null;
+    }
+
+    /// <summary>
+    /// Throws when the key holds something other than an array.
+    /// </summary>
+    protected JsonArray ReadArray(JsonObject aObj, string aKey)
+    {
+      var node = aObj[aKey];
+      if (node == null || node is JsonNullValue)
+        return null;
+      if (!(node is JsonArray))
+        throw new DexiJsonException(String.Format("Json array expected with key \"{0}\"", aKey));
+      return node as JsonArray;
+    }
+  }
+
   public partial class DexiJsonReader : JsonReader
   {
     private DexiJsonSettings fSettings = new DexiJsonSettings();
@@ -13,6 +44,68 @@ namespace DexiLibrary
     {
       public string lLastId;
       public string lAnyId;
+    }
+
+    private bool AssignId(ref AttributeIds aIds, string aId)
+    {
+      if (aId == null)
+        return false;
+      aIds.lLastId = aId;
+      if (aIds.lAnyId == null)
+        aIds.lAnyId = aId;
+      return true;
+    }
+
+    /// <summary>
+    /// The document's "settings" (as DexiJsonWriter writes them) over the defaults; a document
+    /// without them is read with the defaults.
+    /// </summary>
+    protected void LoadSettings(JsonObject aObj)
+    {
+      fSettings.SetDefaults();
+      var set = aObj["settings"] as JsonObject;
+      if (set == null)
+        return;
+      DexiJsonStructureFormat structure;
+      ValueStringType values;
+      if (System.Enum.TryParse(ReadString(set, "structure"), out structure))
+        fSettings.StructureFormat = structure;
+      if (System.Enum.TryParse(ReadString(set, "values"), out values))
+        fSettings.ValueFormat = values;
+      fSettings.UseDexiStringValues = ReadBool(set, "dexiStrings") ?? fSettings.UseDexiStringValues;
+    }
+
+    /// <summary>
+    /// "distribution" holds a distribution (ReadDistr); "value" anything else: null for an
+    /// undefined value, a DEXi string when the document says so, a number or [low, high] on a
+    /// continuous scale, a single value or an array (set) on a discrete one. An entry with neither
+    /// key leaves the attribute without a value. Values outside the scale are errors.
+    /// </summary>
+    protected void LoadValue(JsonObject aValObj, DexiAttribute aAtt, DexiAlternative aAlt)
+    {
+      var distr = aValObj["distribution"];
+      var node = aValObj["value"];
+      var meta = DexiValue.MetaClass.Instance;
+      DexiValue val;
+      if (distr != null)
+        val = ReadDistr(distr, aAtt);
+      else if (node == null)
+        return;
+      else if (node is JsonNullValue)
+        val = new DexiUndefinedValue();
+      else if (fSettings.UseDexiStringValues == true)
+        val = aAtt.IsContinuous ? meta.FromFltString(node.StringValue, true) : meta.FromIntString(node.StringValue, true);
+      else if (aAtt.IsContinuous)
+        val = node is JsonArray ? new DexiFltInterval(node[0].FloatValue, node[1].FloatValue) : (DexiValue)new DexiFltSingle(node.FloatValue);
+      else
+        val = node is JsonArray ? ReadSet(node, aAtt) : ReadSingle(node, aAtt);
+      if (val != null && !aAtt.IsContinuous && !DexiScale.ValueInScaleBounds(val, aAtt.Scale))
+      {
+        fResponse.AddError(String.Format("Value out of range for attribute \"{0}\"", aAtt.Name));
+        val = null;
+      }
+      if (val != null)
+        aAlt[aAtt] = val;
     }
 
     /// <summary>

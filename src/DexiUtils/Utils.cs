@@ -226,11 +226,11 @@ namespace DexiUtils
     // Numbers --
 
     /// <summary>
-    /// Equality up to aEps, relative to the magnitude of the numbers when they exceed 1.
+    /// Equality up to aEps; infinities equal only themselves.
     /// </summary>
     public static bool FloatEq(double a1, double a2, double aEps)
     {
-      return a1 == a2 || Math.Abs(a1 - a2) <= aEps * Math.Max(1.0, Math.Max(Math.Abs(a1), Math.Abs(a2)));
+      return a1 == a2 || Math.Abs(a1 - a2) <= aEps;
     }
 
     public static bool FloatEq(double a1, double a2)

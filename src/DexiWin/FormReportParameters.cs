@@ -1824,8 +1824,8 @@ namespace DexiWin
         var inf = new AlternativeObject()
           {
             Index = i,
-            Name = Model.Alternative[i].Name,
-            Description = Model.Alternative[i].Description
+            Name = Model.get_Alternative(i).Name,
+            Description = Model.get_Alternative(i).Description
           };
         fAltList.Add(inf);
       }
@@ -2225,7 +2225,7 @@ namespace DexiWin
     private void AltList_CellToolTipShowing(object sender, BrightIdeasSoftware.ToolTipShowingEventArgs e)
     {
       if (e.Model is AlternativeObject)
-        e.Text = Model.Alternative[(e.Model as AlternativeObject).Index].Description;
+        e.Text = Model.get_Alternative((e.Model as AlternativeObject).Index).Description;
     }
 
     private void AttList_ItemChecked(object sender, ItemCheckedEventArgs e)
