@@ -1250,6 +1250,9 @@ namespace DexiLibrary {
 			result.fID = fID;
 			return result;
 		}
+		public override bool EqualStateAs (DexiUtils.IUndoable aObj) =>
+			aObj is DexiAttribute a && base.EqualStateAs (a) && DexiUtils.Utils.EqualLists (fInputs, a.fInputs) && fParent == a.fParent && fLink == a.fLink
+			&& fScale == a.fScale && fFunction == a.fFunction && DexiUtils.Utils.EqualLists (fAltValues, a.fAltValues) && fID == a.fID;
 		public override void SetUndoState (DexiUtils.IUndoable aState) {
 			base.SetUndoState (aState);
 			DexiAttribute lState = aState as DexiAttribute;

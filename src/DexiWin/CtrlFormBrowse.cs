@@ -59,6 +59,7 @@ namespace DexiWin {
 
     private DexiReport fReport = null;
     private string fFileName;
+    private string fHtml;
     private FormReportParameters fParamForm = null;
     private FormReportManager fManagerForm = null;
 
@@ -104,7 +105,7 @@ namespace DexiWin {
 
     public string Html {
       set { this.SetHtml(value); }
-      get { return this.Browser.DocumentText; }
+      get { return this.fHtml; }
     }
 
     public string FileName {
@@ -135,6 +136,7 @@ namespace DexiWin {
       if (Report.Model.RptCount <= 0)
         return;
       Report.Model.Reports[0].AddReport((DexiReport)fReport.Copy());
+      AppUtils.ModelForm(Report.Model)?.SaveState();
     }
 
     /// <summary>
@@ -142,12 +144,16 @@ namespace DexiWin {
     /// takes its title from the manager form, and its tab caption is renamed to match.
     /// </summary>
     private void ItemToolSettings_Click(object sender, System.EventArgs e) {
-      if (fParamForm != null)
+      if (fParamForm != null) {
+        fParamForm.SetForm(Report);
         if (fParamForm.ShowDialog() == DialogResult.OK) {
           Report.Parameters = fParamForm.Parameters;
           Report.Format = fParamForm.Format;
+          Report.Title = fParamForm.ReportTitle;
           RemakeReport();
+          AppUtils.ModelForm(Report.Model)?.SaveState();
         }
+      }
       if (fManagerForm != null) {
         fManagerForm.SetForm(Report as DexiReportGroup);
         if (fManagerForm.ShowDialog() == DialogResult.OK) {
@@ -159,6 +165,7 @@ namespace DexiWin {
               lPage.Text = Report.Title;
           }
           RemakeReport();
+          AppUtils.ModelForm(Report.Model)?.SaveState();
         }
       }
     }
@@ -204,8 +211,14 @@ namespace DexiWin {
       Browser.ShowPrintPreviewDialog();
     }
 
+    /// <summary>
+    /// The report may have changed while the tab was hidden (a chart added, elements edited
+    /// elsewhere), so it is made again when shown.
+    /// </summary>
     private void CtrlFormBrowse_VisibleChanged(object sender, System.EventArgs e) {
       Update();
+      if (Visible && fReport != null)
+        RemakeReport();
     }
 
     private void ItemToolCopy_Click(object sender, System.EventArgs e) {
@@ -719,6 +732,7 @@ namespace DexiWin {
     /// one.
     /// </summary>
     protected void SetHtml(string aHtml) {
+      fHtml = aHtml;
       if (Browser.Document == null)
         Browser.DocumentText = aHtml;
       else {
@@ -731,30 +745,12 @@ namespace DexiWin {
       this.UpdateForm();
     }
 
+    /// <summary>
+    /// The HTML is written from the report's own Report object, so RemakeReport must run
+    /// MakeReport first or the page shows stale content.
+    /// </summary>
     protected void MakeHtml() {
-      // Report may be null here for the model, but the writer below dereferences Report without a
-      // check, so MakeHtml expects a report to be set.
-      DexiHtmlParameters lParams = new DexiHtmlParameters(this.Report?.Model);
-      if (this.fParamForm != null && this.fParamForm.ChangedFont) {
-        lParams.FontName = fParamForm.SelectedFont.Name;
-        // The font size is truncated to a whole number, so a selected 10.5 pt font becomes 10.
-        lParams.FontSize = (int)fParamForm.SelectedFont.Size;
-      }
-      // The report manager's font is applied after the parameter form's, so when both have a
-      // changed font the manager's choice wins.
-      if (this.fManagerForm != null && this.fManagerForm.ChangedFont) {
-        lParams.FontName = fManagerForm.SelectedFont.Name;
-        lParams.FontSize = (int)fManagerForm.SelectedFont.Size;
-      }
-      // The HTML is written from the report's own Report object, so RemakeReport must run
-      // MakeReport first or the page shows stale content.
-      RptHtmlWriter lWriter = new RptHtmlWriter(Report.Report, lParams);
-      try {
-        this.SetHtml(lWriter.AsString);
-      }
-      finally {
-        (lWriter as IDisposable)?.Dispose();
-      }
+      this.SetHtml(BrowserManager.ReportHtml(Report, fParamForm, fManagerForm));
     }
 
     /// <summary>

@@ -14,9 +14,6 @@ namespace DexiWin
 {
   public class CtrlFormCharts : CtrlForm
   {
-    protected static readonly string[] NodeFormatClasses = {"", "all", "aggregate", "basic", "discrete", "continuous", "link",
-                                                            "root", "pruned"};
-
     private System.ComponentModel.Container components = null;
     private int fUpdateLevel;
 
@@ -55,34 +52,7 @@ namespace DexiWin
         {
           return (x is DexiAttribute) ? (x as DexiAttribute).AllInputs() : null; 
         };
-      ColAttribute.ImageGetter = delegate(object x)
-        {
-          int lInd;
-          string lName;
-
-          if (x is DexiAttribute) 
-          {
-            if ((x as DexiAttribute).IsLinked)
-            {
-              lName = "Link";
-            }
-            else if ((x as DexiAttribute).IsAggregate)
-            {
-              lName = "Root";
-            }
-            else
-            {
-              lName = "Basic";
-            }
-          }
-          else
-          {
-            lName = "?";
-          }
-          lInd = AppData.ModelImages.Images.IndexOfKey(lName);
-          // Null means no image when the key is missing from the shared image list.
-          return (lInd >= 0) ? lInd : (int?)null;
-        };
+      ColAttribute.ImageGetter = AttributeImage;
       // Check states live in fParameters, not in the tree objects. The getter reads them back from
       // fParameters each time.
       AttList.BooleanCheckStateGetter = delegate(object x)
@@ -129,6 +99,18 @@ namespace DexiWin
         };
     }
 
+
+    /// <summary>
+    /// The attribute's icon in AppData.ModelImages by kind (linked, aggregate or basic); null
+    /// when the image list lacks it.
+    /// </summary>
+    public static object AttributeImage(object x)
+    {
+      DexiAttribute lAtt = x as DexiAttribute;
+      string lName = (lAtt == null) ? "?" : lAtt.IsLinked ? "Link" : lAtt.IsAggregate ? "Root" : "Basic";
+      int lInd = AppData.ModelImages.Images.IndexOfKey(lName);
+      return (lInd >= 0) ? lInd : (int?)null;
+    }
 
     /// <summary>
     /// Chooses the chart kind from the number of selected attributes: none gives null, one gives a
@@ -190,8 +172,17 @@ namespace DexiWin
       {
         return Result;
       }
-      Result = new WinImage(lChart.MakeMetafile());
+      Result = new WinImage(ChartImage(lChart));
       return Result;
+    }
+
+    /// <summary>
+    /// The chart as a metafile, or under Mono, whose System.Drawing records nothing into a
+    /// metafile, as a bitmap.
+    /// </summary>
+    protected static Image ChartImage(DexiEvalChart aChart)
+    {
+      return AppRuntime.IsMono ? (Image)aChart.MakeBitmap() : aChart.MakeMetafile();
     }
 
     /// <summary> Clean up any resources being used. </summary>
@@ -425,7 +416,7 @@ namespace DexiWin
       if (fChart != null) 
       {
         fChart.Border = new ImgBorder(fParameters.Border);
-        GraphicsUtils.SetShapePicture(ChartPicture, fChart.MakeMetafile());
+        GraphicsUtils.SetShapePicture(ChartPicture, ChartImage(fChart));
       }
     }
 
@@ -1279,7 +1270,7 @@ namespace DexiWin
       // 
       // MenuSelectAtt
       // 
-      MenuSelectAtt.AutoSize = false;
+      MenuSelectAtt.AutoSize = true;
       MenuSelectAtt.BackColor = SystemColors.ControlLight;
       MenuSelectAtt.Dock = DockStyle.None;
       MenuSelectAtt.Items.AddRange(new ToolStripItem[] {

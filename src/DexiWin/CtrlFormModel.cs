@@ -3,6 +3,7 @@ namespace DexiWin;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using BrightIdeasSoftware;
@@ -23,12 +24,23 @@ public partial class CtrlFormModel : CtrlForm
     CtrlMenu = FormMenu;
     CtrlTool = FormTool;
 
-    // The right anchor is added here, after layout, so these boxes stretch with the attribute
-    // panel when it is resized.
-    TextName.Anchor |= AnchorStyles.Right;
-    TextDescription.Anchor |= AnchorStyles.Right;
-    ScaleText.Anchor |= AnchorStyles.Right;
-    FunctionText.Anchor |= AnchorStyles.Right;
+    // The buttons keep their distance to the panel's right edge, also while hidden, and each edit
+    // box ends 6 pixels before its button; the description box, which has no button, at the right
+    // edge of the description-edit button. Done here rather than by anchors, which Mono loses
+    // when the panel is squeezed to nothing or a hidden button is shown again.
+    var buttons = new Control[] { BtnAttDescr, BtnSelectScale, BtnEditScale, BtnEditFunct };
+    var gaps = buttons.Select(b => AttPanel.Width - b.Left).ToArray();
+    void FitBoxes()
+    {
+      for (var i = 0; i < buttons.Length; i++)
+        buttons[i].Left = AttPanel.Width - gaps[i];
+      TextName.Width = Math.Max(0, BtnAttDescr.Left - 6 - TextName.Left);
+      TextDescription.Width = Math.Max(0, BtnAttDescr.Right - TextDescription.Left);
+      ScaleText.Width = Math.Max(0, BtnSelectScale.Left - 6 - ScaleText.Left);
+      FunctionText.Width = Math.Max(0, BtnEditFunct.Left - 6 - FunctionText.Left);
+    }
+    FitBoxes();
+    AttPanel.Resize += (s, e) => FitBoxes();
 
     TreeViewModel.SmallImageList = AppData.ModelImages;
     // CanExpandGetter and ChildrenGetter must agree: a node that reports expandable but yields no
@@ -44,24 +56,15 @@ public partial class CtrlFormModel : CtrlForm
 
     // The top level of the tree is the inputs of the root, so the root itself is never a row.
     TreeViewModel.SetObjects(Model?.Root?.AllInputs());
+    TreeViewModel.ExpandAll();
     // With no selection, the first attribute is selected so the panel and the menu states have a
-    // node to work on.
+    // node to work on. This comes after the expansion, which rebuilds the rows and, on Mono, would
+    // lose a selection made before the list has its window handle.
     if (TreeViewModel.SelectedObject == null)
       SelectRootIfUnselected(null);
-    TreeViewModel.ExpandAll();
     TreeViewModel.Focus();
     // Remembered so that a click on empty space can restore this selection.
     fLastSelected = SelectedNode;
-
-    // Each edit box is sized to end 6 pixels before its button. For example, a box at 16 with its
-    // button at 720 gets width 698.
-    var sz = TextName.Size; sz.Width = EditWidth(TextName.Location.X, BtnAttDescr.Location.X); TextName.Size = sz;
-    sz = ScaleText.Size; sz.Width = EditWidth(ScaleText.Location.X, BtnSelectScale.Location.X); ScaleText.Size = sz;
-    sz = FunctionText.Size; sz.Width = EditWidth(FunctionText.Location.X, BtnEditFunct.Location.X); FunctionText.Size = sz;
-    // The description box has no button of its own, so it extends to the right edge of the
-    // description-edit button.
-    sz = TextDescription.Size; sz.Width = BtnAttDescr.Location.X + BtnAttDescr.Size.Width
-      - TextDescription.Location.X ; TextDescription.Size = sz;
 
     UpdateForm();
   }
@@ -444,7 +447,8 @@ public partial class CtrlFormModel : CtrlForm
     int w;
     if (ColScale.IsVisible)
     {
-      w = TextRenderer.MeasureText(ColScale.Text, TreeViewModel.Font).Width;
+      // The header measure gets 12 pixels for the header's own padding.
+      w = TextRenderer.MeasureText(ColScale.Text, TreeViewModel.Font).Width + 12;
       w = Math.Max(w, TextRenderer.MeasureText("Undefined", TreeViewModel.Font).Width);
       if (lAttributes != null)
       {
@@ -456,7 +460,7 @@ public partial class CtrlFormModel : CtrlForm
     }
     if (ColFunction.IsVisible)
     {
-      w = TextRenderer.MeasureText(ColFunction.Text, TreeViewModel.Font).Width;
+      w = TextRenderer.MeasureText(ColFunction.Text, TreeViewModel.Font).Width + 12;
       if (lAttributes != null)
       {
         foreach (var a in lAttributes)
@@ -518,11 +522,6 @@ public partial class CtrlFormModel : CtrlForm
       return fSelectedNode;
     }
   }
-
-  /// <summary>
-  /// The 6 pixels leave a gap between an edit box and the button to its right.
-  /// </summary>
-  private static int EditWidth(int aX1, int aX2) => aX2 - aX1 - 6;
 
   /// <summary>
   /// Returns true when the attribute selected before the collapse lies below the branch being
@@ -1573,6 +1572,92 @@ public partial class CtrlFormModel : CtrlForm
     UpdateAfterRestructure(fAtt);
   }
 
+  /// <summary>
+  /// The question asked before a delete (or a cut) of aAtt that also deletes its parent's
+  /// function; null when nothing is lost or the warnings are off.
+  /// </summary>
+  private string DeleteQuestion(DexiAttribute aAtt, bool aCut)
+  {
+    var fd = !Model.Settings.Warnings ? null : aCut ? CutSubtreeDeletes(aAtt) as object : Model.DeleteSubtreeDeletes(aAtt);
+    if (fd == null)
+      return null;
+    return String.Format("{0} {1} \"{2}\" will delete the function of \"{3}\".\r{4} anyway?", aCut ? "Cutting" : "Deleting",
+      aAtt.IsAggregate ? "subtree" : "attribute", aAtt.Name, aAtt.Parent.Name, aCut ? "Cut" : "Delete");
+  }
+
+  /// <summary>The attribute selected after aAtt is removed: its next sibling, else the previous one, else its parent.</summary>
+  private DexiAttribute SelectionAfterRemove(DexiAttribute aAtt)
+  {
+    var p = aAtt.Parent;
+    var i = aAtt.ParentIndex();
+    return i < p.InpCount - 1 ? p[i + 1] : i > 0 ? p[i - 1] : p;
+  }
+
+  /// <summary>Removes aAtt with its subtree, after the question if it loses a function.</summary>
+  private void RemoveSubtree(DexiAttribute aAtt, bool aCut)
+  {
+    var q = DeleteQuestion(aAtt, aCut);
+    if (q != null && MessageBox.Show(q, "Confirm", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) != DialogResult.Yes)
+      return;
+    var fa = SelectionAfterRemove(aAtt);
+    // A cut first puts the subtree on the in-app and system clipboards.
+    if (aCut)
+      CopySubtree(aAtt);
+    Model.DeleteSubtree(aAtt);
+    Model.LinkAttributes(); Model.Modify(); SaveState(); UpdateAfterRestructure(fa);
+  }
+
+  private void ItemToolCut_Click(object sender, EventArgs e)
+  {
+    var __self__ = this;
+
+    if (!Visible || !CanCutSubtree(SelectedNode))
+      return;
+    RemoveSubtree(SelectedNode, true);
+  }
+
+  private void ItemToolDeleteAttribute_Click(object sender, EventArgs e)
+  {
+    var __self__ = this;
+
+    if (!Visible || !CanDeleteSubtree(SelectedNode))
+      return;
+    RemoveSubtree(SelectedNode, false);
+  }
+
+  /// <summary>The icon key of an attribute row: linked, aggregate or basic.</summary>
+  private object AttributeImageGetter(object aRow)
+  {
+    var a = aRow as DexiAttribute;
+    return a == null ? null : a.IsLinked ? "Link" : a.IsAggregate ? "Root" : "Basic";
+  }
+
+  /// <summary>
+  /// The shown parts as four flags, "1" shown and "0" hidden: attribute panel, description,
+  /// scale and function columns; for example "1011".
+  /// </summary>
+  protected string GetVisibleElements()
+  {
+    var __self__ = this;
+
+    string Flag(bool b) => b ? "1" : "0";
+    return Flag(fAttPanelVisible) + Flag(fDescrVisible) + Flag(fScaleVisible) + Flag(fFunctVisible);
+  }
+
+  /// <summary>Reads the flags of GetVisibleElements; a missing flag leaves its part as it is.</summary>
+  protected void SetVisibleElements(string aElements)
+  {
+    var __self__ = this;
+
+    if (aElements == null)
+      return;
+    bool Flag(int i, bool b) => i < aElements.Length ? aElements[i] == '1' : b;
+    fAttPanelVisible = Flag(0, fAttPanelVisible);
+    fDescrVisible = Flag(1, fDescrVisible);
+    fScaleVisible = Flag(2, fScaleVisible);
+    fFunctVisible = Flag(3, fFunctVisible);
+  }
+
   private void ItemMenuFlatten_Click(object sender, EventArgs e)
   {
     var __self__ = this;
@@ -1595,5 +1680,48 @@ public partial class CtrlFormModel : CtrlForm
   {
     var __self__ = this;
     ResizeColumns();
+  }
+
+  /// <summary>
+  /// Exports the expanded decision tables of the selection: FormExportExpanded chooses the
+  /// sampling and value format, ExportTabDialog the file (FilterIndex 2: CSV, else tab); the
+  /// records are then written while FormRunner shows the progress and can cancel.
+  /// </summary>
+  public void ExpandTables()
+  {
+    var __self__ = this;
+    if (!CanExpandTables())
+      return;
+    fExpandTablesForm = new FormExportExpanded();
+    try
+    {
+      var fForm = fExpandTablesForm;
+      fForm.SetForm(Model, SelectedNode);
+      if (fForm.ShowDialog() != DialogResult.OK || ExportTabDialog.ShowDialog() != DialogResult.OK)
+        return;
+      var fSize = (int)fForm.SamplingSize;
+      var fSampler = !fForm.Sampling ? new DexiSampler(fForm.Inputs)
+        : fForm.Unique ? new DexiRandomDistinctSampler(fForm.Inputs, fSize) : new DexiRandomSampler(fForm.Inputs, fSize);
+      fDataWriter = new DexiExpandedDataWriter(new DexiSamplingEvaluator(Model, fSampler, fForm.Root));
+      fDataWriter.OnDataWrite = OnExpandedDataWrite;
+      var fFileName = ExportTabDialog.FileName;
+      var fAsCsv = ExportTabDialog.FilterIndex == 2;
+      fFormRunner = new FormRunner();
+      fFormRunner.OnRun = () => {
+        if (fAsCsv)
+          fDataWriter.SaveToCsv(fFileName, fForm.DataType, fForm.CsvInvariant);
+        else
+          fDataWriter.SaveToTab(fFileName, fForm.DataType);
+      };
+      fFormRunner.ShowDialog();
+    }
+    finally
+    {
+      fFormRunner?.Dispose();
+      fExpandTablesForm.Dispose();
+      fFormRunner = null;
+      fExpandTablesForm = null;
+      fDataWriter = null;
+    }
   }
 }

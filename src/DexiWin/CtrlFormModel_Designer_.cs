@@ -1159,6 +1159,7 @@ namespace DexiWin
         this.ItemPopAttDescr.Size = new System.Drawing.Size(192, 22);
         this.ItemPopAttDescr.Text = "Attribute description...";
         this.ItemPopAttDescr.ToolTipText = "Edit attribute name and description";
+        this.ItemPopAttDescr.Click += new System.EventHandler(this.ItemToolAttDescr_Click);
         // 
         // toolStripSeparator15
         // 

@@ -1023,6 +1023,7 @@ namespace DexiWin {
 
 		private void ItemToolSettings_Click(object sender, EventArgs e) {
 			if (fParamForm != null) {
+				fParamForm.SetForm(Report);
 				if (fParamForm.ShowDialog() == DialogResult.OK) {
 					Report.Parameters = fParamForm.Parameters;
 					Report.Format = fParamForm.Format;
@@ -1093,23 +1094,30 @@ namespace DexiWin {
 				return;
 			}
 			if (SaveReportDialog.ShowDialog() == DialogResult.OK) {
-				// FilterIndex is one-based and follows the order of SaveReportDialog.Filter: 1
-				// HTML, 2 text, 3 bitmaps, 4 metafiles. Index 0 is handled as text as well.
-				switch (SaveReportDialog.FilterIndex) {
-					case 1:
-						fFormatter.SaveToHtml(SaveReportDialog.FileName, AppData.HtmlParams);
-						break;
-					case 0:
-					case 2:
-						fFormatter.SaveToText(SaveReportDialog.FileName, AppData.TextPageDimensions);
-						break;
-					case 3:
-						fFormatter.SaveToBitmaps(SaveReportDialog.FileName);
-						break;
-					case 4:
-						fFormatter.SaveToMetafiles(SaveReportDialog.FileName);
-						break;
-				}
+				SaveReport(SaveReportDialog.FileName, SaveReportDialog.FilterIndex);
+			}
+		}
+
+		/// <summary>
+		/// aFilterIndex is one-based and follows the order of SaveReportDialog.Filter: 1 HTML, 2
+		/// text, 3 bitmaps, 4 metafiles (pages recorded as metafiles only). Index 0 is handled as
+		/// text as well.
+		/// </summary>
+		public void SaveReport(string aFileName, int aFilterIndex) {
+			switch (aFilterIndex) {
+				case 1:
+					fFormatter.SaveToHtml(aFileName, AppData.HtmlParams);
+					break;
+				case 0:
+				case 2:
+					fFormatter.SaveToText(aFileName, AppData.TextPageDimensions);
+					break;
+				case 3:
+					fFormatter.SaveToBitmaps(aFileName);
+					break;
+				case 4:
+					fFormatter.SaveToMetafiles(aFileName);
+					break;
 			}
 		}
 
@@ -1263,6 +1271,11 @@ namespace DexiWin {
 			if (!Disposing && fInitialized && Visible) {
 				CommitFormatting();
 			}
+			// A hidden tab is left: the report may change meanwhile (a chart added, elements
+			// edited elsewhere), so it is made again when shown.
+			if (!Visible) {
+				DoLeave();
+			}
 		}
 
 		private void ItemToolPageSetup_Click(object sender, EventArgs e) {
@@ -1386,8 +1399,14 @@ namespace DexiWin {
 				// PageSettings.PrintableArea and Margins are in hundredths of an inch, hence the
 				// division by 100 before converting. For example, a PrintableArea width of 827
 				// gives 8.27 inches.
-				RptDimension aWidth = FmtDistances.Inches(fPageSettings.PrintableArea.Width / 100d);
-				RptDimension aHeight = FmtDistances.Inches(fPageSettings.PrintableArea.Height / 100d);
+				// A printer that reports no printable area (as CUPS printers under Mono do) gives the
+				// whole paper.
+				RectangleF aArea = fPageSettings.PrintableArea;
+				if (aArea.Width <= 0 || aArea.Height <= 0) {
+					aArea.Size = new SizeF(fPageSettings.PaperSize.Width, fPageSettings.PaperSize.Height);
+				}
+				RptDimension aWidth = FmtDistances.Inches(aArea.Width / 100d);
+				RptDimension aHeight = FmtDistances.Inches(aArea.Height / 100d);
 				// PrintableArea is reported in portrait orientation, so width and height are
 				// swapped here for landscape pages; without the swap a landscape report would be
 				// laid out on a tall page.
@@ -1405,7 +1424,7 @@ namespace DexiWin {
 					),
 					null, null
 				);
-				fFormatter.UseMetafile = true;
+				fFormatter.UseMetafile = !AppRuntime.IsMono;
 				fFormatter.FontMaker = new RptFontMaker(FontMaker);
 				fFormatter.BrushMaker = new RptBrushMaker(BrushMaker);
 				// When both forms are set, the manager form's font wins because it is applied
@@ -1439,6 +1458,36 @@ namespace DexiWin {
 				}
 			}
 			UpdateForm();
+		}
+
+		/// <summary>
+		/// In form mode (own window) the leading File and Edit separators and the "add report tab"
+		/// item are hidden. Page commands need a formatted report.
+		/// </summary>
+		protected void UpdateForm() {
+			if (fUpdateLevel > 0) {
+				return;
+			}
+			fUpdateLevel++;
+			try {
+				FirstEditSeparator.Visible = !FormMode;
+				FirstFileSeparator.Visible = !FormMode;
+				AppUtils.Show(!FormMode, ItemMenuViewAddReport, toolStripSeparator5);
+				AppUtils.Enable(fParamForm != null || fManagerForm != null, ItemToolSettings, ItemMenuSettings, ItemPopSettings);
+				bool aFormatted = fFormatter != null && PageCount > 0;
+				AppUtils.Enable(aFormatted, ItemToolSave, ItemMenuSave, ItemToolPrint, ItemMenuPrint,
+					ItemToolCopy, ItemMenuCopyImage, ItemPopCropImage);
+				AppUtils.Enable(fReport != null, ItemToolBrowse, ItemMenuBrowse);
+				int aPage = StartPage;
+				AppUtils.Enable(aFormatted && aPage > 0, ItemToolFirst, ItemToolPrev);
+				AppUtils.Enable(aFormatted && aPage < PageCount - 1, ItemToolNext, ItemToolLast);
+				ItemToolStartPageEdit.Text = aFormatted ? (aPage + 1).ToString() : "";
+				ItemToolPageCountLabel.Text = "/ " + PageCount.ToString();
+			} finally {
+				fUpdateLevel--;
+			}
+			AppUtils.UpdateModelForm(this);
+			AppData.AppForm?.UpdateForm();
 		}
 
 		protected void CommitPageNumber() {
@@ -1481,6 +1530,8 @@ namespace DexiWin {
 			}
 			CtrlMenu = FormMenu;
 			CtrlTool = FormTool;
+			// Keeps the page box as wide as designed where the host does not size it (Mono).
+			ItemToolStartPageEdit.TextBox.MinimumSize = ItemToolStartPageEdit.Size;
 			fNeedRemake = false;
 			StartPage = 0;
 			Viewer.Focus();

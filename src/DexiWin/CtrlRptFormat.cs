@@ -430,7 +430,7 @@ namespace DexiWin
       {
         // Works on a copy so Format carries the user's edits while fReport.Format stays untouched.
         fFormat = new DexiLibrary.DexiReportFormat(fReport.Format, null);
-        fOriginalFont = ReportManager.ReportFont(fFormat);
+        fOriginalFont = ReportManager.ReportFont(fFormat, fReport.Model?.Settings);
         fOriginalFontName = fFormat.FontName;
         fOriginalFontSize = fFormat.FontSize;
         fFont = fOriginalFont;

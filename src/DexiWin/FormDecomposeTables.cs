@@ -94,6 +94,18 @@ namespace DexiWin
             BtnOK.Enabled = (tmpCount == 1);
         }
         
+        /// <summary>
+        /// The root's arguments, as the "Arguments" label shows them: their names separated by
+        /// commas.
+        /// </summary>
+        public string GetArgData()
+        {
+            var names = new List<string>();
+            for (int i = 0; i < fRoot.InpCount; i++)
+                names.Add(fRoot[i].Name);
+            return String.Join(", ", names);
+        }
+
         private void ViewDecompositions_Click(object sender, EventArgs e)
         {
             UpdateForm();

@@ -459,6 +459,51 @@ namespace DexiWin
       }
     }
 
+    /// <summary>
+    /// Expanding the tables of aAtt: its inputs are the attributes the sampling evaluator takes
+    /// (CollectBasicForExpansion). Sampling starts off at 10 percent; the value and CSV formats
+    /// start as the model's function-export settings.
+    /// </summary>
+    public void SetForm(DexiModel aModel, DexiAttribute aAtt)
+    {
+      fRoot = aAtt;
+      fInputs = aAtt.CollectBasicForExpansion();
+      fSpaceSize = DexiAttribute.SpaceSizeOf(fInputs);
+      LblRootAttributeName.Text = aAtt.Name;
+      ListInputs.Items.Clear();
+      foreach (var lAtt in fInputs)
+        ListInputs.Items.Add(lAtt.Name);
+      TxtAttNumber.Text = fInputs.Count.ToString();
+      LblSpaceSize.Text = fSpaceSize.ToString();
+      fUpdateLevel++;
+      try
+      {
+        // The size box must hold the whole space, which UpdateForm shows without sampling.
+        EditSize.Minimum = Math.Min(0, fSpaceSize);
+        EditSize.Maximum = Math.Max(0, fSpaceSize);
+        EditFncValues.SelectedIndex = (int)aModel.Settings.FncDataType;
+        EditFncCsvFormat.SelectedIndex = aModel.Settings.FncCsvInvariant ? 1 : 0;
+        // Mono draws no text in a right-aligned NumericUpDown.
+        if (AppRuntime.IsMono)
+          EditPercent.TextAlign = EditSize.TextAlign = HorizontalAlignment.Left;
+      }
+      finally
+      {
+        fUpdateLevel--;
+      }
+      fSamplingPercent = 10;
+      fSamplingSize = Math.Max(0, RemObjects.Elements.RTL.Math.Round(fSamplingPercent / 100.0 * fSpaceSize));
+      UpdateForm();
+    }
+
+    public Boolean Error
+    {
+      get
+      {
+        return fError != null;
+      }
+    }
+
     public DexiAttribute Root
     {
       get

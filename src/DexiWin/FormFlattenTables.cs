@@ -150,6 +150,7 @@ namespace DexiWin
       this.ChkInPlace.TabIndex = 122;
       this.ChkInPlace.Text = "Flatten tables in-place";
       this.ChkInPlace.UseVisualStyleBackColor = true;
+      this.ChkInPlace.CheckedChanged += new EventHandler(this.ChkInPlace_CheckedChanged);
       // 
       // LblError
       // 
@@ -219,6 +220,30 @@ namespace DexiWin
       this.ResumeLayout(false);
       this.PerformLayout();
 
+    }
+
+    /// <summary>
+    /// Flattening the tables of aAtt's subtree into one table over its basic attributes
+    /// (CollectBasicForEvaluation, as the evaluator takes them).
+    /// </summary>
+    public void SetForm(DexiModel aModel, DexiAttribute aAtt)
+    {
+      fModel = aModel;
+      fRoot = aAtt;
+      fInputs = aAtt.CollectBasicForEvaluation();
+      fSpaceSize = DexiAttribute.SpaceSizeOf(fInputs);
+      LblRootAttributeName.Text = aAtt.Name;
+      ListInputs.Items.Clear();
+      foreach (var lAtt in fInputs)
+        ListInputs.Items.Add(lAtt.Name);
+      TxtAttNumber.Text = fInputs.Count.ToString();
+      LblSpaceSize.Text = fSpaceSize.ToString();
+      UpdateForm();
+    }
+
+    private void ChkInPlace_CheckedChanged(Object sender, EventArgs e)
+    {
+      UpdateForm();
     }
 
     /// <summary>

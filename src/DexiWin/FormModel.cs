@@ -287,24 +287,75 @@ namespace DexiWin {
 
 
 		/// <summary>
+		/// Saves to the model's file; a model that has none is saved through the Save as dialog.
+		/// </summary>
+		public void SaveFile() {
+			if (String.IsNullOrEmpty(Model.FileName)) {
+				SaveFileAs();
+				return;
+			}
+			Model.SaveToFile(Model.FileName);
+			UpdateForm();
+		}
+
+
+		/// <summary>
+		/// Status bar text: the size of the model and whether it is modified.
+		/// </summary>
+		public string ModelStatus() {
+			var s = Model.Statistics();
+			return $"Attributes: {s.Attributes} (basic: {s.BasicAttributes}, aggregate: {s.AggregateAttributes})   Alternatives: {s.Alternatives}"
+				+ (Model.Modified ? "   Modified" : "");
+		}
+
+
+		/// <summary>
+		/// Adds a report group to the model, with format and parameters copied from aTemplate when
+		/// given, and shows it in a new closable tab.
+		/// </summary>
+		public void NewReport(DexiLibrary.DexiReportGroup aTemplate) {
+			var g = aTemplate == null ? new DexiReportGroup("Reports", new DexiReportParameters(Model))
+				: new DexiReportGroup(aTemplate.Title, new DexiReportParameters(aTemplate.Parameters), new DexiReportFormat(aTemplate.Format, null));
+			Model.Reports.Add(g);
+			Model.Modify();
+			var p = AddReportTab(g, true);
+			OpenTab(p.Controls[0] as CtrlForm);
+			SaveState();
+			UpdateForm();
+		}
+
+
+		/// <summary>
 		/// Returns false only when the user cancels, which makes FormClosing keep the form open;
 		/// Yes saves, No discards.
 		/// </summary>
 		public bool CheckFileSave() {
-			if (!fModel.Modified) return true;
+			string q = SaveQuestion();
+			return q == null || AnswerSave(System.Windows.Forms.MessageBox.Show(q, "Confirm",
+				System.Windows.Forms.MessageBoxButtons.YesNoCancel, System.Windows.Forms.MessageBoxIcon.Question));
+		}
 
-			string q;
+
+		/// <summary>
+		/// The question CheckFileSave asks, or null when the model is not modified and nothing is asked.
+		/// </summary>
+		public string SaveQuestion() {
+			if (!fModel.Modified) return null;
+
 			if (!String.IsNullOrEmpty(fModel.FileName)) {
-				q = $"Do you want to save the model \"{fModel.Name}\" to file \"{fModel.FileName}\"?";
+				return $"Do you want to save the model \"{fModel.Name}\" to file \"{fModel.FileName}\"?";
 			}
 			else {
-				q = $"Do you want to save the model \"{fModel.Name}\" to a file?";
+				return $"Do you want to save the model \"{fModel.Name}\" to a file?";
 			}
+		}
 
-			System.Windows.Forms.DialogResult r = System.Windows.Forms.MessageBox.Show(q, "Confirm",
-			System.Windows.Forms.MessageBoxButtons.YesNoCancel, System.Windows.Forms.MessageBoxIcon.Question);
 
-			switch (r) {
+		/// <summary>
+		/// Acts on the answer to SaveQuestion: Yes saves, No discards, anything else cancels (false).
+		/// </summary>
+		public bool AnswerSave(System.Windows.Forms.DialogResult aAnswer) {
+			switch (aAnswer) {
 				case System.Windows.Forms.DialogResult.Yes:
 					SaveFile();
 					break;

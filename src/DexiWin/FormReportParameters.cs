@@ -1610,6 +1610,101 @@ namespace DexiWin
     }
 
     /// <summary>
+    /// Sets the modes, selectors, validator, visible parameter panels and tab pages that the
+    /// report's kind uses; pages of no use to the kind are taken off the form.
+    /// </summary>
+    protected void ConfigureByReportType()
+    {
+      fTreeMode = fEvalMode = fComparisonMode = fPlusMinusMode = fTargetMode = fExplicitAttributes = false;
+      RootAttributeSelector = null;
+      AttributeSelector = null;
+      FormValidate = ValidateGeneral;
+      LblMessage.Text = " ";
+      switch (fReport.ReportType)
+      {
+        case "ATTRIBUTE":
+        case "FUNCTION":
+          ParametersVisibility(true, false, true, false, true, false, false, false, false, false);
+          TabsVisibility(true, false, true, false);
+          break;
+        case "TREE":
+        case "TREEATT":
+          fTreeMode = true;
+          ParametersVisibility(true, false, true, false, false, false, false, false, false, false);
+          TabsVisibility(true, false, true, false);
+          break;
+        case "ALTERNATIVES":
+        case "TREEEVAL":
+        case "TREEEVALQQ":
+          fEvalMode = true;
+          ParametersVisibility(true, false, false, true, false, false, false, false, false, false);
+          TabsVisibility(true, false, true, true);
+          break;
+        case "TABEVAL":
+          fEvalMode = true;
+          fExplicitAttributes = true;
+          FormValidate = ValidateForTabEvaluation;
+          ParametersVisibility(false, false, false, false, false, false, false, false, false, true);
+          TabsVisibility(true, false, true, true);
+          break;
+        case "FUNCTIONS":
+          ParametersVisibility(true, false, false, false, true, false, false, false, false, false);
+          TabsVisibility(true, false, false, false);
+          break;
+        case "WEIGHTS":
+          ParametersVisibility(true, false, false, false, false, true, false, false, false, false);
+          TabsVisibility(true, false, false, false);
+          break;
+        case "SELECTIVE":
+          FormValidate = ValidateForSelectiveExplanation;
+          ParametersVisibility(true, false, false, false, false, false, false, false, false, false);
+          TabsVisibility(true, false, true, true);
+          break;
+        case "COMPARE":
+          fComparisonMode = true;
+          FormValidate = ValidateForAlternativeComparison;
+          LblMessage.Text = "The main alternative is compared with the alternatives selected on the Alternatives page.";
+          ParametersVisibility(true, true, false, true, false, false, false, true, true, false);
+          TabsVisibility(true, false, true, true);
+          break;
+        case "PLUS/MINUS":
+          fPlusMinusMode = true;
+          RootAttributeSelector = ValidPlusMinusAttribute;
+          FormValidate = ValidateForPlusMinusAnalysis;
+          LblMessage.Text = "The basic attributes selected on the Attributes page are changed by the given steps.";
+          ParametersVisibility(true, true, false, false, false, false, true, false, true, false);
+          TabsVisibility(true, false, true, false);
+          break;
+        case "TARGET":
+          fTargetMode = true;
+          // The goal attribute is a real attribute: the first valid one unless one is set.
+          var lGoals = fParameters.Root == null ? Model.Root.CollectInputs(false, ValidTargetAttribute) : null;
+          if (lGoals != null && lGoals.Count > 0)
+            fParameters.Root = lGoals[0];
+          RootAttributeSelector = ValidTargetAttribute;
+          AttributeSelector = ValidTargetTreeAttribute;
+          FormValidate = ValidateForTargetAnalysis;
+          ParametersVisibility(false, false, false, false, false, false, false, false, false, false);
+          TabsVisibility(false, true, false, false);
+          break;
+        case "CHART":
+          ParametersVisibility(false, false, false, false, false, false, false, false, false, false);
+          TabsVisibility(false, false, true, true);
+          break;
+        default:
+          ParametersVisibility(false, false, false, false, false, false, false, false, false, false);
+          TabsVisibility(false, false, false, false);
+          break;
+      }
+      TabsReport.TabPages.Clear();
+      if (fTabParameters) TabsReport.TabPages.Add(PageParameters);
+      if (fTabGenerator) TabsReport.TabPages.Add(PageGenerator);
+      if (fTabAttributes) TabsReport.TabPages.Add(PageAttributes);
+      if (fTabAlternatives) TabsReport.TabPages.Add(PageAlternatives);
+      TabsReport.TabPages.Add(PageFormat);
+    }
+
+    /// <summary>
     /// Runs after UpdateForm so that this forced unchecking happens once the lists are filled;
     /// explicit-attribute reports cannot fall back to "all attributes".
     /// </summary>
@@ -1624,7 +1719,7 @@ namespace DexiWin
 
 		protected bool ValidPlusMinusAttribute(DexiAttribute aAtt) => DexiPlusMinusReport.ValidAttribute(aAtt) && aAtt.IsAggregate;
 
-		protected bool ValidTargetAttribute(DexiAttribute aAtt) => DexiTargetReport.ValidAttribute(aAtt) && aAtt.IsAggregate && !aAtt.MetaClass.AttributeIsDiscretization(aAtt);
+		protected bool ValidTargetAttribute(DexiAttribute aAtt) => DexiTargetReport.ValidAttribute(aAtt) && aAtt.IsAggregate && !DexiAttribute.AttributeIsDiscretization(aAtt);
 
 		protected bool ValidTargetTreeAttribute(DexiAttribute aAtt) => DexiTargetReport.ValidAttribute(aAtt);
 
@@ -1703,15 +1798,7 @@ namespace DexiWin
             var y = (x is DexiAttribute) ? (AttributeChildren(x as DexiAttribute) as System.Collections.IEnumerable) : null;
             return y;
           };
-      ColAttribute.ImageGetter =
-        delegate (object x)
-          {
-                if (!(x is DexiAttribute)) return 0;
-                var att = x as DexiAttribute;
-                if (att.Scale != null) return Model.ScaleImageIndex(att.Scale);
-                if (att.IsAggregate) return Model.FunctionImageIndex((int)att.FunctionID);
-                return 0;
-          };
+      ColAttribute.ImageGetter = CtrlFormCharts.AttributeImage;
       AttList.BooleanCheckStateGetter =
         delegate (object x)
           {
@@ -1907,7 +1994,7 @@ namespace DexiWin
           fParameters.SelectAllAttributesExplicitly(fAttList);
           if (fAttList != null)
             foreach (var att in fAttList)
-              if (att.IsAggregate & !att.MetaClass.AttributeIsDiscretization(att))
+              if (att.IsAggregate & !DexiAttribute.AttributeIsDiscretization(att))
                 fParameters.UnSelectAttribute(att);
 
           EditGenAlternative.Items.Clear();

@@ -366,10 +366,11 @@ namespace DexiWin
          if (fUpdateLevel > 0)
             return;
          // Unchecking clears the default entirely rather than restoring any earlier default.
+         var lOldDefault = fDefaultScale;
          fDefaultScale = ChkDefault.Checked ? fSelectedScale : null;
          // Both the previous and the new default rows are refreshed, since the default scale
          // affects the Name/Status text of a row.
-         ViewScales.RefreshObject(fDefaultScale);
+         ViewScales.RefreshObject(lOldDefault);
          ViewScales.RefreshObject(fSelectedScale);
          UpdateForm();
       }
@@ -382,6 +383,23 @@ namespace DexiWin
          // No selection gives index -1 and so a null selected scale.
          fSelectedScale = 0 <= idx && idx < fScales.Count ? fScales[idx] : null;
          UpdateForm();
+      }
+
+      /// <summary>
+      /// Text of the Name/Status column: the scale's name followed by its status: current (the
+      /// attribute's own scale), default (for new attributes), predefined (not from the model).
+      /// </summary>
+      protected string ScaleNameStatus(DexiScale aScale)
+      {
+         var st = new List<string>();
+         if (aScale == fOriginalScale)
+            st.Add("current");
+         if (aScale == fDefaultScale)
+            st.Add("default");
+         if (fAttScales == null || !fAttScales.Contains(aScale))
+            st.Add("predefined");
+         var s = st.Count == 0 ? "" : "(" + string.Join(", ", st) + ")";
+         return String.IsNullOrEmpty(aScale.Name) ? s : (aScale.Name + " " + s).Trim();
       }
 
       /// <summary>

@@ -33,6 +33,7 @@ namespace DexiWin
       InitializeComponent();
 
 			AcceptButton = BtnOK;
+			CancelButton = BtnCancel;
 		}
 
     /// <summary>
@@ -178,7 +179,7 @@ namespace DexiWin
 			this.ShowIcon = false;
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-			this.Text = "FormSearch";
+			this.Text = "Search";
 			this.Activated += new System.EventHandler(this.FormSearch_Activated);
 			this.Load += new System.EventHandler(this.FormSearch_Load);
 			this.GrpWhere.ResumeLayout(false);

@@ -193,6 +193,39 @@ namespace DexiWin
             base.Dispose(aDisposing);
         }
 
+        /// <summary>
+        /// Compares the function with itself with the two chosen inputs exchanged, writes the
+        /// outcome to StatusBox and enables Enforce when some rules can be copied.
+        /// </summary>
+        public void CheckSymmetricity()
+        {
+            int a1 = Att1Edit.SelectedIndex, a2 = Att2Edit.SelectedIndex;
+            fStatus = a1 < 0 || a2 < 0 ? null : new DexiSymmetricityStatus(fFunct, a1, a2);
+            var lLines = new List<string>();
+            if (fStatus == null || !fStatus.Comparable)
+                lLines.Add("Choose two different attributes with the same number of values.");
+            else if (fStatus.Symmetric)
+                lLines.Add(String.Format("The function is symmetric in {0} and {1}.", fAttribute[a1].Name, fAttribute[a2].Name));
+            else
+            {
+                lLines.Add(String.Format("The function is not symmetric in {0} and {1}.", fAttribute[a1].Name, fAttribute[a2].Name));
+                void Pairs(string aTitle, List<IntPair> aPairs)
+                {
+                    if (aPairs.Count == 0)
+                        return;
+                    lLines.Add("");
+                    lLines.Add(String.Format(aTitle, aPairs.Count));
+                    foreach (var p in aPairs)
+                        lLines.Add(String.Format("  rule {0} and rule {1}", p.I1 + 1, p.I2 + 1));
+                }
+                Pairs("Can be enforced (entered rule copied to its mirror): {0}", fStatus.CanEnforce);
+                Pairs("Conflicts (both rules entered): {0}", fStatus.Conflicts);
+                Pairs("Undetermined (neither rule entered): {0}", fStatus.Undetermined);
+            }
+            StatusBox.Text = String.Join(Environment.NewLine, lLines);
+            BtnEnforce.Enabled = Utils.ListCount<IntPair>(fStatus?.CanEnforce) > 0;
+        }
+
         public void SetForm(FormFunctEditTabular aFunctEditForm)
         {
             Font = AppData.CurrentAppFont;
