@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Drawing.Printing;
 using DexiUtils;
 using Xunit;
 
@@ -43,6 +44,19 @@ namespace DexiTests
           if (aBitmap.GetPixel(x, y).GetBrightness() < 0.5f)
             return true;
       return false;
+    }
+
+    [Fact]
+    public void PrintingDrawsEachFormattedPage()
+    {
+      var lFormatter = Format(SmallReport(120));
+      var lController = new PreviewPrintController();
+      using (var lDocument = new RptPrintDocument(lFormatter) { PrintController = lController })
+        lDocument.Print();
+      var lPages = lController.GetPreviewPageInfo();
+      Assert.Equal(lFormatter.PageCount, lPages.Length);
+      using (var lPage = new Bitmap(lPages[0].Image))
+        Assert.True(HasInk(lPage));
     }
 
     [Fact]

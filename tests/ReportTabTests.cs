@@ -77,9 +77,18 @@ namespace DexiTests
     private static void Show(FormModel aForm, CtrlForm aCtrl)
     {
       aForm.OpenTab(aCtrl);
+      Drain();
+    }
+
+    private static void Drain()
+    {
       Application.DoEvents();
       while (AppData.ToDoQueue.Count > 0)
-        AppData.ToDoQueue.Dequeue().DoFormat();
+      {
+        var c = AppData.ToDoQueue.Dequeue();
+        if (!c.IsDisposed)
+          c.DoFormat();
+      }
     }
 
     private CtrlFormReport FirstReport()
@@ -215,9 +224,7 @@ namespace DexiTests
       var window = ReportManager.OpenReport(report);
       try
       {
-        Application.DoEvents();
-        while (AppData.ToDoQueue.Count > 0)
-          AppData.ToDoQueue.Dequeue().DoFormat();
+        Drain();
         var ctrl = window.Controls.OfType<CtrlFormReport>().Single();
         Assert.True(ctrl.PageCount > 0);
         var html = BrowserManager.ReportHtml(report, ctrl.ParamForm, null);

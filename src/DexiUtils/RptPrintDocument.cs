@@ -40,8 +40,11 @@ namespace DexiUtils
       if (fFormatter != null && fFormatter.HasImage(fCurrent))
         using (var lImage = fFormatter.GetImage(fCurrent))
         {
+          // Mono's bitmaps may report no resolution: they are taken at the screen's 96 DPI.
+          float lDpiX = lImage.HorizontalResolution > 0 ? lImage.HorizontalResolution : 96f;
+          float lDpiY = lImage.VerticalResolution > 0 ? lImage.VerticalResolution : 96f;
           e.Graphics.PageUnit = GraphicsUnit.Inch;
-          e.Graphics.DrawImage(lImage, 0f, 0f, lImage.Width / lImage.HorizontalResolution, lImage.Height / lImage.VerticalResolution);
+          e.Graphics.DrawImage(lImage, 0f, 0f, lImage.Width / lDpiX, lImage.Height / lDpiY);
         }
       fCurrent++;
       e.HasMorePages = fCurrent <= Last && fCurrent < fFormatter.ImagePageCount;
