@@ -120,6 +120,20 @@ namespace DexiTests
     }
 
     [Fact]
+    public void AddedReportTabClosesAndLeavesTheModel()
+    {
+      int lCount = fForm.Model.Reports.Count;
+      fForm.NewReport(null);
+      Assert.Equal(lCount + 1, fForm.Model.Reports.Count);
+      var lFirst = fForm.ReportControls[0] as Control;
+      (lFirst.Parent as ClosableTabPage).Close();
+      Assert.Equal(lCount, fForm.Model.Reports.Count);
+      // New settings go to the first report tab still open.
+      fForm.ApplySettings(null);
+      Assert.False((fForm.ReportControls[0] as Control).IsDisposed);
+    }
+
+    [Fact]
     public void EachReportKindAddedInTheManagerAppearsInTheGroup()
     {
       var ctrl = FirstReport();

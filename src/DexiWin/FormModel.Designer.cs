@@ -201,6 +201,7 @@ namespace DexiWin {
 			var tab = sender as TabPage;
 			if (tab?.Controls != null && tab.Controls.Count > 0 && tab.Controls[0] is ITabReportCtrlForm) {
 				var ctrl = tab.Controls[0] as ITabReportCtrlForm;
+				fReportCtrls.Remove(ctrl);
 				var report = ctrl.Report as DexiLibrary.DexiReportGroup;
 				if (report != null) {
 					Model.Reports.Remove(report);
