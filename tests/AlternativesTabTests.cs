@@ -7,6 +7,7 @@ using BrightIdeasSoftware;
 using DexiLibrary;
 using DexiWin;
 using Xunit;
+using static DexiTests.TestModels;
 
 namespace DexiTests
 {
@@ -56,24 +57,6 @@ namespace DexiTests
       fModel.Modified = false;
       fForm.Dispose();
       fMain.Dispose();
-    }
-
-    private static DexiAttribute Named(DexiAttribute aAtt, string aName, params string[] aValues)
-    {
-      aAtt.Name = aName;
-      aAtt.Scale = new DexiDiscreteScale(aValues) { Bad = 0, Good = aValues.Length - 1 };
-      return aAtt;
-    }
-
-    private static void Table(DexiAttribute aAtt, params int[] aValues)
-    {
-      var f = new DexiTabularFunction(aAtt);
-      aAtt.Funct = f;
-      for (var r = 0; r < aValues.Length; r++)
-      {
-        f.set_RuleValue(r, new DexiIntSingle(aValues[r]));
-        f.set_RuleEntered(r, true);
-      }
     }
 
     private DexiAttribute Att(string aName) => fModel.Root.CollectInputs().First(a => a.Name == aName);

@@ -2,29 +2,12 @@ using System.Linq;
 using DexiLibrary;
 using DexiUtils;
 using Xunit;
+using static DexiTests.TestModels;
 
 namespace DexiTests
 {
   public class ReportTests
   {
-    private static DexiAttribute Named(DexiAttribute aAtt, string aName, params string[] aValues)
-    {
-      aAtt.Name = aName;
-      aAtt.Scale = new DexiDiscreteScale(aValues) { Bad = 0, Good = aValues.Length - 1 };
-      return aAtt;
-    }
-
-    private static void Table(DexiAttribute aAtt, params int[] aValues)
-    {
-      var lFunct = new DexiTabularFunction(aAtt);
-      aAtt.Funct = lFunct;
-      for (var r = 0; r < aValues.Length; r++)
-      {
-        lFunct.set_RuleValue(r, new DexiIntSingle(aValues[r]));
-        lFunct.set_RuleEntered(r, true);
-      }
-    }
-
     // CAR (PRICE, TECH (SAFETY, COMFORT)); TECH depends on SAFETY only. Two evaluated cars.
     private static DexiModel CarModel()
     {
