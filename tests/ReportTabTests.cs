@@ -43,7 +43,7 @@ namespace DexiTests
 
     private static readonly string[] Names = { "CAR", "PRICE", "TECH", "SAFETY", "COMFORT" };
 
-    // CAR (PRICE, TECH (SAFETY, COMFORT)), two cars.
+    // CAR (PRICE, TECH (SAFETY, COMFORT)), two cars; TECH = SAFETY, CAR (no/yes) = PRICE and TECH.
     private static DexiModel CarModel()
     {
       var model = new DexiModel { Name = "CarModel" };
@@ -57,9 +57,14 @@ namespace DexiTests
         atts[i].Name = Names[i];
         atts[i].Scale = new DexiDiscreteScale(new[] { "bad", "good" });
       }
+      atts[0].Scale = new DexiDiscreteScale(new[] { "no", "yes" });
+      TestModels.Table(atts[2], 0, 0, 1, 1);
+      TestModels.Table(atts[0], 0, 0, 0, 1);
       model.AddAlternative("Sedan");
       model.AddAlternative("Van");
       model[0, atts[1]] = new DexiIntSingle(1);
+      model[0, atts[3]] = new DexiIntSingle(1);
+      model[1, atts[1]] = new DexiIntSingle(0);
       model[1, atts[3]] = new DexiIntSingle(1);
       // The first report, as a model read from a file has it.
       model.Reports[0].AddReport(model.NewAttributeTreeReport());
@@ -153,8 +158,9 @@ namespace DexiTests
     }
 
     [Fact]
-    public void SavingAReportAsHtmlAndTextWritesTheAttributeNames()
+    public void SavingAReportAsHtmlAndTextWritesTheAttributesAndEvaluatedValues()
     {
+      // The Evaluation tab has not been shown: the report tab evaluates the model itself.
       var ctrl = FirstReport();
       foreach (var (file, filter) in new[] { ("report.html", 1), ("report.txt", 2) })
       {
@@ -162,6 +168,7 @@ namespace DexiTests
         var text = File.ReadAllText(Path.Combine(fDir, file));
         foreach (var name in Names)
           Assert.Contains(name, text);
+        Assert.Matches(@"CAR\W+yes\W+no", System.Text.RegularExpressions.Regex.Replace(text, "<[^>]+>", " "));
       }
       ctrl.SaveReport(Path.Combine(fDir, "page_#.png"), 3);
       Assert.True(File.Exists(Path.Combine(fDir, "page_1.png")));

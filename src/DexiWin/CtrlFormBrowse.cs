@@ -759,6 +759,7 @@ namespace DexiWin {
     /// </summary>
     protected void RemakeReport() {
       Text = this.Report.Title;
+      if (this.Report.Model.NeedsEvaluation) this.Report.Model.Evaluate(EvaluationType.Custom);
       this.Report.MakeReport(true);
       this.MakeHtml();
     }

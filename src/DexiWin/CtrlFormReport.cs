@@ -1380,6 +1380,7 @@ namespace DexiWin {
 				return;
 			}
 			this.Text = fReport.Title;
+			if (fReport.Model.NeedsEvaluation) fReport.Model.Evaluate(EvaluationType.Custom);
 			fReport.MakeReport(true);
 			ReformatReport();
 			PanelMessage.Visible = false;

@@ -448,6 +448,7 @@ namespace DexiWin {
 		public void ExportModel() {
 			if (ExportModelDialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)
 				return;
+			if (Model.NeedsEvaluation) Model.Evaluate(EvaluationType.Custom);
 
 			switch (ExportModelDialog.FilterIndex) {
 				case 2:
@@ -468,6 +469,7 @@ namespace DexiWin {
 		public void ExportAlternatives() {
 			if (ExportAltDialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)
 				return;
+			if (Model.NeedsEvaluation) Model.Evaluate(EvaluationType.Custom);
 
 			// Alternatives hidden on the current Alternatives or Evaluation tab are deselected so
 			// that only visible ones are exported.
