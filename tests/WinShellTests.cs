@@ -181,6 +181,14 @@ namespace DexiTests
       Assert.Equal(new[] { "&File", "&Edit", "&Window", "&Help" }, Texts(MainMenu.Items));
       Assert.Same(Field<ToolStripMenuItem>(f.ChartControl, "ItemMenuSave"), file.DropDownItems[8]);
       Assert.Equal("Se&ttings...", file.DropDownItems[6].Text);
+
+      // Closing the last model window gives its items back; a new one merges the same again.
+      f.OpenTab(f.ModelControl);
+      var items = Texts(edit.DropDownItems);
+      f.Close();
+      Assert.Equal(new[] { "&Undo", "&Redo" }, Texts(edit.DropDownItems));
+      fMain.OpenFile(CarFile());
+      Assert.Equal(items, Texts(edit.DropDownItems));
     }
 
     [Fact]

@@ -185,6 +185,10 @@ namespace DexiWin {
 		/// </summary>
 		protected override void Dispose(bool aDisposing) {
 			if (aDisposing) {
+				// Under Mono a closed window is disposed before FormClosed: the active (or last) one's
+				// merged items go back to its tabs while they are still whole.
+				if (AppData.AppForm.ActiveModel == null || AppData.AppForm.ActiveModel == this)
+					Merge(null, null);
 				if (components != null) {
 					components.Dispose();
 				}
@@ -246,12 +250,16 @@ namespace DexiWin {
 			CtrlForm oldForm = aCtrl as CtrlForm;
 			fReportCtrls.Remove(aCtrl);
 			fReportCtrls.Add(newCtrl);
+			// The old control's merged items go back to it before it is disposed.
+			Merge(null, null);
 			aTab.Controls.Remove(oldForm);
 			aTab.Controls.Add(form);
 			oldForm.Dispose();
 
 			newCtrl.Init();
 			form.Activate();
+			// A hidden new control merges nothing; the visible tab's items are merged again.
+			ModelTabs.SelectedPage.Activate();
 		}
 
 		protected void SelectAlternativesToExport() {

@@ -148,8 +148,8 @@ namespace DexiWin {
     }
 
     /// <summary>
-    /// Called by a closed model window: its merged menus go back to it before it is disposed, and
-    /// the active window's menus are merged again.
+    /// Called by a closed model window: its merged menus go back to it (under Mono, where it is
+    /// disposed first, its Dispose has done so), and the active window's menus are merged again.
     /// </summary>
     public void ChildClosed(FormModel aForm) {
       Merge(null, null);
