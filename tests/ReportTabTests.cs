@@ -125,6 +125,26 @@ namespace DexiTests
     }
 
     [Fact]
+    public void AShownReportKeepsItsPagesWhenFocusLeavesIt()
+    {
+      var ctrl = FirstReport();
+      int pages = ctrl.PageCount;
+      // As focus moving to the page box on the main tool bar.
+      Call(ctrl, "CtrlFormReport_Leave");
+      Assert.Equal(pages, ctrl.PageCount);
+      Assert.True(pages > 0);
+    }
+
+    [Fact]
+    public void ALandscapeReportIsPrintedOnLandscapePages()
+    {
+      var ctrl = FirstReport();
+      Field<System.Drawing.Printing.PageSettings>(ctrl, "fPageSettings").Landscape = true;
+      ctrl.ForceRemake();
+      Assert.True(Field<RptPrintDocument>(ctrl, "fDocument").DefaultPageSettings.Landscape);
+    }
+
+    [Fact]
     public void AddedReportTabClosesAndLeavesTheModel()
     {
       int lCount = fForm.Model.Reports.Count;

@@ -768,8 +768,8 @@ namespace DexiWin
       {
         lFileName = SaveChartDialog.FileName;
         // The cases follow the order of the filter string: 1 is the EMF metafile and 2 is the PNG
-        // bitmap.
-        switch (SaveChartDialog.FilterIndex)
+        // bitmap. Mono records nothing into a metafile, so there the bitmap is saved.
+        switch (AppRuntime.IsMono ? 2 : SaveChartDialog.FilterIndex)
         {
           case 1:
             lData = fChart.MakeMetafileData();
@@ -814,7 +814,8 @@ namespace DexiWin
       lBitmap = fChart.MakeBitmap();
       try
       {
-        Clipboard.SetImage(lBitmap);
+        // Mono's clipboard keeps the image itself: it gets a copy that is not disposed.
+        Clipboard.SetImage(AppRuntime.IsMono ? new Bitmap(lBitmap) : lBitmap);
       }
       finally
       {

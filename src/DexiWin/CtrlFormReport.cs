@@ -998,8 +998,9 @@ namespace DexiWin {
 					aRect.Inflate(2, 2);
 					// Get a cropped bitmap.
 					using (var aCropped = GraphicsUtils.CropBitmapToRect(aBitmap, aRect)) {
-						// Store the bitmap on the clipboard.
-						Clipboard.SetImage(aCropped);
+						// Store the bitmap on the clipboard; under Mono a copy, since its clipboard
+						// keeps the image itself.
+						Clipboard.SetImage(AppRuntime.IsMono ? new Bitmap(aCropped) : aCropped);
 					}
 				}
 			}
@@ -1083,8 +1084,9 @@ namespace DexiWin {
 			}
 			if (fFormatter.HasImage(StartPage)) {
 				using (var aBitmap = fFormatter.GetImageAsBitmap(StartPage)) {
-					// Store the bitmap on the clipboard.
-					Clipboard.SetImage(aBitmap);
+					// Store the bitmap on the clipboard; Mono's clipboard keeps the image itself, so
+					// it gets a copy that is not disposed.
+					Clipboard.SetImage(AppRuntime.IsMono ? new Bitmap(aBitmap) : aBitmap);
 				}
 			}
 		}
@@ -1122,6 +1124,10 @@ namespace DexiWin {
 		}
 
 		private void CtrlFormReport_Leave(object sender, EventArgs e) {
+			// Under Mono focus moving to the main window's tool bar (the page box) leaves the
+			// control too; a tab still shown keeps its pages.
+			if (AppRuntime.IsMono && Visible)
+				return;
 			DoLeave();
 		}
 
@@ -1443,6 +1449,7 @@ namespace DexiWin {
 					fDocument.Dispose();
 				}
 				fDocument = new RptPrintDocument(fFormatter);
+				fDocument.DefaultPageSettings = fPageSettings;
 				Viewer.Document = fDocument;
 				// Format must run before Render, and both run after the document is attached to
 				// the viewer, so that the preview reads pages from the formatter that has just
