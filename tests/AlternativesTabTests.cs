@@ -117,6 +117,13 @@ namespace DexiTests
       fAlts.DeleteAlternative();
       Assert.Equal(new[] { "Sedan", "New alternative", "Van" }, AltNames());
 
+      // An alternative hidden on this tab stays hidden after the Evaluation tab has been shown.
+      fAlts.SetShown(2, false);
+      fForm.OpenTab(fEval);
+      fForm.OpenTab(fAlts);
+      Assert.Equal(new[] { "Sedan", "New alternative" }, Headers(fAlts));
+      fAlts.ShowAll();
+
       // Ctrl+Right, forwarded by FormModel, moves the current alternative right.
       fAlts.CurrentAlternative = 1;
       fAlts.DoKeyDown(fForm, new KeyEventArgs(Keys.Control | Keys.Right));

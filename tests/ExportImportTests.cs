@@ -207,6 +207,11 @@ namespace DexiTests
 
       lResponse = lReader.LoadAlternativesFromString("{\"settings\": {\"values\": \"One\"}, \"alternatives\": [{\"name\": \"n\", \"values\": [{\"path\": \"Y/A\", \"value\": 4}]}]}", lModel);
       Assert.Contains(lResponse.Errors, e => e.Contains("out of range"));
+
+      // A model-only file (no "alternatives") imports nothing.
+      lResponse = lReader.LoadAlternativesFromString("{\"model\": {}}", lModel);
+      Assert.True(lResponse.Success);
+      Assert.Equal(0, lModel.AddAlternatives(lResponse.Alternatives, true, false).Count);
     }
   }
 }

@@ -208,11 +208,12 @@ namespace DexiLibrary {
     /// <summary>
     /// Adds the given alternatives (imported ones). With aAsNew, each becomes a new alternative;
     /// otherwise one named like an existing alternative updates it: replaced with aReplace, merged
-    /// (its missing values kept) without. Returns the indices added or updated.
+    /// (its missing values kept) without. Returns the indices added or updated; none for null
+    /// (a JSON file without alternatives).
     /// </summary>
     public SetOfInt AddAlternatives(IDexiAlternatives aAlts, bool aAsNew, bool aReplace) {
       var lResult = new SetOfInt();
-      for (var i = 0; i < aAlts.AltCount; i++) {
+      for (var i = 0; i < (aAlts?.AltCount ?? 0); i++) {
         var lAlt = aAlts.get_Alternative(i);
         var lIdx = aAsNew ? -1 : fAltNames.FindIndex(n => n.Name == lAlt.Name);
         if (lIdx < 0)

@@ -12,7 +12,11 @@ public class AlternativesVisibility
   {
     AlternativeVisibility = new SetOfInt(0, aAltCount - 1);
     EvaluationVisibility = new SetOfInt(0, aAltCount - 1);
+    AltCount = aAltCount;
   }
+
+  /// <summary>The number of alternatives both sets were last matched to, by either tab.</summary>
+  public int AltCount { get; set; }
 
   public SetOfInt AlternativeVisibility { get; }
 

@@ -24,7 +24,6 @@ namespace DexiWin
     protected DexiModel fModel;
     protected int fUpdateLevel;
     protected int fAlt = -1;
-    private int fAltCount = -1;
     private readonly List<OLVColumn> fAltColumns = new List<OLVColumn>();
     private readonly List<ToolStripMenuItem> fShortcutItems = new List<ToolStripMenuItem>();
 
@@ -261,15 +260,17 @@ namespace DexiWin
     private void SyncVisibility()
     {
       var lVis = AppUtils.ModelForm(this)?.AltVisibility;
-      if (lVis != null && fAltCount >= 0 && fAltCount != AltCount)
+      if (lVis != null && lVis.AltCount != AltCount)
+      {
         foreach (var s in new[] { lVis.AlternativeVisibility, lVis.EvaluationVisibility })
         {
-          for (int i = fAltCount; i < AltCount; i++)
+          for (int i = lVis.AltCount; i < AltCount; i++)
             s.Include(i);
-          for (int i = AltCount; i < fAltCount; i++)
+          for (int i = AltCount; i < lVis.AltCount; i++)
             s.Exclude(i);
         }
-      fAltCount = AltCount;
+        lVis.AltCount = AltCount;
+      }
     }
 
     /// <summary>Applies an index change to both tabs' visibility sets (they hold model indices).</summary>
@@ -281,8 +282,8 @@ namespace DexiWin
         aChange(lVis.AlternativeVisibility);
         if (lVis.EvaluationVisibility != lVis.AlternativeVisibility)
           aChange(lVis.EvaluationVisibility);
+        lVis.AltCount = AltCount;
       }
-      fAltCount = AltCount;
     }
 
     public void SetShown(int aAlt, bool aShown)
@@ -386,7 +387,6 @@ namespace DexiWin
 
     public void Init()
     {
-      fAltCount = AltCount;
       RefreshAll();
       AltTree.ExpandAll();
     }

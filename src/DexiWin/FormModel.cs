@@ -603,6 +603,7 @@ namespace DexiWin {
 				}
 			}
 			fChartsCtrl.DataChanged();
+			fTreeCtrl?.ReDraw();
 		}
 
 
