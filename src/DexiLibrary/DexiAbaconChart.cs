@@ -78,8 +78,8 @@ namespace DexiLibrary
     protected int AttY( int aIdx)
     {
       // Lines sit in the middle of their band; with fLineGap 40, index 0 gives y 20 and index 2
-      // gives 100. The result is relative to zero, not to ChartArea.Y.
-      int result = (int) Math.Round( ( aIdx + 0.5)*fLineGap);
+      // gives 100, both below ChartArea.Y. The result includes the ChartArea.Y offset.
+      int result = ChartArea.Y + (int) Math.Round( ( aIdx + 0.5)*fLineGap);
       return result;
     }
     
