@@ -233,7 +233,7 @@ namespace DexiLibrary
             // Each source alternative is copied, so this list never shares alternative objects
             // with aAlts. Assigning a list to itself with aAppend false clears it first and adds
             // nothing.
-            for (int i = 0; i < aAlts.AltCount; i++)
+            for (int i = 0, lCount = aAlts.AltCount; i < lCount; i++)
                 AddAlternative(aAlts.get_Alternative(i).Copy() as IDexiAlternative);
         }
 
