@@ -337,10 +337,10 @@ namespace DexiLibrary
       DexiQQ2Model dexiQqModel = this;
       int rule = dexiQqModel.Funct.IndexOfRule(aArgs);
       double? nullable;
-      // An undefined argument combination yields an empty nullable, so this returns 0, not NaN.
+      // An undefined argument combination yields NaN.
       if (rule < 0)
       {
-        nullable = new double?();
+        nullable = new double?(Consts.NaN);
       }
       else
       {
