@@ -82,9 +82,10 @@ public class DexiReportGroup : DexiReport {
 	}
 
 	public DexiReport RemoveReport(int aIdx) {
+		DexiReport removed = this.fReports[aIdx];
 		this.fReports.RemoveAt(aIdx);
 		this.Model.Modified = true;
-		return default;
+		return removed;
 	}
 
 	public void MoveReport(int aFrom, int aTo) {
