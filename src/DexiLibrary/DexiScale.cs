@@ -68,16 +68,16 @@ namespace DexiLibrary {
         // bad-good/threshholds
         protected bool GetHasBad() {
             var me = this;
-            // A bad zone exists only when the threshold lies above the scale's lower bound. With
-            // the default BGLow of negative infinity there is none.
-            var result = me.BGLow > me.LowFloat;
+            // A bad zone exists only when the threshold lies at or above the scale's lower bound.
+            // With the default BGLow of negative infinity there is none.
+            var result = (me.BGLow >= me.LowFloat) && !Consts.IsInfinity(me.BGLow);
             return result;
         }
 
         protected bool GetHasGood() {
             var me = this;
-            // A good zone exists only when BGHigh lies below the scale's upper bound.
-            var result = me.BGHigh < me.HighFloat;
+            // A good zone exists only when BGHigh lies at or below the scale's upper bound.
+            var result = (me.BGHigh <= me.HighFloat) && !Consts.IsInfinity(me.BGHigh);
             return result;
         }
 
