@@ -60,6 +60,20 @@ namespace DexiTests
     }
 
     [Fact]
+    public void CroppingAPageKeepsAllItsInk()
+    {
+      using (var lBitmap = new Bitmap(20, 20))
+      {
+        using (var lGraphics = Graphics.FromImage(lBitmap))
+        {
+          lGraphics.Clear(Color.White);
+          lGraphics.FillRectangle(Brushes.Black, 3, 4, 5, 6);
+        }
+        Assert.Equal(new Rectangle(3, 4, 5, 6), GraphicsUtils.CroppedRectangle(lBitmap));
+      }
+    }
+
+    [Fact]
     public void SmallReportGivesOneDrawnPageAndLongReportBreaksIntoPages()
     {
       var lSmall = Format(SmallReport(3));

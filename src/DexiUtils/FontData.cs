@@ -265,15 +265,15 @@ else if (!lRect.Contains(x,y))
 {
 if (pixelIsSolid(ref aBitmap, x, y))
 {
-if (x > lRect.X + lRect.Width) lRect.Width = x - lRect.X;
+if (x >= lRect.X + lRect.Width) lRect.Width = x - lRect.X + 1;
 int lDelta;
 if (x < lRect.X)
 {                   lDelta = lRect.Left;
 lRect.X = x;
 lRect.Width = lRect.Width + lDelta - x;
 }
-if (y > lRect.Y + lRect.Height) lRect.Height = y - lRect.Y;
-if (y < lRect.Y + lRect.Height)
+if (y >= lRect.Y + lRect.Height) lRect.Height = y - lRect.Y + 1;
+if (y < lRect.Y)
 {                   lDelta = lRect.Top;
 lRect.Y = y;
 lRect.Height = lRect.Height + lDelta - y;
