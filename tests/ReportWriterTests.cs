@@ -27,6 +27,10 @@ namespace DexiTests
       var lCell = lRow.NewCell();
       lCell.Wr("high");
       lCell.HIntAlign = RptAlign.Last;
+      // A cell over both columns, as the function summary writes "Undefined function".
+      lCell = lTable.NewRow().NewMultiCell(2);
+      lCell.Wr("both");
+      lCell.HIntAlign = RptAlign.Last;
       return lReport;
     }
 
@@ -62,6 +66,7 @@ namespace DexiTests
         Assert.Equal("Car   Price", lLines[2]);
         Assert.Equal("-----------", lLines[3]);
         Assert.Equal("Sedan  high", lLines[4]);
+        Assert.Equal("       both", lLines[5]);
       }
       finally
       {

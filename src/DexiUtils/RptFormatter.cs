@@ -143,6 +143,7 @@ public partial class RptFormatter {
     ffCurrentSection = null;
     ffCurrentTable = null;
     FmtBox[] stack = ffBoxStack.ToArray();
+    Array.Reverse(stack);
 
     foreach (FmtBox fmtBox in stack){
       RptElement? elem = fmtBox.Element;
@@ -270,7 +271,7 @@ public partial class RptFormatter {
 
       for (int i = 0; i <= (aBox.Count - 1); i++){
         aBox.IntLengths[aBox.PrimaryDirection] = aBox.IntLengths[aBox.PrimaryDirection] + aBox[i].ExtLengths[aBox.PrimaryDirection];
-        aBox.IntLengths[aBox.SecondaryDirection] = Math.Max(aBox.IntLengths[aBox.SecondaryDirection], aBox[i].IntLengths[aBox.SecondaryDirection]);
+        aBox.IntLengths[aBox.SecondaryDirection] = Math.Max(aBox.IntLengths[aBox.SecondaryDirection], aBox[i].ExtLengths[aBox.SecondaryDirection]);
       }
     }
   }
@@ -512,6 +513,7 @@ public partial class RptFormatter {
   protected void PostFormatTable(FmtBox aBox, int aWidth = -1){
     RptTable tab = (RptTable)aBox.Element;
     int[] newWidths = Utils.NewIntArray(tab.ColCount, 0);
+    int gap = 0;
     bool bCombCell = false;
     System.Collections.Generic.List<FmtBox> bLst = aBox.Boxes;
 
@@ -533,6 +535,8 @@ public partial class RptFormatter {
                 } else {
                   bCombCell = true;
                 }
+              } else if (dBox.Element is RptText){
+                gap = dBox.Width;
               }
             }
           }
@@ -591,10 +595,14 @@ public partial class RptFormatter {
               if (dBox.Element is RptCell){
                 RptCell cell = dBox.Element as RptCell;
 
-                // Every cell in a row is reset to its last column's width and packed left to
-                // right. A spanning cell therefore takes only its last column's width here, not
-                // the sum of its span.
-                dBox.Width = newWidths[cell.ToColumn];
+                // Every cell in a row is reset to the summed width of the columns it spans, with
+                // the cell gaps between them, and packed left to right.
+                int w = (cell.ToColumn - cell.FromColumn)*gap;
+
+                for (int c = cell.FromColumn; c <= cell.ToColumn; c++){
+                  w = w + newWidths[c];
+                }
+                dBox.Width = w;
               }
               dBox.Left = left;
               left = left + dBox.Width;
@@ -821,6 +829,7 @@ public partial class RptFormatter {
     ffPageBoxesCount = 0;
 
     FmtBox box;
+    RptGroup? footer = ffCurrentFooter;
 
     if (ffCurrentHeader != null){
       box = MakeBox(ffCurrentHeader);
@@ -829,8 +838,8 @@ public partial class RptFormatter {
       ffCurrentHeaderBox = box;
       ffPageFreeHeight = ffPageFreeHeight - box.Height;
     }
-    if (ffCurrentFooter != null){
-      box = MakeBox(ffCurrentFooter);
+    if (footer != null){
+      box = MakeBox(footer);
       self.FormatBox(box, GetFreeWidth());
       ffCurrentFooterBox = box;
       ffPageFreeHeight = ffPageFreeHeight - box.Height;
@@ -937,9 +946,9 @@ public partial class RptFormatter {
       if (pg || !br){
         ffCurrentPage.Add(aBox);
         count = aBox.BoxCount;
-        // BeginBox has already counted this box once, so only the other boxes of its subtree are
-        // added. This keeps the progress totals matching fBoxCount.
-        ffPageBoxesCount = ffPageBoxesCount + count - 1;
+        // BeginBox has already counted this box once in the progress count, so only the other
+        // boxes of its subtree are added there. This keeps the progress totals matching fBoxCount.
+        ffPageBoxesCount = ffPageBoxesCount + count;
         ffProcessedBoxes = ffProcessedBoxes + count - 1;
         ffPageFreeHeight = ffPageFreeHeight - aBox.Height;
       } else {
