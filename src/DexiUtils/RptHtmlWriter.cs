@@ -133,7 +133,7 @@ namespace DexiUtils
         // Lines are joined by breaks, none after the last.
         if (i > 0)
           Wr("<br/>");
-        Wr(lLines[i]);
+        Wr(Utils.HtmlString(lLines[i]));
       }
       WrLn("</p>");
     }
