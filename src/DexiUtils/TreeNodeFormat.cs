@@ -362,10 +362,11 @@ namespace DexiUtils
 			if (aNodeFormat != null && !fChildren.Contains(aNodeFormat))
 			{
 				fChildren.Add(aNodeFormat);
-				// Setting Parent calls SetParent, which calls AddChild on this same object again;
-				// the Contains check above ends that recursion. It also overwrites the child's
-				// values with this format's through Assign.
-				aNodeFormat.Parent = this;
+				// Unless the child already points here, setting Parent calls SetParent, which calls
+				// AddChild on this same object again; the Contains check above ends that recursion.
+				// It also overwrites the child's values with this format's through Assign.
+				if (aNodeFormat.fParent != this)
+					aNodeFormat.Parent = this;
 			}
 		}
 
