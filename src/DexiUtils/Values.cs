@@ -280,7 +280,7 @@ namespace DexiUtils
         public static IntInterval IntIntDeleteValue(IntInterval aIntInt, int aVal)
         {
             int l = aIntInt.Low;
-            if (l >= aVal)
+            if (l > aVal)
                 l = l - 1;
             int h = aIntInt.High;
             if (h >= aVal)
@@ -977,9 +977,9 @@ namespace DexiUtils
             Distribution result;
             if (aVal < DistrLowIndex(aDistr))
             {
-                // When aVal is below the base, the data stays at its indices and a zero slot is
-                // added below it. Nothing shifts in this case.
-                result = Distr(aDistr);
+                // When aVal is below the base, every existing value shifts up by one and zero
+                // slots are added down to aVal.
+                result = Distr(aDistr.Base + 1, aDistr.Distr);
                 DistrExpand(ref result, aVal);
             }
             else
