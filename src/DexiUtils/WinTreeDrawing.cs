@@ -218,6 +218,7 @@ public class WinTreeDrawingAlgorithm: TreeDrawingAlgorithmQP {
         e4n.Bitmap lHP;
         e4n.Graphics lHG;
         e4n.Bitmap lPosPx;
+        e4n.Graphics lOld = fGraphics;
         if (aPlace) {
             // A 10 by 10 scratch bitmap only gives Place a Graphics to measure text with; the real
             // bitmap cannot be made until placement has set BoxWidth and BoxHeight.
@@ -245,6 +246,7 @@ public class WinTreeDrawingAlgorithm: TreeDrawingAlgorithmQP {
         }
         finally {
             lHG?.Dispose();
+            fGraphics = lOld;
         }
         return lPosPx;
     }
@@ -253,6 +255,7 @@ public class WinTreeDrawingAlgorithm: TreeDrawingAlgorithmQP {
         e4n.Imaging.Metafile lHMF;
         e4n.Graphics lHG;
         e4n.Imaging.Metafile lPosMF;
+        e4n.Graphics lOld = fGraphics;
         if (aPlace) {
             // Placing against a metafile Graphics makes text be measured with the same device
             // context that will be drawn on.
@@ -278,6 +281,7 @@ public class WinTreeDrawingAlgorithm: TreeDrawingAlgorithmQP {
         }
         finally {
             lHG?.Dispose();
+            fGraphics = lOld;
         }
         return lPosMF;
     }
@@ -310,6 +314,8 @@ public class WinTreeDrawingAlgorithm: TreeDrawingAlgorithmQP {
     }
 
     public TreeDrawNode HitTest(Int32 X, Int32 Y) {
+        if (Root == null)
+            return null;
         dc DC;
         DC.X = X;
         DC.Y = Y;
