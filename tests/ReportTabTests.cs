@@ -195,6 +195,24 @@ namespace DexiTests
     }
 
     [Fact]
+    public void AnHtmlReportTabFollowsSettingsAndDataChanges()
+    {
+      var settings = new DexiSettings(fForm.Model.Settings) { RptHtml = true };
+      MainForm.ApplySettings(fForm, settings, fForm.Model.ChartParameters);
+      var ctrl = (CtrlFormBrowse)fForm.ReportControls[0];
+      Show(fForm, ctrl);
+      string Text() => System.Text.RegularExpressions.Regex.Replace(ctrl.Html, "<[^>]+>", " ");
+      Assert.Matches(@"CAR\W+yes\W+no", Text());
+
+      fForm.Model[1, fForm.Model.First[0]] = new DexiIntSingle(1);
+      fForm.SignalDataChanged();
+      Assert.Matches(@"CAR\W+yes\W+yes", Text());
+
+      MainForm.ApplySettings(fForm, new DexiSettings(settings) { TreePattern = RptTreePattern.AllDots }, fForm.Model.ChartParameters);
+      Assert.Contains(".&#160;.&#160;", ctrl.Html);
+    }
+
+    [Fact]
     public void ChartsTabDrawsABarChartForTwoAlternatives()
     {
       var charts = fForm.ChartControl;

@@ -78,7 +78,7 @@ namespace DexiWin {
     }
 
     public void DataChanged() {
-      this.MakeHtml();
+      this.RemakeReport();
     }
 
     /// <summary>
@@ -86,7 +86,7 @@ namespace DexiWin {
     /// </summary>
     public void SettingsChanged() {
       this.fReport.SettingsChanged();
-      this.MakeHtml();
+      this.RemakeReport();
     }
 
     #endregion
