@@ -142,6 +142,8 @@ namespace DexiTests
       Field<System.Drawing.Printing.PageSettings>(ctrl, "fPageSettings").Landscape = true;
       ctrl.ForceRemake();
       Assert.True(Field<RptPrintDocument>(ctrl, "fDocument").DefaultPageSettings.Landscape);
+      var lPage = Field<RptImageFormatter>(ctrl, "fFormatter").PageLengths;
+      Assert.True(lPage.Horizontal > lPage.Vertical);
     }
 
     [Fact]

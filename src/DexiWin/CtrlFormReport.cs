@@ -1414,10 +1414,10 @@ namespace DexiWin {
 				}
 				RptDimension aWidth = FmtDistances.Inches(aArea.Width / 100d);
 				RptDimension aHeight = FmtDistances.Inches(aArea.Height / 100d);
-				// PrintableArea is reported in portrait orientation, so width and height are
-				// swapped here for landscape pages; without the swap a landscape report would be
-				// laid out on a tall page.
-				if (fPageSettings.Landscape) {
+				// PrintableArea normally already reflects the orientation; width and height are
+				// swapped here only if a landscape page still reports a tall area, so that a
+				// landscape report is not laid out on a tall page.
+				if (fPageSettings.Landscape && aArea.Width < aArea.Height) {
 					var aDim = aWidth; aWidth = aHeight; aHeight = aDim;
 				}
 				fFormatter = new RptImageFormatter(
