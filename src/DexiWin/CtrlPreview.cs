@@ -473,7 +473,7 @@ namespace DexiWin
           {
             // fPageBottom is the bottom of the last painted page including its shadow. AutoScroll
             // clamps it to the scroll range.
-            AutoScrollPosition = new Point(0, fPageBottom);
+            AutoScrollPosition = new Point(-AutoScrollPosition.X, fPageBottom - AutoScrollPosition.Y);
           }
           break;
         default:
