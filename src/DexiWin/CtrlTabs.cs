@@ -551,9 +551,9 @@ namespace DexiWin
 
       String trimmedText = aText + "...";
 
-      // If even "..." alone is wider than aWidth, the loop keeps cutting until Substring fails on
-      // a negative length.
-      while ( aGraphics.MeasureString( trimmedText, aFont ).Width > aWidth )
+      // If even "..." alone is wider than aWidth, the loop stops once the text is empty and "..."
+      // is returned.
+      while ( aText.Length > 0 && aGraphics.MeasureString( trimmedText, aFont ).Width > aWidth )
       {
         aText = aText.Substring( 0, aText.Length - 1 );
         trimmedText = aText + "...";
