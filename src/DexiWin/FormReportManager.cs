@@ -68,9 +68,9 @@ namespace DexiWin
                 (x as DexiReport).Selected = chk;
                 fModel.Modified = true;
                }
-            // Returning false hands ObjectListView the value to display; the Selected flag on the
+            // The returned value is what ObjectListView displays; the Selected flag on the
             // report holds the checkbox state, and the getter reads it on every refresh.
-            return false;
+            return chk;
            };
    
       }
