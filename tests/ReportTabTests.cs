@@ -253,6 +253,7 @@ namespace DexiTests
     [InlineData("MODEL", "PageFormat")]
     [InlineData("WEIGHTS", "PageParameters", "PageFormat")]
     [InlineData("TREEEVAL", "PageParameters", "PageAttributes", "PageAlternatives", "PageFormat")]
+    [InlineData("COMPARE", "PageParameters", "PageAttributes", "PageAlternatives", "PageFormat")]
     [InlineData("PLUS/MINUS", "PageParameters", "PageAttributes", "PageFormat")]
     [InlineData("TARGET", "PageGenerator", "PageFormat")]
     [InlineData("CHART", "PageAttributes", "PageAlternatives", "PageFormat")]

@@ -1511,7 +1511,9 @@ namespace DexiWin
           // The main alternative is greyed out in the list so it cannot be its own comparison
           // partner; this needs a valid SelectedIndex, which ValidateForAlternativeComparison also
           // checks.
-          AltList.DisableObject(fAltList[EditMainAlternative.SelectedIndex]);
+          var m = EditMainAlternative.SelectedIndex;
+          if (0 <= m && m < fAltList.Count)
+            AltList.DisableObject(fAltList[m]);
         }
 
         if (fPlusMinusMode)
