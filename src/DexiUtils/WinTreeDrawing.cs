@@ -4,32 +4,32 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using RemObjects.Elements.RTL;
-using e4n = System.Drawing;
+using Drawing = System.Drawing;
 using Math = RemObjects.Elements.RTL.Math;
 using String = System.String;
 
 public class WinTreeDrawingAlgorithm: TreeDrawingAlgorithmQP {
     // Header -----------------------------------------------------------
-    public WinTreeDrawingAlgorithm(e4n.Graphics aGraphics) {
+    public WinTreeDrawingAlgorithm(Drawing.Graphics aGraphics) {
         fGraphics = aGraphics;
         fBorder = new ImgBorder(0, 0, 0, 0);
-        fBackgroundColor = e4n.Color.White;
+        fBackgroundColor = Drawing.Color.White;
         fDrawSelected = true;
     }
 
     // Fields -----------------------------------------------------------
-    e4n.Graphics fGraphics;
+    Drawing.Graphics fGraphics;
     ImgBorder fBorder;
-    e4n.Color fBackgroundColor;
+    Drawing.Color fBackgroundColor;
     Boolean fDrawSelected;
     Int32 fHS;
     Int32 fVS;
 
     // Properties -------------------------------------------------------
     public WinTreeDrawNode WinRoot { get { return GetWinRoot(); } }
-    public e4n.Graphics Graphics { get { return fGraphics; } set { fGraphics = value; } }
+    public Drawing.Graphics Graphics { get { return fGraphics; } set { fGraphics = value; } }
     public ImgBorder Border { get { return fBorder; } set { fBorder = value; } }
-    public e4n.Color BackgroundColor { get { return fBackgroundColor; } set { fBackgroundColor = value; } }
+    public Drawing.Color BackgroundColor { get { return fBackgroundColor; } set { fBackgroundColor = value; } }
     public Int32 HS { get { return fHS; } }
     public Int32 VS { get { return fVS; } }
     public Int32 BoxWidth { get { return GetBoxWidth(); } }
@@ -73,8 +73,8 @@ public class WinTreeDrawingAlgorithm: TreeDrawingAlgorithmQP {
 
     // Drawing methods --------------------------------------------------
     protected virtual void DrawText(WinTreeDrawNode aNode) {
-        e4n.Font vFont = aNode.Font;
-        e4n.Rectangle R = aNode.NodeRect();
+        Drawing.Font vFont = aNode.Font;
+        Drawing.Rectangle R = aNode.NodeRect();
         R.X = R.X + aNode.TextBorder.Left;
         R.Y = R.Y + aNode.TextBorder.Top;
         R.Width = R.Width - aNode.TextBorder.Left - aNode.TextBorder.Right;
@@ -83,9 +83,9 @@ public class WinTreeDrawingAlgorithm: TreeDrawingAlgorithmQP {
         // the top of the inner rectangle, Right puts it at the bottom, and any other value centres
         // it, rounded to a whole pixel.
         Double Y = aNode.TextYAlign == HorizontalAlignment.Left ? R.Y : aNode.TextYAlign == HorizontalAlignment.Right ? R.Bottom - aNode.TextHeight : Math.Round(R.Y + (R.Height - aNode.TextHeight) / 2d);
-        using (e4n.Brush vBrush = aNode.FontBrush.NewBrush())
-        using (e4n.StringFormat vSF = e4n.StringFormat.GenericTypographic) {
-            vSF.LineAlignment = e4n.StringAlignment.Center;
+        using (Drawing.Brush vBrush = aNode.FontBrush.NewBrush())
+        using (Drawing.StringFormat vSF = Drawing.StringFormat.GenericTypographic) {
+            vSF.LineAlignment = Drawing.StringAlignment.Center;
             for (Int32 I = 0; I <= aNode.LineCount - 1; I++) {
                 // Each line is offset by a whole-pixel step of LineHeight times LineSpacing; with
                 // LineHeight 14 and LineSpacing 1.2, line 2 starts 34 pixels below the first (2 *
@@ -95,7 +95,7 @@ public class WinTreeDrawingAlgorithm: TreeDrawingAlgorithmQP {
                 // Each line is aligned on its own measured width, so lines of a block can start at
                 // different X positions.
                 Double X0 = aNode.TextXAlign == HorizontalAlignment.Left ? R.X : aNode.TextXAlign == HorizontalAlignment.Right ? R.Right - W : Math.Round(R.X + (R.Width - W) / 2d);
-                e4n.RectangleF vRF = new e4n.RectangleF((Single)X0, (Single)Y0, W, (Single)(aNode.LineHeight * aNode.LineSpacing));
+                Drawing.RectangleF vRF = new Drawing.RectangleF((Single)X0, (Single)Y0, W, (Single)(aNode.LineHeight * aNode.LineSpacing));
                 fGraphics.DrawString(aNode.get_Line(I), vFont, vBrush, vRF, vSF);
             }
          }
@@ -105,10 +105,10 @@ public class WinTreeDrawingAlgorithm: TreeDrawingAlgorithmQP {
         // No line is drawn to a virtual parent, but the recursion below still visits the children,
         // so subtrees under a virtual node keep their own lines.
         if (aNode.Parent != null && !aNode.Parent.IsVirtual()) {
-            using (e4n.Pen vPen = aNode.LinePen.NewPen()) {
+            using (Drawing.Pen vPen = aNode.LinePen.NewPen()) {
                 WinTreeDrawNode O = (WinTreeDrawNode)aNode.Parent;
-                e4n.Point p0 = aNode.UpPoint();
-                e4n.Point p1 = O.DownPoint();
+                Drawing.Point p0 = aNode.UpPoint();
+                Drawing.Point p1 = O.DownPoint();
                 // The level line of the child row is computed from the parent's level rather than
                 // taken from the child, because a child whose Y differs from it needs a bend.
                 Double Y = Math.Round(this.get_LevelY(O.Level + 1));
@@ -116,7 +116,7 @@ public class WinTreeDrawingAlgorithm: TreeDrawingAlgorithmQP {
                 // brings the line to that level, and then a second segment runs to the parent's
                 // down anchor.
                 if (aNode.Y != Y) {
-                    e4n.Point pB = this.PosPoint(aNode.X, (Int32)Y);
+                    Drawing.Point pB = this.PosPoint(aNode.X, (Int32)Y);
                     fGraphics.DrawLine(vPen, p0, pB);
                     p0 = pB;
                 }
@@ -129,8 +129,8 @@ public class WinTreeDrawingAlgorithm: TreeDrawingAlgorithmQP {
 
     protected virtual void DrawSelection(WinTreeDrawNode aNode) {
         // The stock blue pen is shared by GDI+ and is not disposed here.
-        e4n.Pen vWP = e4n.Pens.Blue;
-        e4n.Rectangle R = aNode.NodeRect();
+        Drawing.Pen vWP = Drawing.Pens.Blue;
+        Drawing.Rectangle R = aNode.NodeRect();
         // The outline sits 3 pixels outside the node rectangle, so it does not cover the node's
         // own border.
         R.Inflate(3, 3);
@@ -162,13 +162,13 @@ public class WinTreeDrawingAlgorithm: TreeDrawingAlgorithmQP {
             Utils.SwapInt(ref fHS, ref fVS);
     }
 
-    public virtual void Place(e4n.Graphics aGraphics) {
+    public virtual void Place(Drawing.Graphics aGraphics) {
         if (aGraphics != null)
             fGraphics = aGraphics;
         Place();
     }
 
-    public virtual void Draw(e4n.Graphics aGraphics = null) {
+    public virtual void Draw(Drawing.Graphics aGraphics = null) {
         if (Root == null)
             return;
         if (aGraphics != null)
@@ -186,7 +186,7 @@ public class WinTreeDrawingAlgorithm: TreeDrawingAlgorithmQP {
     /// LeftRight with Border.Left 5 and a layout point (X 10, Y 40), the pixel X is 45 and the
     /// pixel Y is BoxHeight minus Border.Bottom minus 10.
     /// </summary>
-    public e4n.Point PosPoint(Int32 X, Int32 Y) {
+    public Drawing.Point PosPoint(Int32 X, Int32 Y) {
         Int32 vX;
         Int32 vY;
         vX = Border.Left;
@@ -210,21 +210,21 @@ public class WinTreeDrawingAlgorithm: TreeDrawingAlgorithmQP {
                 vY += X;
                 break;
         }
-        e4n.Point Result = new e4n.Point(vX, vY);
+        Drawing.Point Result = new Drawing.Point(vX, vY);
         return Result;
     }
 
-    public e4n.Bitmap MakeBitmap(bool aPlace = true) {
-        e4n.Bitmap lHP;
-        e4n.Graphics lHG;
-        e4n.Bitmap lPosPx;
-        e4n.Graphics lOld = fGraphics;
+    public Drawing.Bitmap MakeBitmap(bool aPlace = true) {
+        Drawing.Bitmap lHP;
+        Drawing.Graphics lHG;
+        Drawing.Bitmap lPosPx;
+        Drawing.Graphics lOld = fGraphics;
         if (aPlace) {
             // A 10 by 10 scratch bitmap only gives Place a Graphics to measure text with; the real
             // bitmap cannot be made until placement has set BoxWidth and BoxHeight.
-            lHP = new e4n.Bitmap(10, 10);
+            lHP = new Drawing.Bitmap(10, 10);
             try {
-                lHG = e4n.Graphics.FromImage(lHP);
+                lHG = Drawing.Graphics.FromImage(lHP);
                 try {
                     Place(lHG);
                     AssurePlacement();
@@ -239,8 +239,8 @@ public class WinTreeDrawingAlgorithm: TreeDrawingAlgorithmQP {
         }
         // The Graphics from placement has been disposed by now, but Draw overwrites it with the
         // new one before any drawing or measuring.
-        lPosPx = new e4n.Bitmap(BoxWidth, BoxHeight);
-        lHG = e4n.Graphics.FromImage(lPosPx);
+        lPosPx = new Drawing.Bitmap(BoxWidth, BoxHeight);
+        lHG = Drawing.Graphics.FromImage(lPosPx);
         try {
             Draw(lHG);
         }
@@ -251,17 +251,17 @@ public class WinTreeDrawingAlgorithm: TreeDrawingAlgorithmQP {
         return lPosPx;
     }
 
-    public e4n.Imaging.Metafile MakeMetafile(bool aPlace = true) {
-        e4n.Imaging.Metafile lHMF;
-        e4n.Graphics lHG;
-        e4n.Imaging.Metafile lPosMF;
-        e4n.Graphics lOld = fGraphics;
+    public Drawing.Imaging.Metafile MakeMetafile(bool aPlace = true) {
+        Drawing.Imaging.Metafile lHMF;
+        Drawing.Graphics lHG;
+        Drawing.Imaging.Metafile lPosMF;
+        Drawing.Graphics lOld = fGraphics;
         if (aPlace) {
             // Placing against a metafile Graphics makes text be measured with the same device
             // context that will be drawn on.
-            lHMF = RptImagePage.NewMetafile(new e4n.Rectangle(0, 0, 10, 10), null);
+            lHMF = RptImagePage.NewMetafile(new Drawing.Rectangle(0, 0, 10, 10), null);
             try {	
-                lHG = e4n.Graphics.FromImage(lHMF);
+                lHG = Drawing.Graphics.FromImage(lHMF);
                 try {
                     Place(lHG);
                     AssurePlacement();
@@ -274,8 +274,8 @@ public class WinTreeDrawingAlgorithm: TreeDrawingAlgorithmQP {
                 (lHMF as IDisposable)?.Dispose();
             }
         }
-        lPosMF = RptImagePage.NewMetafile(new e4n.Rectangle(0, 0, BoxWidth, BoxHeight), null);
-        lHG = e4n.Graphics.FromImage(lPosMF);
+        lPosMF = RptImagePage.NewMetafile(new Drawing.Rectangle(0, 0, BoxWidth, BoxHeight), null);
+        lHG = Drawing.Graphics.FromImage(lPosMF);
         try {
             Draw(lHG);
         }
@@ -293,9 +293,9 @@ public class WinTreeDrawingAlgorithm: TreeDrawingAlgorithmQP {
     public Byte[] MakeMetafileData() {
         MemoryStream lHMS = new MemoryStream();
         try {
-            e4n.Imaging.Metafile lHMF = RptImagePage.NewMetafile(new e4n.Rectangle(0, 0, BoxWidth, BoxHeight), lHMS);
+            Drawing.Imaging.Metafile lHMF = RptImagePage.NewMetafile(new Drawing.Rectangle(0, 0, BoxWidth, BoxHeight), lHMS);
             try {
-                e4n.Graphics lHG = e4n.Graphics.FromImage(lHMF);
+                Drawing.Graphics lHG = Drawing.Graphics.FromImage(lHMF);
                 try {
                     Draw(lHG);
                 }
@@ -335,7 +335,7 @@ public class WinTreeDrawingAlgorithm: TreeDrawingAlgorithmQP {
     /// </summary>
     static WinTreeDrawNode HT1(ref dc DC, WinTreeDrawNode aNode) {
         if (!aNode.IsVirtual()) {
-            e4n.Rectangle R = aNode.NodeRect();
+            Drawing.Rectangle R = aNode.NodeRect();
             if (R.Contains(DC.X, DC.Y))
                 return aNode;
         }
@@ -347,16 +347,16 @@ public class WinTreeDrawingAlgorithm: TreeDrawingAlgorithmQP {
         return default;
     }
 
-    public void DrawShape(e4n.Graphics aGraphics, e4n.Rectangle aRect, IShape aShape) {
-        using(e4n.Brush vBrush = aShape.NodeBrush.NewBrush())
-        using(e4n.Pen vPen = aShape.NodePen.NewPen()) {
+    public void DrawShape(Drawing.Graphics aGraphics, Drawing.Rectangle aRect, IShape aShape) {
+        using(Drawing.Brush vBrush = aShape.NodeBrush.NewBrush())
+        using(Drawing.Pen vPen = aShape.NodePen.NewPen()) {
           switch(aShape.Shape) {
               case ShapeType.Ellipse:
                 aGraphics.FillEllipse(vBrush, aRect);
                 aGraphics.DrawEllipse(vPen, aRect);
                 break;
               case ShapeType.RoundRect:
-                using(e4n.Drawing2D.GraphicsPath path = GraphicsUtils.RoundedRect(aRect, aShape.RoundEdge)) {
+                using(Drawing.Drawing2D.GraphicsPath path = GraphicsUtils.RoundedRect(aRect, aShape.RoundEdge)) {
                     aGraphics.FillPath(vBrush, path);
                     aGraphics.DrawPath(vPen, path);
                 }
@@ -374,15 +374,15 @@ public class WinTreeDrawingAlgorithm: TreeDrawingAlgorithmQP {
     /// shape in the lower two thirds with a 5-pixel inset. For a height of 60 the stub ends at 20
     /// and the shape runs from 20 to 55.
     /// </summary>
-    public e4n.Bitmap ShapePicture(IShape aShape, e4n.Rectangle aRect) {
+    public Drawing.Bitmap ShapePicture(IShape aShape, Drawing.Rectangle aRect) {
         Int32 H = aRect.Height;
         Int32 H1 = H / 3;
-        e4n.Bitmap Result = new e4n.Bitmap(aRect.Width, H);
-        using (e4n.Graphics vGraphics = e4n.Graphics.FromImage(Result))
-        using (e4n.Pen vPen = aShape.LinePen.NewPen()) {
+        Drawing.Bitmap Result = new Drawing.Bitmap(aRect.Width, H);
+        using (Drawing.Graphics vGraphics = Drawing.Graphics.FromImage(Result))
+        using (Drawing.Pen vPen = aShape.LinePen.NewPen()) {
             vGraphics.Clear(BackgroundColor);
             vGraphics.DrawLine(vPen, aRect.Width / 2, 0, aRect.Width / 2, H1);
-            e4n.Rectangle vNodeRect = new e4n.Rectangle(5, H1, aRect.Width - 10, 2 * H1 - 5);
+            Drawing.Rectangle vNodeRect = new Drawing.Rectangle(5, H1, aRect.Width - 10, 2 * H1 - 5);
             DrawShape(vGraphics, vNodeRect, aShape);
         }
         return Result;
@@ -663,27 +663,27 @@ public partial class WinTreeDrawNode: TreeDrawNode, IShape {
         PY1 = (Int32)(PY + Math.Round(BottomHeight));
     }
 
-    public e4n.Rectangle NodeRect() {
+    public Drawing.Rectangle NodeRect() {
         NodeRect(out Int32 X0, out Int32 Y0, out Int32 X1, out Int32 Y1);
         // The corners are inclusive, which is why one is added; the span from 90 to 110 gives a
         // width of 21.
-        e4n.Rectangle Result = new e4n.Rectangle(X0, Y0, X1 - X0 + 1, Y1 - Y0 + 1);
+        Drawing.Rectangle Result = new Drawing.Rectangle(X0, Y0, X1 - X0 + 1, Y1 - Y0 + 1);
         return Result;
     }
 
     public void NodePoint(out Int32 PX, out Int32 PY) {
-        e4n.Point P = NodePoint();
+        Drawing.Point P = NodePoint();
         PX = P.X;
         PY = P.Y;
     }
 
-    public e4n.Point NodePoint() {
-        e4n.Point Result = GetWinDrawingAlgorithm().PosPoint(X, Y);
+    public Drawing.Point NodePoint() {
+        Drawing.Point Result = GetWinDrawingAlgorithm().PosPoint(X, Y);
         return Result;
     }
 
     public void AnchorPoint(Anchor A, out Int32 AX, out Int32 AY) {
-        e4n.Rectangle R = NodeRect();
+        Drawing.Rectangle R = NodeRect();
         // These are the inclusive right and bottom pixels, matching the one added in NodeRect.
         Int32 X1 = R.X + R.Width - 1;
         Int32 Y1 = R.Y + R.Height - 1;
@@ -714,9 +714,9 @@ public partial class WinTreeDrawNode: TreeDrawNode, IShape {
         }
     }
 
-    public e4n.Point AnchorPoint(Anchor A) {
+    public Drawing.Point AnchorPoint(Anchor A) {
         AnchorPoint(A, out Int32 AX, out Int32 AY);
-        e4n.Point Result = new e4n.Point(AX, AY);
+        Drawing.Point Result = new Drawing.Point(AX, AY);
         return Result;
     }
 
@@ -724,8 +724,8 @@ public partial class WinTreeDrawNode: TreeDrawNode, IShape {
         AnchorPoint(UpAnchor, out AX, out AY);
     }
 
-    public e4n.Point UpPoint() {
-        e4n.Point Result = AnchorPoint(UpAnchor);
+    public Drawing.Point UpPoint() {
+        Drawing.Point Result = AnchorPoint(UpAnchor);
         return Result;
     }
 
@@ -733,32 +733,32 @@ public partial class WinTreeDrawNode: TreeDrawNode, IShape {
         AnchorPoint(DownAnchor, out AX, out AY);
     }
 
-    public e4n.Point DownPoint() {
-        e4n.Point Result = AnchorPoint(DownAnchor);
+    public Drawing.Point DownPoint() {
+        Drawing.Point Result = AnchorPoint(DownAnchor);
         return Result;
     }
 
     public Int32 MeasureWidth(String aText) {
         // Without an algorithm or a Graphics, text measures as zero width, so node sizes fall back
         // to the format's minimums.
-        e4n.Graphics lG = GetWinDrawingAlgorithm()?.Graphics;
+        Drawing.Graphics lG = GetWinDrawingAlgorithm()?.Graphics;
         Int32 Result;
         if (String.IsNullOrEmpty(aText) || lG == null)
             Result = 0;
         else
-            using (e4n.StringFormat vSF = e4n.StringFormat.GenericTypographic)
-                Result = Utils.RoundUp(lG.MeasureString(aText, Font, new e4n.SizeF(Int32.MaxValue, Int32.MaxValue), vSF).Width);
+            using (Drawing.StringFormat vSF = Drawing.StringFormat.GenericTypographic)
+                Result = Utils.RoundUp(lG.MeasureString(aText, Font, new Drawing.SizeF(Int32.MaxValue, Int32.MaxValue), vSF).Width);
         return Result;
     }
 
     public Int32 MeasureHeight(String aText) {
-        e4n.Graphics lG = GetWinDrawingAlgorithm()?.Graphics;
+        Drawing.Graphics lG = GetWinDrawingAlgorithm()?.Graphics;
         Int32 Result;
         if (String.IsNullOrEmpty(aText) || lG == null)
             Result = 0;
         else
-            using (e4n.StringFormat vSF = e4n.StringFormat.GenericTypographic)
-                Result = Utils.RoundUp(lG.MeasureString(aText, Font, new e4n.SizeF(Int32.MaxValue, Int32.MaxValue), vSF).Height);
+            using (Drawing.StringFormat vSF = Drawing.StringFormat.GenericTypographic)
+                Result = Utils.RoundUp(lG.MeasureString(aText, Font, new Drawing.SizeF(Int32.MaxValue, Int32.MaxValue), vSF).Height);
         return Result;
     }
 
@@ -768,15 +768,15 @@ public class ColorData: ColorInfo {
     /// <summary>
     /// The ARGB value is stored as an unsigned number; the default colour is all zeros.
     /// </summary>
-    public ColorData(e4n.Color aColor = default) : base((UInt32)aColor.ToArgb()) {
+    public ColorData(Drawing.Color aColor = default) : base((UInt32)aColor.ToArgb()) {
     }
 
     public ColorData(ColorInfo aColor) : base(aColor) {
     }
 
-    public virtual e4n.Color NewColor() {
+    public virtual Drawing.Color NewColor() {
         // The stored value is cast back to a signed number because FromArgb takes an Int32.
-        e4n.Color Result = e4n.Color.FromArgb((Int32)ARGB);
+        Drawing.Color Result = Drawing.Color.FromArgb((Int32)ARGB);
         return Result;
     }
 
