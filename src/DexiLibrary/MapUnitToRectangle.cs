@@ -36,7 +36,7 @@ namespace DexiLibrary
         for (var j = 0; j <= 1; j++)
           for (var k = 0; k <= 1; k++)
           {
-            VtW((double)(i), (double)(j), (double)(k));
+            IncludeVertex(i, j, k);
           }
     }
 
@@ -91,32 +91,23 @@ namespace DexiLibrary
     /// </summary>
     public int RectX(double x, double y, double z)
     {
-      {
-        var _temp_ = (int)(Math.Round(Utils.LinMap(ProjX(x, y, z), fMaxX, fMinX, (double)(fRect.Left), (double)(fRect.Right))));
-        return (_temp_);
-      }
+      return (int)Math.Round(Utils.LinMap(ProjX(x, y, z), fMaxX, fMinX, fRect.Left, fRect.Right));
     }
 
     public int RectY(double x, double y, double z)
     {
-      {
-        // fMaxY maps to Top, so larger projected Y values are drawn higher up, matching screen Y
-        // growing downward.
-        var _temp_ = (int)(Math.Round(Utils.LinMap(ProjY(x, y, z), fMaxY, fMinY, (double)(fRect.Top), (double)(fRect.Bottom))));
-        return (_temp_);
-      }
+      // fMaxY maps to Top, so larger projected Y values are drawn higher up, matching screen Y
+      // growing downward.
+      return (int)Math.Round(Utils.LinMap(ProjY(x, y, z), fMaxY, fMinY, fRect.Top, fRect.Bottom));
     }
 
     public ChartPoint RectProj(double x, double y, double z)
     {
-      {
-        // Coordinates are rounded to whole pixels before becoming chart points.
-        var _temp_ = new ChartPoint((double)(RectX(x, y, z)), (double)(RectY(x, y, z)));
-        return (_temp_);
-      }
+      // Coordinates are rounded to whole pixels before becoming chart points.
+      return new ChartPoint(RectX(x, y, z), RectY(x, y, z));
     }
 
-    void VtW(double x, double y, double z)
+    void IncludeVertex(double x, double y, double z)
     {
       double prjX;
       double prjY;
