@@ -290,7 +290,7 @@ namespace DexiLibrary
 
     protected void DrawConnection( int aIdx, int aAlt, AxisPoints aFrom, AxisPoints aTo)
     {
-      int tw( int aWidth)
+      int AltShift( int aWidth)
       {
         // Shifts each alternative's lines sideways around the middle so overlapping lines stay
         // visible; with 5 alternatives, index 0 moves -2*width and index 4 moves +2*width.
@@ -304,7 +304,7 @@ namespace DexiLibrary
       Color lTransColor = TransparentColor( lColor);
       using ( Pen lPen = new Pen( lColor, (float) Parameters.LineWidth))
       {
-        int lTransDW = tw( 3);
+        int lTransDW = AltShift( 3);
         // The shift applies only to the line; ResetTransform afterwards keeps the band polygon and
         // later drawing unshifted.
         Graphics.TranslateTransform( lTransDW, 0);

@@ -48,13 +48,13 @@ namespace DexiLibrary
             {
                 foreach (var dynaLink in fDynaLinks)
                 {
-                    gn(dynaLink.Attribute);
-                    gn(dynaLink.DynaLink);
+                    RemoveFreeInput(dynaLink.Attribute);
+                    RemoveFreeInput(dynaLink.DynaLink);
                 }
             }
         }
 
-        private void gn(DexiAttribute aAtt)
+        private void RemoveFreeInput(DexiAttribute aAtt)
         {
             if (fFreeInputs.Contains(aAtt))
             {

@@ -432,18 +432,18 @@ lG += lW * lC.G;
 lB += lW * lC.B;
 lSum += lW;
 }
-Drawing.Color lResult = Drawing.Color.FromArgb(fixC(lA, lSum), fixC(lR, lSum), fixC(lG, lSum), fixC(lB, lSum));
+Drawing.Color lResult = Drawing.Color.FromArgb(NormalizedComponent(lA, lSum), NormalizedComponent(lR, lSum), NormalizedComponent(lG, lSum), NormalizedComponent(lB, lSum));
 return lResult;
 }
 
 /// <summary>
 /// A zero weight sum gives 0; averages above 255 are clamped, e.g. 300 becomes 255.
 /// </summary>
-static int fixC(double aValue, double aSum)
+static int NormalizedComponent(double aValue, double aSum)
 { //Keep the normalized value 0 .. 255
 int lResult = (int)(aSum == 0 ? 0 : System.Math.Min(RemObjects.Elements.RTL.Math.Round(aValue/aSum), 255));
 return lResult;
-} //fixC
+} //NormalizedComponent
 
 #endregion
 

@@ -316,14 +316,14 @@ public class WinTreeDrawingAlgorithm: TreeDrawingAlgorithmQP {
     public TreeDrawNode HitTest(Int32 X, Int32 Y) {
         if (Root == null)
             return null;
-        dc DC;
+        HitPoint DC;
         DC.X = X;
         DC.Y = Y;
-        TreeDrawNode Result = HT1(ref DC, WinRoot);
+        TreeDrawNode Result = HitTestNode(ref DC, WinRoot);
         return Result;
     }
 
-    struct dc {
+    struct HitPoint {
         public Int32 X;
         public Int32 Y;
     }
@@ -333,14 +333,14 @@ public class WinTreeDrawingAlgorithm: TreeDrawingAlgorithmQP {
     /// rectangle holds the point, so a parent wins over any child it overlaps. It returns null when
     /// no node is hit.
     /// </summary>
-    static WinTreeDrawNode HT1(ref dc DC, WinTreeDrawNode aNode) {
+    static WinTreeDrawNode HitTestNode(ref HitPoint DC, WinTreeDrawNode aNode) {
         if (!aNode.IsVirtual()) {
             Drawing.Rectangle R = aNode.NodeRect();
             if (R.Contains(DC.X, DC.Y))
                 return aNode;
         }
         for (Int32 I = 0; I <= aNode.Count - 1; I++) {
-            WinTreeDrawNode Result = HT1(ref DC, aNode[I]);
+            WinTreeDrawNode Result = HitTestNode(ref DC, aNode[I]);
             if (Result != null)
                 return Result;
         }

@@ -41,7 +41,7 @@ namespace DexiWin
         /// </summary>
         public void SaveToFile(string aFileName, ValueStringType aValueType, bool aAsCsv, bool aInvariant)
         {
-            var a = new fStruct { aAsCsv = aAsCsv };
+            var a = new CsvChoice { aAsCsv = aAsCsv };
             var lSep = !aAsCsv ? "\t" : aInvariant ? "," : CultureInfo.CurrentCulture.TextInfo.ListSeparator;
             var lStrings = new DexiScaleStrings(aInvariant, aValueType, -1);
             var lAtts = new List<DexiAttribute>(fSamplingEvaluator.Inputs) { fSamplingEvaluator.Root };
@@ -52,11 +52,11 @@ namespace DexiWin
             fCancelled = false;
             using (var lWriter = new StreamWriter(aFileName))
             {
-                lWriter.WriteLine(String.Join(lSep, lAtts.Select(x => wp(ref a, x.Name))));
+                lWriter.WriteLine(String.Join(lSep, lAtts.Select(x => CsvQuoted(ref a, x.Name))));
                 var lIdx = 0;
                 foreach (var lAlt in fSamplingEvaluator.Records())
                 {
-                    lWriter.WriteLine(String.Join(lSep, lAtts.Select(x => wp(ref a, lStrings.ValueOnScaleComposite(lAlt[x], x.Scale).AsString))));
+                    lWriter.WriteLine(String.Join(lSep, lAtts.Select(x => CsvQuoted(ref a, lStrings.ValueOnScaleComposite(lAlt[x], x.Scale).AsString))));
                     if (lIdx % lStep == 0 || lIdx == lCount - 1)
                         fOnDataWrite?.Invoke(lIdx, lCount);
                     lIdx++;
@@ -79,9 +79,9 @@ namespace DexiWin
         }
 
         /// <summary>
-        /// Carries the CSV choice into wp by reference.
+        /// Carries the CSV choice into CsvQuoted by reference.
         /// </summary>
-        struct fStruct        //local variables for a method
+        struct CsvChoice
         {
             public bool aAsCsv;
         }
@@ -89,7 +89,7 @@ namespace DexiWin
         /// <summary>
         /// Wraps the string in double quotes only for CSV. Tab output is written as is.
         /// </summary>
-        static string wp(ref fStruct a, string aStr)
+        static string CsvQuoted(ref CsvChoice a, string aStr)
         {
             string R = a.aAsCsv ? Utils.QuoteStr(aStr, '\"', "") : aStr;
             return R;
