@@ -60,18 +60,18 @@ namespace DexiLibrary
           }
         }
       }
-      int lWidth = ChartRect.Height;
+      int lHeight = ChartRect.Height;
       int lAtts = AttCount;
       // Each attribute line gets an equal share of the chart height; Math.Max guards against
       // dividing by zero when no attribute is selected, and the 4-pixel floor keeps lines apart on
       // very small charts.
-      int lLineGap = lWidth / Math.Max( 1, lAtts);
+      int lLineGap = lHeight / Math.Max( 1, lAtts);
       fLineGap = Math.Max( 4, lLineGap);
-      int lRightWidth = AttTextWidth + AttGap + TickLength;
-      int lLeftWidth = AltTextWidth + 2*AltGap + LegendWidth + LegendGap;
+      int lAttWidth = AttTextWidth + AttGap + TickLength;
+      int lLegendWidth = AltTextWidth + 2*AltGap + LegendWidth + LegendGap;
       // Attribute names take the left side and the legend the right, so ChartArea starts after
-      // lRightWidth and loses both widths.
-      ChartArea = new Rectangle( ChartRect.X + lRightWidth, ChartRect.Y, ChartRect.Width - lRightWidth - lLeftWidth, ChartRect.Height);
+      // lAttWidth and loses both widths.
+      ChartArea = new Rectangle( ChartRect.X + lAttWidth, ChartRect.Y, ChartRect.Width - lAttWidth - lLegendWidth, ChartRect.Height);
       GridArea = new Rectangle( ChartArea.X + lMinSideGap, ChartArea.Y, ChartArea.Width - 2*lMinSideGap, ChartArea.Height);
     }
     
