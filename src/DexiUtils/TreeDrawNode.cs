@@ -47,8 +47,7 @@ namespace DexiUtils
 
 		protected virtual string GetText()
 		{
-			string a = "";
-			return a;
+			return "";
 		}
 
 		public string Text
@@ -118,40 +117,37 @@ namespace DexiUtils
 		{
 			get
 			{
-				TreeDrawNode a = this;
-				return a.GetLevel();
+				return GetLevel();
 			}
 		}
 
 		protected int GetIndex()
 		{
-			TreeDrawNode d = this;
-			int a;
-			TreeDrawNode b;
+			int lIndex;
+			TreeDrawNode lChild;
 			// -1 means no parent, or that this node is absent from its parent's sibling chain.
-			int c = -1;
-			a = -1;
-			if (d.Parent == null)
+			int lNotFound = -1;
+			lIndex = -1;
+			if (Parent == null)
 			{
-				return c;
+				return lNotFound;
 			}
-			for (b = d.Parent.FirstChild; b != null; b = b.NextChild)
+			for (lChild = Parent.FirstChild; lChild != null; lChild = lChild.NextChild)
 			{
-				a++;
-				if (b == this)
+				lIndex++;
+				if (lChild == this)
 				{
-					return a;
+					return lIndex;
 				}
 			}
-			return c;
+			return lNotFound;
 		}
 
 		public int Index
 		{
 			get
 			{
-				TreeDrawNode a = this;
-				return a.GetIndex();
+				return GetIndex();
 			}
 		}
 
@@ -204,8 +200,7 @@ namespace DexiUtils
 		{
 			get
 			{
-				TreeDrawNode a = this;
-				return a.GetPrevChild();
+				return GetPrevChild();
 			}
 			set
 			{
@@ -241,8 +236,7 @@ namespace DexiUtils
 		{
 			get
 			{
-				TreeDrawNode a = this;
-				return a.GetItem(aIdx);
+				return GetItem(aIdx);
 			}
 		}
 
@@ -257,8 +251,7 @@ namespace DexiUtils
 		{
 			get
 			{
-				TreeDrawNode a = this;
-				return a.GetLeftNode();
+				return GetLeftNode();
 			}
 			set
 			{
@@ -277,8 +270,7 @@ namespace DexiUtils
 		{
 			get
 			{
-				TreeDrawNode a = this;
-				return a.GetRightNode();
+				return GetRightNode();
 			}
 			set
 			{
@@ -297,14 +289,12 @@ namespace DexiUtils
 
 		protected virtual double GetLeftWidth()
 		{
-			double a = 0.5;
-			return a;
+			return 0.5;
 		}
 
 		protected virtual double GetRightWidth()
 		{
-			double a = 0.5;
-			return a;
+			return 0.5;
 		}
 
 		public double Width
@@ -347,14 +337,12 @@ namespace DexiUtils
 
 		protected virtual double GetTopHeight()
 		{
-			double a = 0.5;
-			return a;
+			return 0.5;
 		}
 
 		protected virtual double GetBottomHeight()
 		{
-			double a = 0.5;
-			return a;
+			return 0.5;
 		}
 
 		public double TopHeight
@@ -375,30 +363,30 @@ namespace DexiUtils
 
 		/// <summary>
 		/// Before, After, Above and Below map the node's extents onto the layout direction. For
-		/// orientation 0 with widths 0.3 and 0.7, Before is 0.3 and After is 0.7; orientation 2
+		/// TopDown with widths 0.3 and 0.7, Before is 0.3 and After is 0.7; BottomUp
 		/// swaps them.
 		/// </summary>
 		protected double GetBefore()
 		{
 			double a = 0d;
-			switch ((int)fTreeDrawing.Orientation)
+			switch (fTreeDrawing.Orientation)
 			{
-				case 0:
+				case TreeOrientation.TopDown:
 					{
 						a = GetLeftWidth();
 						break;
 					}
-				case 1:
+				case TreeOrientation.LeftRight:
 					{
 						a = GetBottomHeight();
 						break;
 					}
-				case 2:
+				case TreeOrientation.BottomUp:
 					{
 						a = GetRightWidth();
 						break;
 					}
-				case 3:
+				case TreeOrientation.RightLeft:
 					{
 						a = GetTopHeight();
 						break;
@@ -411,32 +399,31 @@ namespace DexiUtils
 		{
 			get
 			{
-				TreeDrawNode a = this;
-				return a.GetBefore();
+				return GetBefore();
 			}
 		}
 
 		protected double GetAfter()
 		{
 			double a = 0d;
-			switch ((int)fTreeDrawing.Orientation)
+			switch (fTreeDrawing.Orientation)
 			{
-				case 0:
+				case TreeOrientation.TopDown:
 					{
 						a = GetRightWidth();
 						break;
 					}
-				case 1:
+				case TreeOrientation.LeftRight:
 					{
 						a = GetTopHeight();
 						break;
 					}
-				case 2:
+				case TreeOrientation.BottomUp:
 					{
 						a = GetLeftWidth();
 						break;
 					}
-				case 3:
+				case TreeOrientation.RightLeft:
 					{
 						a = GetBottomHeight();
 						break;
@@ -449,32 +436,31 @@ namespace DexiUtils
 		{
 			get
 			{
-				TreeDrawNode a = this;
-				return a.GetAfter();
+				return GetAfter();
 			}
 		}
 
 		protected double GetAbove()
 		{
 			double a = 0d;
-			switch ((int)fTreeDrawing.Orientation)
+			switch (fTreeDrawing.Orientation)
 			{
-				case 0:
+				case TreeOrientation.TopDown:
 					{
 						a = GetTopHeight();
 						break;
 					}
-				case 1:
+				case TreeOrientation.LeftRight:
 					{
 						a = GetLeftWidth();
 						break;
 					}
-				case 2:
+				case TreeOrientation.BottomUp:
 					{
 						a = GetBottomHeight();
 						break;
 					}
-				case 3:
+				case TreeOrientation.RightLeft:
 					{
 						a = GetRightWidth();
 						break;
@@ -487,32 +473,31 @@ namespace DexiUtils
 		{
 			get
 			{
-				TreeDrawNode a = this;
-				return a.GetAbove();
+				return GetAbove();
 			}
 		}
 
 		protected double GetBelow()
 		{
 			double a = 0d;
-			switch ((int)fTreeDrawing.Orientation)
+			switch (fTreeDrawing.Orientation)
 			{
-				case 0:
+				case TreeOrientation.TopDown:
 					{
 						a = GetBottomHeight();
 						break;
 					}
-				case 1:
+				case TreeOrientation.LeftRight:
 					{
 						a = GetRightWidth();
 						break;
 					}
-				case 2:
+				case TreeOrientation.BottomUp:
 					{
 						a = GetTopHeight();
 						break;
 					}
-				case 3:
+				case TreeOrientation.RightLeft:
 					{
 						a = GetLeftWidth();
 						break;
@@ -525,8 +510,7 @@ namespace DexiUtils
 		{
 			get
 			{
-				TreeDrawNode a = this;
-				return a.GetBelow();
+				return GetBelow();
 			}
 		}
 
@@ -590,8 +574,7 @@ namespace DexiUtils
 		{
 			get
 			{
-				TreeDrawNode a = this;
-				return a.GetXPosition();
+				return GetXPosition();
 			}
 		}
 
@@ -606,8 +589,7 @@ namespace DexiUtils
 		{
 			get
 			{
-				TreeDrawNode a = this;
-				return a.GetYPosition();
+				return GetYPosition();
 			}
 		}
 
@@ -622,8 +604,7 @@ namespace DexiUtils
 		{
 			get
 			{
-				TreeDrawNode a = this;
-				return a.GetFltX();
+				return GetFltX();
 			}
 		}
 
@@ -638,8 +619,7 @@ namespace DexiUtils
 		{
 			get
 			{
-				TreeDrawNode a = this;
-				return a.GetFltY();
+				return GetFltY();
 			}
 		}
 
@@ -658,8 +638,7 @@ namespace DexiUtils
 		{
 			get
 			{
-				TreeDrawNode a = this;
-				return a.GetFltX0();
+				return GetFltX0();
 			}
 		}
 
@@ -674,8 +653,7 @@ namespace DexiUtils
 		{
 			get
 			{
-				TreeDrawNode a = this;
-				return a.GetFltY0();
+				return GetFltY0();
 			}
 		}
 
@@ -690,8 +668,7 @@ namespace DexiUtils
 		{
 			get
 			{
-				TreeDrawNode a = this;
-				return a.GetFltX1();
+				return GetFltX1();
 			}
 		}
 
@@ -706,8 +683,7 @@ namespace DexiUtils
 		{
 			get
 			{
-				TreeDrawNode a = this;
-				return a.GetFltY1();
+				return GetFltY1();
 			}
 		}
 
@@ -724,8 +700,7 @@ namespace DexiUtils
 		{
 			get
 			{
-				TreeDrawNode a = this;
-				return a.GetX();
+				return GetX();
 			}
 		}
 
@@ -740,8 +715,7 @@ namespace DexiUtils
 		{
 			get
 			{
-				TreeDrawNode a = this;
-				return a.GetY();
+				return GetY();
 			}
 		}
 
@@ -756,8 +730,7 @@ namespace DexiUtils
 		{
 			get
 			{
-				TreeDrawNode a = this;
-				return a.GetX0();
+				return GetX0();
 			}
 		}
 
@@ -772,8 +745,7 @@ namespace DexiUtils
 		{
 			get
 			{
-				TreeDrawNode a = this;
-				return a.GetY0();
+				return GetY0();
 			}
 		}
 
@@ -788,8 +760,7 @@ namespace DexiUtils
 		{
 			get
 			{
-				TreeDrawNode a = this;
-				return a.GetX1();
+				return GetX1();
 			}
 		}
 
@@ -804,23 +775,22 @@ namespace DexiUtils
 		{
 			get
 			{
-				TreeDrawNode a = this;
-				return a.GetY1();
+				return GetY1();
 			}
 		}
 
 		public bool DescendantOf(TreeDrawNode aNode)
 		{
 			TreeDrawNode d = this;
-			TreeDrawNode a;
-			bool b = false;
-			a = d.Parent;
+			TreeDrawNode lAncestor;
+			bool lFound = false;
+			lAncestor = d.Parent;
 			// The loop tests the ancestor reached on the previous pass before stepping up, so a
 			// root never matches and a node is not its own descendant; an ancestor that is the
 			// root is still found.
-			for (; ((a == null) ? false : !b); b = (a == aNode), a = a.Parent)
+			for (; ((lAncestor == null) ? false : !lFound); lFound = (lAncestor == aNode), lAncestor = lAncestor.Parent)
 			{ }
-			return b;
+			return lFound;
 		}
 
 		public TreeDrawNode AddChild(TreeDrawNode aNode)
@@ -869,8 +839,7 @@ namespace DexiUtils
 				// but first costs time linear in the sibling count.
 				c.Parent[c.Index - 1].fNextChild = aNode;
 			}
-			ref int b = ref c.Parent.fChildCount;
-			b = b + 1;
+			c.Parent.fChildCount++;
 			fTreeDrawing.ModifiedStructure();
 			TreeDrawNode a = aNode;
 			return a;
@@ -892,8 +861,7 @@ namespace DexiUtils
 			{
 				c.Parent.fLastChild = aNode;
 			}
-			ref int b = ref c.Parent.fChildCount;
-			b = b + 1;
+			c.Parent.fChildCount++;
 			fTreeDrawing.ModifiedStructure();
 			TreeDrawNode a = aNode;
 			return a;
@@ -952,8 +920,7 @@ namespace DexiUtils
 					}
 					a.fNextChild = fNextChild;
 				}
-				ref int c = ref d.Parent.fChildCount;
-				c = c - 1;
+				d.Parent.fChildCount--;
 				d.Parent = null;
 			}
 			// Cleared even for a parentless node so a pulled node never carries a stale sibling
