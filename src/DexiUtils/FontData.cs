@@ -69,26 +69,26 @@ public class PenData
 /// Only plain values are stored; a GDI+ Pen exists just for the lifetime of the object NewPen
 /// returns.
 /// </summary>
-Drawing.Color c;
-double w;
-Drawing.Drawing2D.DashStyle s;
+Drawing.Color fColor;
+double fWidth;
+Drawing.Drawing2D.DashStyle fDashStyle;
 
 public Drawing.Color Color
 {
-get { return c; }
-set { c = value; }
+get { return fColor; }
+set { fColor = value; }
 }
 
 public double Width
 {
-get { return w; }
-set { w = value; }
+get { return fWidth; }
+set { fWidth = value; }
 }
 
 public Drawing.Drawing2D.DashStyle DashStyle
 {
-get { return s; }
-set { s = value; }
+get { return fDashStyle; }
+set { fDashStyle = value; }
 }
 
 /// <summary>
@@ -96,15 +96,15 @@ set { s = value; }
 /// </summary>
 public PenData(Drawing.Color aColor = default(System.Drawing.Color), double aWidth = 0.0, Drawing.Drawing2D.DashStyle aDashStyle = Drawing.Drawing2D.DashStyle.Solid)
 {
-c = aColor;
-w = aWidth;
-s = aDashStyle;
+fColor = aColor;
+fWidth = aWidth;
+fDashStyle = aDashStyle;
 }
 
 public PenData(double aWidth, Drawing.Color aColor = default(System.Drawing.Color), Drawing.Drawing2D.DashStyle aDashStyle = Drawing.Drawing2D.DashStyle.Solid) : this(aColor, aWidth, aDashStyle) 
 {}
 
-public PenData(PenData aPenData) : this(aPenData.c, aPenData.w, aPenData.s) {}
+public PenData(PenData aPenData) : this(aPenData.fColor, aPenData.fWidth, aPenData.fDashStyle) {}
 
 /// <summary>
 /// Pen.Width is a float and is widened to double here; NewPen narrows it back.
@@ -125,8 +125,8 @@ return lResult;
 /// </summary>
 public virtual Drawing.Pen NewPen()
 {
-Drawing.Pen lPen = new Drawing.Pen(c, (float)w);
-lPen.DashStyle = s;
+Drawing.Pen lPen = new Drawing.Pen(fColor, (float)fWidth);
+lPen.DashStyle = fDashStyle;
 return lPen;
 }
 
@@ -138,29 +138,29 @@ return lPen;
 /// </summary>
 public class BrushData
 {
-Drawing.Color c;
-Drawing.Color hc;
+Drawing.Color fColor;
+Drawing.Color fHatchColor;
 /// <summary>
 /// A null hatch style means a solid brush; see IsSolid.
 /// </summary>
-System.Nullable<Drawing.Drawing2D.HatchStyle> hs;
+System.Nullable<Drawing.Drawing2D.HatchStyle> fHatchStyle;
 
 public Drawing.Color Color
 {
-get { return c; }
-set { c = value; }
+get { return fColor; }
+set { fColor = value; }
 }
 
 public Drawing.Color HatchColor
 {
-get { return hc; }
-set { hc = value; }
+get { return fHatchColor; }
+set { fHatchColor = value; }
 }
 
 public System.Nullable<Drawing.Drawing2D.HatchStyle> HatchStyle
 {
-get { return hs; }
-set { hs = value; }
+get { return fHatchStyle; }
+set { fHatchStyle = value; }
 }
 
 public int HatchIndex 
@@ -173,14 +173,14 @@ get { return GetHatchIndex(); }
 /// </summary>
 public BrushData(Drawing.Color aColor = default(System.Drawing.Color), System.Nullable <Drawing.Drawing2D.HatchStyle> aHatchStyle = null)
 {
-c = aColor;
-hc = Drawing.Color.White;
-hs = aHatchStyle;
+fColor = aColor;
+fHatchColor = Drawing.Color.White;
+fHatchStyle = aHatchStyle;
 }
 
-public BrushData(BrushData aBrushData) : this(aBrushData.c, aBrushData.hs)
+public BrushData(BrushData aBrushData) : this(aBrushData.fColor, aBrushData.fHatchStyle)
 {
-hc = aBrushData.hc;
+fHatchColor = aBrushData.fHatchColor;
 }
 
 /// <summary>
@@ -188,15 +188,15 @@ hc = aBrushData.hc;
 /// </summary>
 public BrushData(Drawing.Brush aBrush) : this(Drawing.Color.Black)
 {
-if (aBrush is Drawing.SolidBrush) c = ((aBrush as Drawing.SolidBrush)).Color;
+if (aBrush is Drawing.SolidBrush) fColor = ((aBrush as Drawing.SolidBrush)).Color;
 else if (aBrush is Drawing.Drawing2D.HatchBrush) 
 {
 Drawing.Drawing2D.HatchBrush lBrush = (Drawing.Drawing2D.HatchBrush)aBrush;
 // The background color maps to Color and the foreground to HatchColor, matching the argument order
 // NewBrush passes to HatchBrush.
-c = lBrush.BackgroundColor;
-hc = lBrush.ForegroundColor;
-hs = lBrush.HatchStyle;
+fColor = lBrush.BackgroundColor;
+fHatchColor = lBrush.ForegroundColor;
+fHatchStyle = lBrush.HatchStyle;
 }
 }
 
@@ -211,7 +211,7 @@ return lResult;
 /// </summary>
 protected int GetHatchIndex()
 {
-int lResult = !hs.HasValue ? -1 : (int)hs.Value;
+int lResult = !fHatchStyle.HasValue ? -1 : (int)fHatchStyle.Value;
 return lResult;
 }
 
@@ -220,13 +220,13 @@ return lResult;
 /// </summary>
 public virtual Drawing.Brush NewBrush()
 {
-Drawing.Brush lResult = IsSolid ? (Drawing.Brush)(new Drawing.SolidBrush(c) ?? throw new System.NullReferenceException("new SolidBrush(Color)")) : new Drawing.Drawing2D.HatchBrush(hs.GetValueOrDefault(), hc, c) ?? throw new System.NullReferenceException("new HatchBrush(HatchStyle, HatchColor, Color)") ;
+Drawing.Brush lResult = IsSolid ? (Drawing.Brush)(new Drawing.SolidBrush(fColor)) : new Drawing.Drawing2D.HatchBrush(fHatchStyle.GetValueOrDefault(), fHatchColor, fColor);
 return lResult;
 }
 
 public bool IsSolid
 {
-get { return !hs.HasValue; }
+get { return !fHatchStyle.HasValue; }
 }
 
 } // BrushData
@@ -266,17 +266,17 @@ else if (!lRect.Contains(x,y))
 if (pixelIsSolid(ref aBitmap, x, y))
 {
 if (x >= lRect.X + lRect.Width) lRect.Width = x - lRect.X + 1;
-int lDelta;
+int lOldEdge;
 if (x < lRect.X)
-{                   lDelta = lRect.Left;
+{                   lOldEdge = lRect.Left;
 lRect.X = x;
-lRect.Width = lRect.Width + lDelta - x;
+lRect.Width = lRect.Width + lOldEdge - x;
 }
 if (y >= lRect.Y + lRect.Height) lRect.Height = y - lRect.Y + 1;
 if (y < lRect.Y)
-{                   lDelta = lRect.Top;
+{                   lOldEdge = lRect.Top;
 lRect.Y = y;
-lRect.Height = lRect.Height + lDelta - y;
+lRect.Height = lRect.Height + lOldEdge - y;
 }
 }
 }

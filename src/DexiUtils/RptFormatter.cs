@@ -58,15 +58,15 @@ public partial class RptFormatter {
 
       switch (aDimension.Unit){
         case  RptUnit.MM: {
-          l = ((double)cpi) / 25.4 * aDimension.Distance;
+          l = cpi / 25.4 * aDimension.Distance;
           break;
         }
         case  RptUnit.Inch: {
-          l = ((double)cpi) * aDimension.Distance;
+          l = cpi * aDimension.Distance;
           break;
         }
         case  RptUnit.Pt: {
-          l = ((double)cpi) / 72.27 * aDimension.Distance;
+          l = cpi / 72.27 * aDimension.Distance;
           break;
         }
         case  RptUnit.Native: {
@@ -102,8 +102,8 @@ public partial class RptFormatter {
     // Index runs right to left for RightToLeft style, and for Alternate style when
     // ffFillingLeftToRight is false. Example with aCount 3: the reversed order maps 0,1,2 to
     // 2,1,0.
-    bool left = ((self.FillStyle != FmtFillStyle.LeftToRight) && ((self.FillStyle != FmtFillStyle.Alternate) || !ffFillingLeftToRight));
-    int res = (left) ? 
+    bool reversed = ((self.FillStyle != FmtFillStyle.LeftToRight) && ((self.FillStyle != FmtFillStyle.Alternate) || !ffFillingLeftToRight));
+    int res = (reversed) ? 
               aCount - aIdx - 1 : aIdx;
 
     return res;

@@ -192,7 +192,7 @@ public class RptImageFormatter : RptFormatter
 			// width at measuring time.
 			aRptImage.Scaled = lImage.AutoScaleToWidth(GetFreeWidth());
 			} // if
-		int ScaledLength(int aWidth) => (int)(aWidth * aRptImage.Scaled);
+		int ScaledLength(int aLength) => (int)(aLength * aRptImage.Scaled);
 		return new FmtLengths(ScaledLength(lImage.Width), ScaledLength(lImage.Height));
 		} // MeasureImage
 
@@ -210,12 +210,12 @@ public class RptImageFormatter : RptFormatter
 		{ // MeasureComposite
 		var ret = new FmtLengths(0, 0);
 		for (int i = 0; i <= aStr.Count - 1; i++) {
-			string sss =  aStr[i].Str;
+			string lText =  aStr[i].Str;
 			int tag = aStr[i].Tag;
 			// Each part of a composite uses the font for its tag from the current bundle; parts
 			// are placed side by side and the tallest sets the height.
-			Font ff = fFontStack.Peek()[tag];
-			FmtLengths lLengths = MeasureString(sss, ff);
+			Font lFont = fFontStack.Peek()[tag];
+			FmtLengths lLengths = MeasureString(lText, lFont);
 			ret.Horizontal += lLengths.Horizontal;
 			ret.Vertical = Math.Max(ret.Vertical, lLengths.Vertical);
 			} // for
@@ -356,9 +356,9 @@ public class RptImageFormatter : RptFormatter
 
 	protected override int GetFreeHeight()
 		{ // GetFreeHeight
-		int width = DimensionToLength(fBorders.Top, RptDirection.Vertical) +
+		int height = DimensionToLength(fBorders.Top, RptDirection.Vertical) +
 			DimensionToLength(fBorders.Bottom, RptDirection.Vertical);
-		return PageLengths.Vertical - width;
+		return PageLengths.Vertical - height;
 		} // GetFreeHeight
 
 	protected override void BeginPaginate()
@@ -477,17 +477,17 @@ public class RptImageFormatter : RptFormatter
 		FmtRectangle r = aBox.Rectangle.Copy();
 		CompositeString str = (aBox.Element as RptComposite).Composite;
 		for (int i = 0; i <= str.Count - 1; i++) {
-			string sss =  str[i].Str;
+			string lText =  str[i].Str;
 			int tag = str[i].Tag;
-			Font ff = fFontStack.Peek()[tag];
+			Font lFont = fFontStack.Peek()[tag];
 			// A fresh brush is made per part and disposed after drawing.
-			Brush tt = BrushMaker == null ? new SolidBrush(Color.Black) : BrushMaker(tag);
-			FmtLengths lLengths = MeasureString(sss, ff);
-			RenderText(sss, r, ff, tt);
+			Brush lBrush = BrushMaker == null ? new SolidBrush(Color.Black) : BrushMaker(tag);
+			FmtLengths lLengths = MeasureString(lText, lFont);
+			RenderText(lText, r, lFont, lBrush);
 			// The next part starts where this one ends, using the same measure as MeasureComposite
 			// so both agree.
 			r.Left += lLengths.Horizontal;
-			tt.Dispose();
+			lBrush.Dispose();
 			} // for
 		} // RenderComposite
 

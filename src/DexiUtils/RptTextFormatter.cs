@@ -72,10 +72,10 @@ namespace DexiUtils
           {
             // Rules run from the begin box to the end box, from the lower bottom upwards.
             var lBegin = ffLiners.Pop();
-            int lTop = System.Math.Max(lBegin.Bottom, aBox.Bottom);
+            int lBottom = System.Math.Max(lBegin.Bottom, aBox.Bottom);
             int lWidth = aBox.Right - lBegin.Left + 1;
             for (int k = 0; k < (lElement as RptEndLiner).BeginLiner.Lines && lWidth > 0; k++)
-              Put(lBegin.Left, lTop - k, new string('-', lWidth));
+              Put(lBegin.Left, lBottom - k, new string('-', lWidth));
           }
         }
         else if (!aBox.IsGroup)

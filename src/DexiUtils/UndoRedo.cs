@@ -130,8 +130,7 @@ namespace DexiUtils
 				{
 					if (item is IUndoable)
 					{
-						IUndoable item_x = item as IUndoable;
-						results.Add(item_x);
+						results.Add(item as IUndoable);
 					}
 				}
 			}
@@ -225,8 +224,7 @@ namespace DexiUtils
 				foreach (IUndoable item in aList)
 				{
 					// Assumes no null items: a null in aList throws here.
-					IUndoable item_x = item.GetUndoState();
-					result.Add(item_x);
+					result.Add(item.GetUndoState());
 				}
 			}
 			return result;
@@ -477,11 +475,8 @@ namespace DexiUtils
 
 		public bool Contains(char aChar) {
 			bool result;
-			var LIndex = 0;
 			// Linear search over the stored string.
-			LIndex = fChars.IndexOf(aChar, 0);
-			var index_x = LIndex;
-			result = index_x >= 0;
+			result = fChars.IndexOf(aChar, 0) >= 0;
 			return result;
 		}
 

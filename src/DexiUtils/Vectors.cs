@@ -167,8 +167,8 @@ namespace DexiUtils {
 
 
         public static bool Comparable(int[] aVec1, int[] aVec2) {
-            int vIdent;
-            bool vResult = Comparable(aVec1, aVec2, out vIdent);
+            int vCompare;
+            bool vResult = Comparable(aVec1, aVec2, out vCompare);
             return vResult;
         } // Comparable
 

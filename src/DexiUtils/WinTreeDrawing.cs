@@ -316,10 +316,10 @@ public class WinTreeDrawingAlgorithm: TreeDrawingAlgorithmQP {
     public TreeDrawNode HitTest(Int32 X, Int32 Y) {
         if (Root == null)
             return null;
-        HitPoint DC;
-        DC.X = X;
-        DC.Y = Y;
-        TreeDrawNode Result = HitTestNode(ref DC, WinRoot);
+        HitPoint lPoint;
+        lPoint.X = X;
+        lPoint.Y = Y;
+        TreeDrawNode Result = HitTestNode(ref lPoint, WinRoot);
         return Result;
     }
 
@@ -333,14 +333,14 @@ public class WinTreeDrawingAlgorithm: TreeDrawingAlgorithmQP {
     /// rectangle holds the point, so a parent wins over any child it overlaps. It returns null when
     /// no node is hit.
     /// </summary>
-    static WinTreeDrawNode HitTestNode(ref HitPoint DC, WinTreeDrawNode aNode) {
+    static WinTreeDrawNode HitTestNode(ref HitPoint aPoint, WinTreeDrawNode aNode) {
         if (!aNode.IsVirtual()) {
             Drawing.Rectangle R = aNode.NodeRect();
-            if (R.Contains(DC.X, DC.Y))
+            if (R.Contains(aPoint.X, aPoint.Y))
                 return aNode;
         }
         for (Int32 I = 0; I <= aNode.Count - 1; I++) {
-            WinTreeDrawNode Result = HitTestNode(ref DC, aNode[I]);
+            WinTreeDrawNode Result = HitTestNode(ref aPoint, aNode[I]);
             if (Result != null)
                 return Result;
         }
@@ -454,7 +454,7 @@ public partial class WinTreeDrawNode: TreeDrawNode, IShape {
         TreeNodeFormat lNew = TreeNodeFormat.DefaultFormat.Find(aClass);
         // Shared formats are found by class name; an unknown class gets a new format built from
         // the node's previous format.
-        fNodeFormat =  lNew != null? lNew: new TreeNodeFormat(aClass, lOld) ?? throw new NullReferenceException("new TreeNodeFormat(aClass, lOld)");
+        fNodeFormat =  lNew != null? lNew: new TreeNodeFormat(aClass, lOld);
     }
 
     protected virtual TreeNodeFormat GetNodeFormat() {
