@@ -50,13 +50,13 @@ namespace DexiLibrary
             // least two arguments.
             var resIdxLen = fFunct.ArgCount - 2;
             var resIdx = Utils.NewIntArray(resIdxLen, 0);
-            var aVec = Utils.NewIntArray(fFunct.ArgCount, 0);
-            var aVecLen = aVec != null ? aVec.Length : 0;
+            var lHighIdx = Utils.NewIntArray(fFunct.ArgCount, 0);
+            var lHighLen = lHighIdx != null ? lHighIdx.Length : 0;
             // Upper bounds of each argument's value index, so Vectors can enumerate all
             // combinations of the remaining arguments up to these bounds.
-            for (int i = 0; i < aVecLen; i++)
-                aVec[i] = fFunct.get_ArgValCount(i) - 1;
-            var resVec = ReduceVector(aVec);
+            for (int i = 0; i < lHighLen; i++)
+                lHighIdx[i] = fFunct.get_ArgValCount(i) - 1;
+            var resVec = ReduceVector(lHighIdx);
             var resVecObj = new Vectors(resIdx, resVec);
             for (int j = 0; j < fFunct.Count; j++)
             {

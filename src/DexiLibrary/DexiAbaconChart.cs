@@ -214,10 +214,10 @@ namespace DexiLibrary
         double lVal = Values.GetDistribution( aValue, a);
         if ( lVal > 0)
         {
-          long lDX = (long) Math.Round( Utils.LinMap( 
+          long lX = (long) Math.Round( Utils.LinMap( 
               a, scale.LowInt, scale.HighInt,
               GridArea.X, GridArea.Right));
-          fAltPoints.Last().AddPoint( new Point( (int) lDX, AttY( aAtt)), ValueBrushData( scale, a), "");
+          fAltPoints.Last().AddPoint( new Point( (int) lX, AttY( aAtt)), ValueBrushData( scale, a), "");
         }
       }
     }

@@ -139,17 +139,17 @@ namespace DexiLibrary {
         protected DexiAttribute GetRight() {
             RightRecord gr = new RightRecord();
 
-            DexiAttribute VAtt;
+            DexiAttribute lRoot;
             gr.lSelf = this;
             gr.lResult = null;
-            VAtt = this;
-            while (VAtt.Parent != null) {
-                VAtt = VAtt.Parent;
+            lRoot = this;
+            while (lRoot.Parent != null) {
+                lRoot = lRoot.Parent;
             }
             // -1 matches no depth, so nothing is taken as the result until this node has been
             // reached and its depth recorded.
             gr.lLev = -1;
-            FindRight(ref gr, VAtt, 0);
+            FindRight(ref gr, lRoot, 0);
             DexiAttribute Right = gr.lResult;
             return Right;
         }
@@ -466,21 +466,21 @@ namespace DexiLibrary {
         /// its own basic nodes are collected in its place, recursively.
         /// </summary>
         public void CollectBasicForEvaluation(DexiList<DexiAttribute> aList) {
-            DexiList<DexiAttribute> BList = new DexiList<DexiAttribute>();
+            DexiList<DexiAttribute> lBasic = new DexiList<DexiAttribute>();
             System.Int32 iI = 0;
-            CollectBasic(BList);
+            CollectBasic(lBasic);
             {
-                System.Int32 lLast = BList.Count - 1;
+                System.Int32 lLast = lBasic.Count - 1;
                 for(iI = 0; iI <= lLast; iI++)
                 {
-                    if (BList[iI].IsLinked == false) {
-                        aList.Include(BList[iI]);
+                    if (lBasic[iI].IsLinked == false) {
+                        aList.Include(lBasic[iI]);
                     } else {
-                        DexiAttribute LAtt = BList[iI].Link;
-                        if (LAtt.IsBasic == true) {
-                            aList.Include(LAtt);
+                        DexiAttribute lLink = lBasic[iI].Link;
+                        if (lLink.IsBasic == true) {
+                            aList.Include(lLink);
                         } else {
-                            LAtt.CollectBasicForEvaluation(aList);
+                            lLink.CollectBasicForEvaluation(aList);
                         }
                     }
                 }
@@ -640,7 +640,7 @@ namespace DexiLibrary {
             lPar = Parent;
             while (lPar != null) {
                 lInd = lPar.InpIndex(lAtt);
-                Res.Insert(0, System.Convert.ToInt32(lInd));
+                Res.Insert(0, lInd);
                 lAtt = lPar;
                 lPar = lPar.fParent;
             }
@@ -740,19 +740,19 @@ namespace DexiLibrary {
 
         /// <summary>
         /// When neither this node nor its parent has a function, a discrete scale or null is
-        /// allowed, and a continuous scale only for Is_B. Otherwise null is refused. A discrete
-        /// scale must be assignment-compatible with the current one, and a continuous scale
-        /// additionally needs Is_B.
+        /// allowed, and a continuous scale only for lSoleBasicInput. Otherwise null is refused. A
+        /// discrete scale must be assignment-compatible with the current one, and a continuous
+        /// scale additionally needs lSoleBasicInput.
         /// </summary>
         public System.Boolean CanSetScale(DexiScale aScale) {
             System.Boolean CanSetScale = false;
-            DexiFunction P_Fn;
-            P_Fn = (Parent == null ? null : Parent.Funct);
-            System.Boolean Is_B = false;
+            DexiFunction lParentFunct;
+            lParentFunct = (Parent == null ? null : Parent.Funct);
+            System.Boolean lSoleBasicInput = false;
             // A basic node without a function that is the only input of a parent whose function is
             // not tabular.
-            Is_B = (IsBasic && Funct == null && Parent != null && Parent.InpCount == 1 && !(P_Fn is DexiTabularFunction));
-            CanSetScale = ((Funct == null && P_Fn == null) ? ((aScale != null ? aScale.IsDiscrete : true) ? true : Is_B) : ((aScale != null) ? (aScale.IsDiscrete ? DexiScale.MetaClass.Instance.AssignmentCompatibleScales(Scale, aScale) : (aScale.IsContinuous && Is_B && DexiScale.MetaClass.Instance.AssignmentCompatibleScales(Scale, aScale))) : false));
+            lSoleBasicInput = (IsBasic && Funct == null && Parent != null && Parent.InpCount == 1 && !(lParentFunct is DexiTabularFunction));
+            CanSetScale = ((Funct == null && lParentFunct == null) ? ((aScale != null ? aScale.IsDiscrete : true) ? true : lSoleBasicInput) : ((aScale != null) ? (aScale.IsDiscrete ? DexiScale.MetaClass.Instance.AssignmentCompatibleScales(Scale, aScale) : (aScale.IsContinuous && lSoleBasicInput && DexiScale.MetaClass.Instance.AssignmentCompatibleScales(Scale, aScale))) : false));
             return CanSetScale;
         }
 

@@ -25,30 +25,30 @@ public class DexiAttributeReport : DexiReport
             return null;
         }
 
-        int result = TruePos(new bool[3]
+        int lPos = TruePos(new bool[3]
         {
                 Parameters.AttDescription,
                 Parameters.AttScale,
                 Parameters.AttFunction
         });
-        string result2;
-        switch (result)
+        string result;
+        switch (lPos)
         {
             case 0:
-                result2 = "Attribute descriptions";
+                result = "Attribute descriptions";
                 break;
             case 1:
-                result2 = "Scales";
+                result = "Scales";
                 break;
             case 2:
-                result2 = "Function summary";
+                result = "Function summary";
                 break;
             default:
-                result2 = "Attribute information";
+                result = "Attribute information";
                 break;
         }
 
-        return result2;
+        return result;
     }
 
     /// <summary>
@@ -61,10 +61,7 @@ public class DexiAttributeReport : DexiReport
         RptSection rptSection;
         if (aAtt != null && Parameters.IsSelected(aAtt))
         {
-            RptSection rptSection2 = aSection;
-            string format = "Attribute {0}";
-            DexiAttribute dexiAttribute = aAtt;
-            rptSection = rptSection2.NewSection(string.Format(format, (dexiAttribute != null) ? dexiAttribute.Name : ((string)null)), Model.Settings.SectionBreak);
+            rptSection = aSection.NewSection(string.Format("Attribute {0}", aAtt.Name), Model.Settings.SectionBreak);
             if (Parameters.AttName)
             {
                 WrName(rptSection, aAtt, "Attribute");

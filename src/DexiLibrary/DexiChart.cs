@@ -139,8 +139,8 @@ namespace DexiLibrary
                     var gridPen = Drawing.GridPenData.NewPen();
                     try
                     {
-                        double yy = fValueRange.MinValue + tIdx * fValueRange.TickSpacing;
-                        var px = Utils.LinMap(yy, fValueRange.MinValue, fValueRange.MaxValue, left, right);
+                        double tickValue = fValueRange.MinValue + tIdx * fValueRange.TickSpacing;
+                        var px = Utils.LinMap(tickValue, fValueRange.MinValue, fValueRange.MaxValue, left, right);
                         long x1 = (long)Math.Round(px);
                         Graphics.DrawLine(scalePen, (int)x1, axisY, (int)x1, axisY + ScaleGap);
                         DrawText(fValueRange.Ticks[tIdx], ValFont, (int)x1, axisY + ScaleGap,
@@ -380,10 +380,10 @@ namespace DexiLibrary
             // Points are inset by half a tick spacing (at least 1 pixel) so extreme values do not
             // sit on the border. With a 400 pixel grid and 5 ticks the inset is 40 pixels.
             int tickSpacing = (right - left) / fValueRangeX.TickCount;
-            int pointSize = Math.Max(tickSpacing, 2);
-            int pointUnity = pointSize / 2;
+            int spacing = Math.Max(tickSpacing, 2);
+            int inset = spacing / 2;
 
-            double px = Utils.LinMap(aValue, fValueRangeX.MinValue, fValueRangeX.MaxValue, left + pointUnity, right - pointUnity);
+            double px = Utils.LinMap(aValue, fValueRangeX.MinValue, fValueRangeX.MaxValue, left + inset, right - inset);
             return (int)Math.Round(px);
         }//GridX
 
@@ -392,13 +392,13 @@ namespace DexiLibrary
             var top = GridArea.Y; var bot = GridArea.Bottom;
 
             int tickSpacing = (bot - top) / fValueRangeY.TickCount;
-            int pointSize = Math.Max(tickSpacing, 2);
-            int pointUnity = pointSize / 2;
+            int spacing = Math.Max(tickSpacing, 2);
+            int inset = spacing / 2;
 
             // Screen Y grows downwards, so the minimum value maps to the bottom and the maximum to
             // the top.
-            double px = Utils.LinMap(aValue, fValueRangeY.MinValue, fValueRangeY.MaxValue, bot - pointUnity, top + pointUnity);
-            return (int)Math.Round(px);
+            double py = Utils.LinMap(aValue, fValueRangeY.MinValue, fValueRangeY.MaxValue, bot - inset, top + inset);
+            return (int)Math.Round(py);
         }//GridY
 
         protected void DrawAttXName()  //ScatterChart
@@ -433,8 +433,8 @@ namespace DexiLibrary
                     var gridPen = Drawing.GridPenData.NewPen();
                     try
                     {
-                        double yy = fValueRangeX.MinValue + tIdx * fValueRangeX.TickSpacing;
-                        var px = GridX(yy);
+                        double tickValue = fValueRangeX.MinValue + tIdx * fValueRangeX.TickSpacing;
+                        var px = GridX(tickValue);
 
                         Graphics.DrawLine(scalePen, px, axisY, px, axisY + ScaleGap);
                         DrawText(fValueRangeX.Ticks[tIdx], ValFont, px, axisY + ScaleGap,

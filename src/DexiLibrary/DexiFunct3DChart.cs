@@ -207,43 +207,43 @@ namespace DexiLibrary
         // Offsets of just under a half keep the sampled arguments inside the cell of this rule, so
         // rounding by the model never lands on a neighbouring value. With an argument of 2,
         // samples run 1.500000000001, 2 and 2.499999999999.
-        double dy = 0.499999999999;
-        double lx1 = aArgs[fParameters.Att1Idx] - dy, lx2, ly, lyNext;
-        // The first pass draws three lines at fixed first-argument offsets (-dy, 0, +dy), each as
-        // two segments along the second argument. The middle line uses the internal pen and the
-        // outer two outline the cell.
+        double lHalf = 0.499999999999;
+        double lx1 = aArgs[fParameters.Att1Idx] - lHalf, lx2, ly, lyNext;
+        // The first pass draws three lines at fixed first-argument offsets (-lHalf, 0, +lHalf),
+        // each as two segments along the second argument. The middle line uses the internal pen and
+        // the outer two outline the cell.
         for (int i = 1; i <= 3; i++)
         {
-          lx2 = aArgs[fParameters.Att2Idx] - dy;
+          lx2 = aArgs[fParameters.Att2Idx] - lHalf;
           ly = EvaluateModel(aModel, aClass, lx1, lx2);
           Pen lPen = (i == 2) ? aPenInternal : aPenBorder;
           for (int j = 1; j <= 2; j++)
           {
-            double lx2Next = lx2 + dy;
+            double lx2Next = lx2 + lHalf;
             lyNext = EvaluateModel(aModel, aClass, lx1, lx2Next);
             MapAndDrawLine(lx1, lx2, ly, lx1, lx2Next, lyNext, lPen);
             ly = lyNext;
             lx2 = lx2Next;
           }
-          lx1 = lx1 + dy;
+          lx1 = lx1 + lHalf;
         }
         // The second pass repeats the grid with the roles swapped, so each rule cell shows as a
         // 3x3 mesh of the model surface.
-        lx2 = aArgs[fParameters.Att2Idx] - dy;
+        lx2 = aArgs[fParameters.Att2Idx] - lHalf;
         for (int iN = 1; iN <= 3; iN++)
         {
-          lx1 = aArgs[fParameters.Att1Idx] - dy;
+          lx1 = aArgs[fParameters.Att1Idx] - lHalf;
           ly = EvaluateModel(aModel, aClass, lx1, lx2);
           Pen lPen = (iN == 2) ? aPenInternal : aPenBorder;
           for (int j = 1; j <= 2; j++)
           {
-            double lx1Next = lx1 + dy;
+            double lx1Next = lx1 + lHalf;
             lyNext = EvaluateModel(aModel, aClass, lx1Next, lx2);
             MapAndDrawLine(lx1, lx2, ly, lx1Next, lx2, lyNext, lPen);
             ly = lyNext;
             lx1 = lx1Next;
           }
-          lx2 = lx2 + dy;
+          lx2 = lx2 + lHalf;
         }
       }
 

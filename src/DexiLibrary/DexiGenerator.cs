@@ -95,7 +95,7 @@ namespace DexiLibrary
             var lLinkList = new DexiList<DexiAttribute>();
             
             // collect attributes
-            @ExploreAttribute(lDexiGenerator.fGoal);
+            ExploreAttribute(lDexiGenerator.fGoal);
             
             // make nodes from attribute list
             if (lAttList != null) foreach (var att in lAttList) lDexiGenerator.NewNode(att);
@@ -117,7 +117,7 @@ namespace DexiLibrary
             }
             
             // make inputs from attributes
-            @ExploreInputs(lDexiGenerator.Root);
+            ExploreInputs(lDexiGenerator.Root);
 
             void ExploreAttribute(DexiAttribute aAtt)
             {
@@ -128,7 +128,7 @@ namespace DexiLibrary
                 if (aAtt.Link == null) lAttList.Include(aAtt); else lLinkList.Include(aAtt);
                 // The inputs of a pruned attribute are not explored, so the pruned attribute is
                 // kept as a leaf.
-                if (aAtt.InpCount > 0 && !lDexiGenerator.@IsPruned(aAtt)) for (Int32 i = 0; i < aAtt.InpCount; i++) ExploreAttribute(aAtt[i]);
+                if (aAtt.InpCount > 0 && !lDexiGenerator.IsPruned(aAtt)) for (Int32 i = 0; i < aAtt.InpCount; i++) ExploreAttribute(aAtt[i]);
             } // ExploreAttribute
             
             void ExploreInputs(DexiGenNode aNode)
@@ -138,7 +138,7 @@ namespace DexiLibrary
                 if (aNode.Attributes != null) foreach (DexiAttribute att in aNode.Attributes) {
                     // This returns when any attribute of the node is pruned, which leaves the node
                     // with no inputs so that it is treated as terminal.
-                    if (lDexiGenerator.@IsPruned(att)) return;
+                    if (lDexiGenerator.IsPruned(att)) return;
                 }
                 for (Int32 i = 0; i < aNode.Attribute.InpCount; i++) {
                     DexiGenNode lChild = Lookup(lDexiGenerator.fAttToNode, aNode.Attribute[i]);
@@ -175,10 +175,10 @@ namespace DexiLibrary
             var lSequence = new List<DexiGenNode>();
             
             // forward sequence
-            @Include(lDexiGenerator.Root);
+            Include(lDexiGenerator.Root);
 
             // backward sequence
-            @PostCheck(lDexiGenerator.Root);
+            PostCheck(lDexiGenerator.Root);
             // A mismatch means some node was reached by neither pass, and the assignment slots
             // would then fail to line up with fNodes.
             if (fNodes.Count != lSequence.Count) throw new EDexiGeneratorError($"DexiGenerator.MakeSequence Internal Error: Incompatible counts: nodes {fNodes.Count} vs sequence {lSequence.Count}");
@@ -384,7 +384,7 @@ namespace DexiLibrary
                     switch (lEmitCheck) {
                      case DexiGenCheck.Proceed: 
                         {
-                            if (fOnEmit != null) fOnEmit(aAssignment, lFound); else lDexiGenerator.@DoEmit(aAssignment, lFound);
+                            if (fOnEmit != null) fOnEmit(aAssignment, lFound); else lDexiGenerator.DoEmit(aAssignment, lFound);
                         }
                         break;
                      case DexiGenCheck.Skip: 
@@ -420,7 +420,7 @@ namespace DexiLibrary
                         Int32[] lEvalSet = lNode.CurrentValues;
                         DexiOrder lOrder = lNode.Attribute.Scale.Order;
                         if (lOrder == DexiOrder.None) {
-                            Int32 ldxTmp = 0;
+                            Int32 lDist = 0;
                             if ((lEvalSet != null ? lEvalSet.Length : 0) != 0) {
                                 Int32 lRad = Int32.MaxValue;
                                 foreach (Int32 eval in lEvalSet) {
@@ -431,10 +431,10 @@ namespace DexiLibrary
                                     Int32 lDiff = Math.Abs(eval - lValue);
                                     if (lDiff < lRad) lRad = lDiff;
                                 }
-                                ldxTmp = lRad;
+                                lDist = lRad;
                             }
-                            lDistInDir += ldxTmp;
-                            lDistOpDir += ldxTmp;
+                            lDistInDir += lDist;
+                            lDistOpDir += lDist;
                         } else {
                             Int32 lMinEval = DexiUtils.Values.MinValue(lEvalSet);
                             Int32 lMaxEval = DexiUtils.Values.MaxValue(lEvalSet);
@@ -468,13 +468,13 @@ namespace DexiLibrary
 
                 if (!lCheckProceed) return;
                 DexiGenNode lGenNode = fNodes[aIdx];
-                Int32 lEfficSoFar = aAssignment[aIdx];
+                Int32 lNodeValue = aAssignment[aIdx];
                 // The child assignment is a copy, so the caller's array stays unchanged while
                 // several rules are tried on it.
                 Int32[] lAssignNext = DexiUtils.Utils.CopyIntArray(aAssignment, 0, -1);
                 // Rules are grouped by output value; only the rules producing the value already
                 // assigned to this node are expanded.
-                var lRules = lGenNode.Rules[lEfficSoFar];
+                var lRules = lGenNode.Rules[lNodeValue];
                 if (lRules != null) foreach (var rule in lRules) {
                  lCheckProceed = true;
                  for (Int32 i = 0; i < (rule != null ? rule.Length : 0); i++) {
@@ -955,15 +955,15 @@ namespace DexiLibrary
                 lDistInDir = lDistInDir + lDist;
                 lDistOpDir = lDistOpDir + lDist;
              } else {
-              Int32 lKaka = DexiUtils.Values.MinValue(lEvalSet);
+              Int32 lMinEval = DexiUtils.Values.MinValue(lEvalSet);
               Int32 lMaxEval = DexiUtils.Values.MaxValue(lEvalSet);
               Int32 lValue1 = 0;
               Int32 lValue2 = 0;
               if (lOrder == DexiOrder.Ascending ^ fDirection == DexiGenDirection.Degrade) {
                lValue1 = lValue - lMaxEval;
-               lValue2 = lKaka - lValue;
+               lValue2 = lMinEval - lValue;
               } else {
-               lValue1 = lKaka - lValue;
+               lValue1 = lMinEval - lValue;
                lValue2 = lValue - lMaxEval;
               }
 

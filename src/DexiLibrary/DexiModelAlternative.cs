@@ -105,8 +105,7 @@ namespace DexiLibrary {
     /// Recursive, depth-first over the subtree of aAtt, aAtt included.
     /// </summary>
     private void CopyValue(IDexiAlternative aAlt, DexiAttribute aAtt) {
-      DexiValue tmp = GetValue(aAtt);
-      aAlt[aAtt] = tmp;
+      aAlt[aAtt] = GetValue(aAtt);
       for (int i = 0; i < aAtt.InpCount; i++)
         CopyValue(aAlt, aAtt[i]);
     }

@@ -18,7 +18,7 @@ namespace DexiLibrary
     private int[] fUnordered;
     private int[] fOrderedMask;
     public const double DefaultSkew = 0.01;
-    private double fSkew = 0.01;
+    private double fSkew = DefaultSkew;
 
     public DexiQQ2Model(DexiTabularFunction aFunct)
       : base(aFunct)
@@ -99,7 +99,7 @@ namespace DexiLibrary
       {
         // Unordered arguments are excluded, so this counts only the arguments that can shift a
         // score.
-        return this.ArgCount - (this.fUnordered != null ? ((Array) this.fUnordered).Length : 0);
+        return this.ArgCount - (this.fUnordered != null ? this.fUnordered.Length : 0);
       }
     }
 
@@ -127,7 +127,7 @@ namespace DexiLibrary
     protected int[] OrderedMask(int[] aUnordered)
     {
       int[] result = Utils.NewIntArray(this.ArgCount, 1);
-      for (int index = 0; index <= (aUnordered != null ? ((Array) aUnordered).Length : 0) - 1; ++index)
+      for (int index = 0; index <= (aUnordered != null ? aUnordered.Length : 0) - 1; ++index)
         result[aUnordered[index]] = 0;
       return result;
     }
@@ -141,8 +141,8 @@ namespace DexiLibrary
       double halfGap = aMaxGap / 2.0;
       double range = Values.MaxValue(aLevels) - aMaxGap;
       // The result is two shorter than aLevels, so the input needs at least two levels.
-      double[] result = Utils.NewFltArray((aLevels != null ? ((Array) aLevels).Length : 0) - 2, 0.0);
-      for (int index = 0; index <= (result != null ? ((Array) result).Length : 0) - 1; ++index)
+      double[] result = Utils.NewFltArray((aLevels != null ? aLevels.Length : 0) - 2, 0.0);
+      for (int index = 0; index <= (result != null ? result.Length : 0) - 1; ++index)
         result[index] = (aLevels[index + 1] - halfGap) / range - 0.5;
       return result;
     }
@@ -158,13 +158,13 @@ namespace DexiLibrary
       ExtendedPathGraph extendedGraph = new ExtendedPathGraph(dexiQqModel.fGraph, dexiQqModel.OrderedCount, aRules);
       int[][] reduction = extendedGraph.TransitiveReduction(true);
       // Starts from the smallest double so that any edge distance in the reduction replaces it.
-      double maxGap = (double) Consts.MinDouble;
+      double maxGap = Consts.MinDouble;
       int edgeCount = 0;
-      for (int index1 = 0; index1 <= (reduction != null ? ((Array) reduction).Length : 0) - 1; ++index1)
+      for (int index1 = 0; index1 <= (reduction != null ? reduction.Length : 0) - 1; ++index1)
       {
-        for (int index2 = 0; index2 <= (reduction != null ? ((Array) reduction).Length : 0) - 1; ++index2)
+        for (int index2 = 0; index2 <= (reduction != null ? reduction.Length : 0) - 1; ++index2)
         {
-          double distance = (double) reduction[index1][index2];
+          double distance = reduction[index1][index2];
           maxGap = Math.Max(maxGap, distance);
           if (reduction[index1][index2] > 0)
             ++edgeCount;
@@ -190,7 +190,7 @@ namespace DexiLibrary
           if (reduction[index1][index2] <= 0 ? reduction[index2][index1] > 0 : true)
             ++neighbors;
         }
-        quadMatrix[index1][index1] = (double) neighbors;
+        quadMatrix[index1][index1] = neighbors;
       }
       // The skew on both end nodes makes the matrix strictly convex, so the solution is unique;
       // Skew changes only how strongly the ends are held.
@@ -231,23 +231,23 @@ namespace DexiLibrary
     protected void CalculateGaps()
     {
       DexiQQ2Model dexiQqModel = this;
-      for (int index1 = 0; index1 <= dexiQqModel.Funct.Count - 1; ++index1)
+      for (int lRule = 0; lRule <= dexiQqModel.Funct.Count - 1; ++lRule)
       {
-        if (dexiQqModel.Funct.get_RuleDefined(index1))
+        if (dexiQqModel.Funct.get_RuleDefined(lRule))
         {
           // A rule whose value is an interval is placed once for every class in that interval.
-          for (int index2 = dexiQqModel.Funct.get_RuleValLow(index1); index2 <= dexiQqModel.Funct.get_RuleValHigh(index1); ++index2)
+          for (int lClass = dexiQqModel.Funct.get_RuleValLow(lRule); lClass <= dexiQqModel.Funct.get_RuleValHigh(lRule); ++lClass)
           {
-            double position = dexiQqModel.QP[index2][index1];
+            double position = dexiQqModel.QP[lClass][lRule];
             if (!double.IsNaN(position))
             {
               double gap = 0.5 - Math.Abs(position);
-              for (int index3 = 0; index3 <= dexiQqModel.Funct.Count - 1; ++index3)
+              for (int lOther = 0; lOther <= dexiQqModel.Funct.Count - 1; ++lOther)
               {
-                if (!double.IsNaN(dexiQqModel.QP[index2][index3]) && PathGraph.Neighbor(this.fTransitive, index1, index3))
-                  gap = Math.Min(gap, (double) dexiQqModel.OrderedCount * Math.Abs(position - dexiQqModel.QP[index2][index3]) / 2.0);
+                if (!double.IsNaN(dexiQqModel.QP[lClass][lOther]) && PathGraph.Neighbor(this.fTransitive, lRule, lOther))
+                  gap = Math.Min(gap, dexiQqModel.OrderedCount * Math.Abs(position - dexiQqModel.QP[lClass][lOther]) / 2.0);
               }
-              this.fGaps[index2][index1] = gap;
+              this.fGaps[lClass][lRule] = gap;
             }
           }
         }
@@ -262,11 +262,11 @@ namespace DexiLibrary
     {
       DexiQQ2Model dexiQqModel = this;
       int[] rules = dexiQqModel.Funct.SelectRules(true, aArgs, aArgVals, aClass);
-      if ((rules != null ? ((Array) rules).Length : 0) == 0)
+      if ((rules != null ? rules.Length : 0) == 0)
         return;
       // A single rule sits at the class centre (0), so no solver call is needed.
-      double[] fltArray = (rules != null ? ((Array) rules).Length : 0) != 1 ? dexiQqModel.SolveQP(rules) : new double[1];
-      for (int index = 0; index <= (fltArray != null ? ((Array) fltArray).Length : 0) - 1; ++index)
+      double[] fltArray = (rules != null ? rules.Length : 0) != 1 ? dexiQqModel.SolveQP(rules) : new double[1];
+      for (int index = 0; index <= (fltArray != null ? fltArray.Length : 0) - 1; ++index)
         this.fQP[aClass][rules[index]] = fltArray[index];
     }
 
@@ -284,15 +284,15 @@ namespace DexiLibrary
     protected void MapClasses()
     {
       DexiQQ2Model dexiQqModel = this;
-      if ((this.fUnordered != null ? ((Array) this.fUnordered).Length : 0) == 0)
+      if ((this.fUnordered != null ? this.fUnordered.Length : 0) == 0)
       {
         dexiQqModel.MapPartitions(new int[0], new int[0]);
       }
       else
       {
-        int[] index = Utils.NewIntArray(this.fUnordered != null ? ((Array) this.fUnordered).Length : 0, 0);
-        int[] maxValues = Utils.NewIntArray(this.fUnordered != null ? ((Array) this.fUnordered).Length : 0, 0);
-        for (int index1 = 0; index1 <= (this.fUnordered != null ? ((Array) this.fUnordered).Length : 0) - 1; ++index1)
+        int[] index = Utils.NewIntArray(this.fUnordered != null ? this.fUnordered.Length : 0, 0);
+        int[] maxValues = Utils.NewIntArray(this.fUnordered != null ? this.fUnordered.Length : 0, 0);
+        for (int index1 = 0; index1 <= (this.fUnordered != null ? this.fUnordered.Length : 0) - 1; ++index1)
           maxValues[index1] = dexiQqModel.Funct.Attribute[this.fUnordered[index1]].Scale.Count - 1;
         Vectors vectors = new Vectors(index, maxValues);
         do
@@ -313,12 +313,12 @@ namespace DexiLibrary
       double gap = dexiQqModel.Gaps[aClass][aRule];
       if (double.IsNaN(position) || double.IsNaN(gap))
         return Consts.NaN;
-      double value = (double) aClass + position;
-      for (int index = 0; index <= (aOffs != null ? ((Array) aOffs).Length : 0) - 1; ++index)
+      double value = aClass + position;
+      for (int index = 0; index <= (aOffs != null ? aOffs.Length : 0) - 1; ++index)
       {
         // Offsets on unordered arguments are ignored.
         if (this.fOrderedMask[index] > 0)
-          value += 2.0 * aOffs[index] * gap / (double) dexiQqModel.OrderedCount;
+          value += 2.0 * aOffs[index] * gap / dexiQqModel.OrderedCount;
       }
       return value;
     }
@@ -385,9 +385,9 @@ namespace DexiLibrary
 
     public virtual double Evaluate(double[] aArgs, int aClass, OffsetRounding aRound)
     {
-      int[] args = Utils.NewIntArray(aArgs != null ? ((Array) aArgs).Length : 0, 0);
-      double[] aOffs = Utils.NewFltArray(aArgs != null ? ((Array) aArgs).Length : 0, 0.0);
-      for (int index = 0; index <= (aArgs != null ? ((Array) aArgs).Length : 0) - 1; ++index)
+      int[] args = Utils.NewIntArray(aArgs != null ? aArgs.Length : 0, 0);
+      double[] aOffs = Utils.NewFltArray(aArgs != null ? aArgs.Length : 0, 0.0);
+      for (int index = 0; index <= (aArgs != null ? aArgs.Length : 0) - 1; ++index)
       {
         IntOffset intOffset = Values.IntOff(aArgs[index], aRound);
         args[index] = intOffset.Int;
@@ -400,9 +400,9 @@ namespace DexiLibrary
     {
       DexiQQ2Model dexiQqModel = this;
       double[] classOffsets = Offsets.NewClassOffsets(dexiQqModel.ClassCount);
-      int[] args = Utils.NewIntArray(aArgs != null ? ((Array) aArgs).Length : 0, 0);
-      double[] offs = Utils.NewFltArray(aArgs != null ? ((Array) aArgs).Length : 0, 0.0);
-      for (int index = 0; index <= (aArgs != null ? ((Array) aArgs).Length : 0) - 1; ++index)
+      int[] args = Utils.NewIntArray(aArgs != null ? aArgs.Length : 0, 0);
+      double[] offs = Utils.NewFltArray(aArgs != null ? aArgs.Length : 0, 0.0);
+      for (int index = 0; index <= (aArgs != null ? aArgs.Length : 0) - 1; ++index)
       {
         IntOffset intOffset = Values.IntOff(aArgs[index], aRound);
         args[index] = intOffset.Int;

@@ -29,13 +29,13 @@ namespace DexiLibrary
             fInputs = aInputs;
             var space = DexiAttribute.MetaClass.Instance.SpaceSizeOf(fInputs);
             if (space <= 0) throw new EDexiSamplerError("Input attributes\' scales are inappropriate for sampling");
-            else if (space > 2147483646) throw new EDexiSamplerError(string.Format("Too large space size {0}; exceeds the maximum of 2147483646", space));
+            else if (space > MaxSpaceSize) throw new EDexiSamplerError(string.Format("Too large space size {0}; exceeds the maximum of 2147483646", space));
             var Start = DexiUtils.Utils.NewIntArray(fInputs.Count, 0);
             var Finish = DexiUtils.Utils.NewIntArray(fInputs.Count, 0);
             // The value -1 is kept only if the loop throws first, so after construction every
             // entry is a scale size.
             fScaleSizes = DexiUtils.Utils.NewIntArray(fInputs.Count, -1);
-            for (int i = 0, _upTo_ = (fInputs.Count - 1); i <= _upTo_; i++)
+            for (int i = 0; i < fInputs.Count; i++)
             {
                 var scale = fInputs[i]?.Scale;
                 if (DexiScale.MetaClass.Instance.ScaleIsDistributable(scale))
@@ -140,7 +140,7 @@ namespace DexiLibrary
             int i2;
             result = DexiUtils.Utils.NewIntArray(aSample, -1);
             map = new Dictionary<int, int>();
-            for (int i = 0, _upTo_ = (aSample - 1); i <= _upTo_; i++)
+            for (int i = 0; i < aSample; i++)
             {
                 var j = DexiUtils.Utils.NextIntRandom(i, aSpace - 1);
                 i1 = map.ContainsKey(i) ? map[i] : i;
@@ -148,7 +148,7 @@ namespace DexiLibrary
                 map[i] = i2;
                 map[j] = i1;
             }
-            for (int i = 0, _upTo_ = (aSample - 1); i <= _upTo_; i++)
+            for (int i = 0; i < aSample; i++)
                 result[i] = map.ContainsKey(i) ? map[i] : i;
             return result;
         }

@@ -578,16 +578,16 @@ namespace DexiLibrary {
 
         public ValueCategoryType ValueCategory(DexiValue aValue) {
             var me = this;
-            var b1 = me.IsBad(aValue);
-            var b2 = me.IsNeutral(aValue);
-            var b3 = me.IsGood(aValue);
+            var lIsBad = me.IsBad(aValue);
+            var lIsNeutral = me.IsNeutral(aValue);
+            var lIsGood = me.IsGood(aValue);
             // Counts how many categories the value touches. Zero means the value is undefined or
             // its set is empty, and two or more give Multiple, e.g. an integer set {0,4} spanning
             // both bad and good.
-            var i = (sbyte)((b1 ? 1 : 0) + (b2 ? 1 : 0) + (b3 ? 1 : 0));
-            var result = i switch {
+            int lCount = (lIsBad ? 1 : 0) + (lIsNeutral ? 1 : 0) + (lIsGood ? 1 : 0);
+            var result = lCount switch {
                 0 => ValueCategoryType.Empty,
-                1 => b1 ? ValueCategoryType.Bad : (b3 ? ValueCategoryType.Good : ValueCategoryType.Neutral),
+                1 => lIsBad ? ValueCategoryType.Bad : (lIsGood ? ValueCategoryType.Good : ValueCategoryType.Neutral),
                 _ => ValueCategoryType.Multiple,
             };
             return result;

@@ -124,13 +124,13 @@ public class DexiTabEvaluationReport : DexiReport
         RptTable table = sect.NewTable(text);
         TabColumns(table);
         TabHead(table);
-        int[] array = Alternatives;
-        if (array != null)
+        int[] lAlts = Alternatives;
+        if (lAlts != null)
         {
-            for (int k = 0; k < array.Length; k++)
+            for (int k = 0; k < lAlts.Length; k++)
             {
-                int aAlt = array[k];
-                TabAlt(table, aAlt);
+                int lAlt = lAlts[k];
+                TabAlt(table, lAlt);
             }
         }
 

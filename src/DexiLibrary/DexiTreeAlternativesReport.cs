@@ -22,34 +22,34 @@ public class DexiTreeAlternativesReport : DexiTreeReport
     /// </summary>
     protected override List<DexiAttribute> AttributeList(DexiAttribute aRoot)
     {
-        List<DexiAttribute> result = base.AttributeList(aRoot);
+        List<DexiAttribute> lRoots = base.AttributeList(aRoot);
         if (Model.InputAttributeOrder == null)
         {
-            return result;
+            return lRoots;
         }
 
-        DexiList<DexiAttribute> dexiList = new DexiList<DexiAttribute>();
-        if (result != null)
+        DexiList<DexiAttribute> lIncluded = new DexiList<DexiAttribute>();
+        if (lRoots != null)
         {
-            using List<DexiAttribute>.Enumerator enumerator = result.GetEnumerator();
+            using List<DexiAttribute>.Enumerator enumerator = lRoots.GetEnumerator();
             while (enumerator.MoveNext())
             {
                 DexiAttribute current = enumerator.Current;
                 if (!AttributeRestricted(current))
                 {
-                    dexiList.Add(current);
+                    lIncluded.Add(current);
                 }
 
                 // Inputs are collected even when the root itself is restricted.
-                current.CollectInputs(dexiList, (DexiAttribute att) => !AttributeRestricted(att));
+                current.CollectInputs(lIncluded, (DexiAttribute att) => !AttributeRestricted(att));
             }
         }
 
-        List<DexiAttribute> list = Model.OrderedInputAttributes();
-        List<DexiAttribute> list2 = new List<DexiAttribute>();
-        if (list != null)
+        List<DexiAttribute> lOrdered = Model.OrderedInputAttributes();
+        List<DexiAttribute> result = new List<DexiAttribute>();
+        if (lOrdered != null)
         {
-            IEnumerator<DexiAttribute> enumerator2 = list.GetEnumerator();
+            IEnumerator<DexiAttribute> enumerator2 = lOrdered.GetEnumerator();
             if (enumerator2 != null)
             {
                 try
@@ -57,9 +57,9 @@ public class DexiTreeAlternativesReport : DexiTreeReport
                     while (enumerator2.MoveNext())
                     {
                         DexiAttribute current2 = enumerator2.Current;
-                        if (dexiList.Contains(current2))
+                        if (lIncluded.Contains(current2))
                         {
-                            list2.Add(current2);
+                            result.Add(current2);
                         }
                     }
                 }
@@ -70,7 +70,7 @@ public class DexiTreeAlternativesReport : DexiTreeReport
             }
         }
 
-        return list2;
+        return result;
     }
 
     public override void MakeReport(bool aClear = true)

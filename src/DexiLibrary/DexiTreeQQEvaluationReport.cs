@@ -45,8 +45,8 @@ public class DexiTreeQQEvaluationReport : DexiTreeReport
             {
                 rptCell = row.NewCell();
 
-                int num2 = aColumns[i];
-                if (num2 >= 0)
+                int lAlt = aColumns[i];
+                if (lAlt >= 0)
                     rptCell.Wr(fScaleStrings.ValueOnScaleComposite(fAlternatives[i].AsIntOffsets(aAtt), aAtt?.Scale));
                 else
                     rptCell.Wr("Undefined");
@@ -64,10 +64,10 @@ public class DexiTreeQQEvaluationReport : DexiTreeReport
     {
         BeginReport(aClear);
         Columns = Parameters.SelectedColumns;
-        int[] array = PrepareColumns(Columns);
+        int[] lColumns = PrepareColumns(Columns);
         // Columns are split into groups of at most MaxColumns. Each group gets its own section and
         // table.
-        var columnGroups = DexiReport.BreakColumns(array, Parameters.MaxColumns);
+        var columnGroups = DexiReport.BreakColumns(lColumns, Parameters.MaxColumns);
 
         // No groups means nothing is written after BeginReport.
         if (columnGroups == null || columnGroups.Count == 0)
@@ -78,25 +78,25 @@ public class DexiTreeQQEvaluationReport : DexiTreeReport
             using List<int[]>.Enumerator enumerator = columnGroups.GetEnumerator();
             while (enumerator.MoveNext())
             {
-                int[] current = enumerator.Current;
+                int[] lGroup = enumerator.Current;
                 // Re-evaluated per group, which replaces fAlternatives. After MakeReport,
                 // Alternatives holds only the last group.
-                fAlternatives = Model.EvaluateWithOffsets(current, true);
-                string text = MakeTitle(current);
+                fAlternatives = Model.EvaluateWithOffsets(lGroup, true);
+                string text = MakeTitle(lGroup);
                 RptSection sect = Report.NewSection(text, Report.SectionBreak);
                 sect.NewLine().Wr(text, FormatSection);
                 sect.NewLine();
                 RptTable table = sect.NewTable(text);
-                TabColumns(table, current);
-                TabHead(table, current);
-                List<DexiAttribute> root = Rooted(Root);
-                if (root != null)
+                TabColumns(table, lGroup);
+                TabHead(table, lGroup);
+                List<DexiAttribute> lRoots = Rooted(Root);
+                if (lRoots != null)
                 {
-                    using List<DexiAttribute>.Enumerator enumerator2 = root.GetEnumerator();
+                    using List<DexiAttribute>.Enumerator enumerator2 = lRoots.GetEnumerator();
                     while (enumerator2.MoveNext())
                     {
-                        DexiAttribute current2 = enumerator2.Current;
-                        TabAtt(table, current, current2);
+                        DexiAttribute lAtt = enumerator2.Current;
+                        TabAtt(table, lGroup, lAtt);
                     }
                 }
 
