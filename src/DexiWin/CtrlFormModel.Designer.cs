@@ -168,7 +168,6 @@ namespace DexiWin
     /// </summary>
     private void InitializeComponent()
     {
-        var __self__ = this;
         components = new System.ComponentModel.Container();
         var _res = new System.ComponentModel.ComponentResourceManager(typeof(CtrlFormModel));
         this.FormMenu = new System.Windows.Forms.MenuStrip();
@@ -289,7 +288,7 @@ namespace DexiWin
         ((System.ComponentModel.ISupportInitialize)(this.TreeViewModel)).BeginInit();
         this.ModelMenu.SuspendLayout();
         this.AttPanel.SuspendLayout();
-        __self__.SuspendLayout();
+        this.SuspendLayout();
         // 
         // FormMenu
         // 
@@ -1427,8 +1426,8 @@ namespace DexiWin
         this.ModelMenu.ResumeLayout(false);
         this.AttPanel.ResumeLayout(false);
         this.AttPanel.PerformLayout();
-        __self__.ResumeLayout(false);
-        __self__.PerformLayout();
+        this.ResumeLayout(false);
+        this.PerformLayout();
     }
   }
 }

@@ -18,7 +18,6 @@ public partial class CtrlFormModel : CtrlForm
   /// </summary>
   public CtrlFormModel()
   {
-    var __self__ = this;
     this.InitializeComponent();
 
     CtrlMenu = FormMenu;
@@ -52,8 +51,6 @@ public partial class CtrlFormModel : CtrlForm
 
   public void Init()
   {
-    var __self__ = this;
-
     // The top level of the tree is the inputs of the root, so the root itself is never a row.
     TreeViewModel.SetObjects(Model?.Root?.AllInputs());
     TreeViewModel.ExpandAll();
@@ -71,8 +68,6 @@ public partial class CtrlFormModel : CtrlForm
 
   public void UpdateForm()
   {
-    var __self__ = this;
-
     // Skips refreshing while a batch update holds the level above zero. The caller then calls
     // UpdateForm itself once the level drops.
     if (fUpdateLevel > 0)
@@ -140,8 +135,6 @@ public partial class CtrlFormModel : CtrlForm
   /// </summary>
   public void SelectionChanged()
   {
-    var __self__ = this;
-
     fUpdateLevel++;
     try
     {
@@ -191,28 +184,26 @@ public partial class CtrlFormModel : CtrlForm
   /// </summary>
   public void FindNext()
   {
-    var __self__ = this;
-
-    var fAllList = new DexiList<DexiAttribute>();
+    var lAllList = new DexiList<DexiAttribute>();
     if (SelectedNode == null)
       return;
-    Model.Root.CollectInputs(fAllList, null);
+    Model.Root.CollectInputs(lAllList, null);
 
     bool MatchesString(string aString)
     {
       if (AppData.SearchParams.MatchCase)
       {
-        var bb1 = AppData.SearchParams.SearchString;
+        var lSearch = AppData.SearchParams.SearchString;
         // An empty search string matches every attribute.
-        return ((bb1 == null ? 0 : bb1.Length) == 0) ? true : aString.Contains(bb1);
+        return ((lSearch == null ? 0 : lSearch.Length) == 0) ? true : aString.Contains(lSearch);
       }
       else
       {
         // Case-insensitive matching compares upper-cased text against the upper-cased search
         // string that is stored with the search parameters.
-        var bb2 = aString.ToUpper();
-        var bb3 = AppData.SearchParams.SearchStringUpper;
-        return ((bb3 == null ? 0 : bb3.Length) == 0) ? true : bb2.Contains(bb3);
+        var lText = aString.ToUpper();
+        var lSearchUpper = AppData.SearchParams.SearchStringUpper;
+        return ((lSearchUpper == null ? 0 : lSearchUpper.Length) == 0) ? true : lText.Contains(lSearchUpper);
       }
     }
 
@@ -231,7 +222,7 @@ public partial class CtrlFormModel : CtrlForm
       DexiAttribute Result = default(DexiAttribute);
       for (var i = aFrom; i <= aTo; i++)
       {
-        var att = (fAllList as List<DexiAttribute>)[i];
+        var att = lAllList[i];
         if (MatchesAttribute(att))
           return att;
       }
@@ -240,13 +231,13 @@ public partial class CtrlFormModel : CtrlForm
 
     // The list is flattened from the root, so an attribute that is not in it cannot be the
     // starting point.
-    var bbi = (fAllList as List<DexiAttribute>).IndexOf(SelectedNode);
-    if (bbi < 0)
+    var lIndex = lAllList.IndexOf(SelectedNode);
+    if (lIndex < 0)
       return;
     // For example, with 5 attributes and attribute 2 selected, indices 3 and 4 are searched first,
     // then 0 and 1.
-    var res = FindInRange(bbi + 1, fAllList.Count - 1);
-    res ??= FindInRange(0, bbi - 1);
+    var res = FindInRange(lIndex + 1, lAllList.Count - 1);
+    res ??= FindInRange(0, lIndex - 1);
     if (res != null)
     {
       // Every collapsed ancestor below the root is expanded so that the match is visible before it
@@ -264,8 +255,6 @@ public partial class CtrlFormModel : CtrlForm
   /// </summary>
   public void UpdateAfterRestructure(DexiObject aSelect = null)
   {
-    var __self__ = this;
-
     fUpdateLevel++;
     try
     {
@@ -295,8 +284,6 @@ public partial class CtrlFormModel : CtrlForm
 
   public void SelectNameEdit()
   {
-    var __self__ = this;
-
     if (SelectedNode == null)
       return;
     if (TextName.Visible)
@@ -313,15 +300,11 @@ public partial class CtrlFormModel : CtrlForm
 
   public bool CanImportFunct()
   {
-    var __self__ = this;
-
     return SelectedNode != null && (SelectedNode.Funct == null ? DexiFunction.MetaClass.Instance.CanCreateAnyFunctionOn(SelectedNode) : true);
   }
 
   public bool CanExportFunct()
   {
-    var __self__ = this;
-
     return SelectedNode?.Funct != null;
   }
 
@@ -334,110 +317,96 @@ public partial class CtrlFormModel : CtrlForm
 
   public bool CanDecomposeTable()
   {
-    var __self__ = this;
-
-    var fFunct = SelectedNode?.Funct;
+    var lFunct = SelectedNode?.Funct;
     // Decomposition needs more than two arguments and a root that can take a new input, because
     // the result is added under the root.
-    return fFunct != null && fFunct is DexiTabularFunction && fFunct.ArgCount > 2 && Model.CanAddInputTo(Model.Root);
+    return lFunct != null && lFunct is DexiTabularFunction && lFunct.ArgCount > 2 && Model.CanAddInputTo(Model.Root);
   }
 
   public void ImportFunct(string aFileName)
   {
-    var __self__ = this;
-
     if (!CanImportFunct())
       return;
     // A missing function is created first, so that the file has something to load into.
-    var fFunct = SelectedNode?.Funct;
-    if (fFunct == null)
+    var lFunct = SelectedNode?.Funct;
+    if (lFunct == null)
     {
-      fFunct = DexiFunction.MetaClass.Instance.CreateOn(SelectedNode);
-      SelectedNode.Funct = fFunct;
+      lFunct = DexiFunction.MetaClass.Instance.CreateOn(SelectedNode);
+      SelectedNode.Funct = lFunct;
     }
-    if (fFunct == null)
+    if (lFunct == null)
       return;
 
     // The two counters mean bounds and intervals for a discretize function, and rules and changed
     // values for a table, as the message shows.
-    fFunct.LoadFromFile(aFileName, Model.Settings, out var b1, out var int2);
+    lFunct.LoadFromFile(aFileName, Model.Settings, out var lCount1, out var lCount2);
     Model.Modify(); SaveState(); SelectionChanged(); UpdateForm();
-    MessageBox.Show(String.Format((fFunct is DexiDiscretizeFunction ? "Import function: bounds: {0}; intervals: {1}"
-      : "Import function: imported rules: {0}; changed values: {1}"), b1, int2),
+    MessageBox.Show(String.Format((lFunct is DexiDiscretizeFunction ? "Import function: bounds: {0}; intervals: {1}"
+      : "Import function: imported rules: {0}; changed values: {1}"), lCount1, lCount2),
       "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
   }
 
   public void ExportFunct(string aFileName, bool aAsCsv = false)
   {
-    var __self__ = this;
-
     if (!CanExportFunct())
       return;
-    var fFunct = SelectedNode?.Funct;
-    fFunct.SaveToFile(aFileName, Model.Settings, aAsCsv);
+    var lFunct = SelectedNode?.Funct;
+    lFunct.SaveToFile(aFileName, Model.Settings, aAsCsv);
   }
 
   public void FlattenTables()
   {
-    var __self__ = this;
     if (Model == null || SelectedNode == null)
       return;
-    var fForm = new FormFlattenTables();
-    fForm.SetForm(Model, SelectedNode);
-    if (fForm.ShowDialog() != DialogResult.OK)
+    var lForm = new FormFlattenTables();
+    lForm.SetForm(Model, SelectedNode);
+    if (lForm.ShowDialog() != DialogResult.OK)
       return;
-    var fattf = Model.FlattenTables(SelectedNode, fForm.InPlace);
-    if (fattf == null)
+    var lFlattened = Model.FlattenTables(SelectedNode, lForm.InPlace);
+    if (lFlattened == null)
       return;
     // An in-place result replaces the selection. Otherwise the flattened attribute is added as a
     // new top-level input.
-    if (fForm.InPlace)
-      DexiAttribute.MetaClass.Instance.ReplaceAttribute(SelectedNode, fattf);
+    if (lForm.InPlace)
+      DexiAttribute.MetaClass.Instance.ReplaceAttribute(SelectedNode, lFlattened);
     else
-      Model.Root.AddInput(fattf);
+      Model.Root.AddInput(lFlattened);
 
     // The attributes are re-linked before the model is marked and saved, so the stored state has
     // consistent links.
-    Model.LinkAttributes(); Model.Modify(); SaveState(); UpdateAfterRestructure(fattf);
+    Model.LinkAttributes(); Model.Modify(); SaveState(); UpdateAfterRestructure(lFlattened);
   }
 
   public void DecomposeTable()
   {
-    var __self__ = this;
     if (Model == null || SelectedNode == null)
       return;
-    var fForm = new FormDecomposeTables();
-    fForm.SetForm(Model, SelectedNode);
-    if (fForm.ShowDialog() != DialogResult.OK)
+    var lForm = new FormDecomposeTables();
+    lForm.SetForm(Model, SelectedNode);
+    if (lForm.ShowDialog() != DialogResult.OK)
       return;
-    var fode = fForm.SelectedDecomposition;
-    if (fode == null)
+    var lDecomposition = lForm.SelectedDecomposition;
+    if (lDecomposition == null)
       return;
-    var fatt = Model.DecomposeTable(SelectedNode, fode.Decomposer);
-    if (fatt == null)
+    var lDecomposed = Model.DecomposeTable(SelectedNode, lDecomposition.Decomposer);
+    if (lDecomposed == null)
       return;
-    Model.Root.AddInput(fatt);
-    Model.LinkAttributes(); Model.Modify(); SaveState(); UpdateAfterRestructure(fatt);
+    Model.Root.AddInput(lDecomposed);
+    Model.LinkAttributes(); Model.Modify(); SaveState(); UpdateAfterRestructure(lDecomposed);
   }
 
   public void SaveState()
   {
-    var __self__ = this;
-
     AppUtils.ModelForm(this).SaveState();
   }
 
   public void ModelChanged()
   {
-    var __self__ = this;
-
     UpdateAfterRestructure(SelectedNode);
   }
 
   public void ResizeColumns()
   {
-    var __self__ = this;
-
     ColName.AutoResize(ColumnHeaderAutoResizeStyle.ColumnContent);
     if (ColDescription.IsVisible)
       ColDescription.AutoResize(ColumnHeaderAutoResizeStyle.ColumnContent);
@@ -475,13 +444,10 @@ public partial class CtrlFormModel : CtrlForm
   {
     get
     {
-      var __self__ = this;
       return fModel;
     }
     set
     {
-      var __self__ = this;
-
       SetModel(value);
     }
   }
@@ -490,12 +456,10 @@ public partial class CtrlFormModel : CtrlForm
   {
     get
     {
-      var __self__ = this;
       return GetVisibleElements();
     }
     set
     {
-      var __self__ = this;
       SetVisibleElements(value);
     }
   }
@@ -504,12 +468,10 @@ public partial class CtrlFormModel : CtrlForm
   {
     get
     {
-      var __self__ = this;
       return GetColumnWidths();
     }
     set
     {
-      var __self__ = this;
       SetColumnWidths(value);
     }
   }
@@ -518,7 +480,6 @@ public partial class CtrlFormModel : CtrlForm
   {
     get
     {
-      var __self__ = this;
       return fSelectedNode;
     }
   }
@@ -529,8 +490,6 @@ public partial class CtrlFormModel : CtrlForm
   /// </summary>
   private bool IsCollapsingDescendant()
   {
-    var __self__ = this;
-
     var Result = false;
     for (var a = (fPreCollapseSelected as DexiAttribute)?.Parent; a != null; a = a.Parent)
       if (a == fCollapsingObject)
@@ -544,24 +503,20 @@ public partial class CtrlFormModel : CtrlForm
   /// </summary>
   private DexiAttribute CopySubtree(DexiAttribute aAtt)
   {
-    var __self__ = this;
-
     DexiAttribute Result = default;
     if (CanCopySubtree(aAtt))
     {
-      var lsl = new List<string>();
-      Model.SaveToStringList(aAtt, ref lsl);
-      Result = Model.LoadFromStringList(lsl);
+      var lLines = new List<string>();
+      Model.SaveToStringList(aAtt, ref lLines);
+      Result = Model.LoadFromStringList(lLines);
       AppData.SubtreeCopy = Result;
-      Clipboard.SetText(RemObjects.Elements.RTL.String.Join(" ", lsl), TextDataFormat.Html);
+      Clipboard.SetText(RemObjects.Elements.RTL.String.Join(" ", lLines), TextDataFormat.Html);
     }
     return Result;
   }
 
   private bool CanCopySubtree(DexiAttribute aAtt)
   {
-    var __self__ = this;
-
     // Copy, cut and paste also require the tree to have focus, so that the shortcuts in the text
     // boxes keep their normal text editing meaning.
     var Result = SelectedNode != null && TreeViewModel.Focused;
@@ -570,30 +525,24 @@ public partial class CtrlFormModel : CtrlForm
 
   private bool CanDeleteSubtree(DexiAttribute aAtt)
   {
-    var __self__ = this;
-
     var Result = Model.CanDeleteBasic(aAtt) || Model.CanDeleteSubtree(aAtt);
     return Result;
   }
 
   private DexiList<DexiObject> CutSubtreeDeletes(DexiAttribute aAtt)
   {
-    var __self__ = this;
-
     DexiList<DexiObject> Result = default;
     if (CanCutSubtree(aAtt) && aAtt?.Parent?.Funct != null)
     {
       Result = new DexiList<DexiObject>();
-      var fObj = aAtt.Parent.Funct;
-      Result.Add(fObj);
+      var lObj = aAtt.Parent.Funct;
+      Result.Add(lObj);
     }
     return Result;
   }
 
   private bool CanCutSubtree(DexiAttribute aAtt)
   {
-    var __self__ = this;
-
     // Top-level attributes cannot be cut.
     var Result = aAtt != null && aAtt.Parent != null && aAtt.Parent != Model.Root
       && TreeViewModel.Focused;
@@ -604,23 +553,19 @@ public partial class CtrlFormModel : CtrlForm
 
   private bool CanPasteFromClipboard()
   {
-    var __self__ = this;
-
     var Result = false;
     if (!TreeViewModel.Focused)
       return Result;
     if (!Clipboard.ContainsText(TextDataFormat.Html))
       return Result;
-    var fStr = Clipboard.GetText();
+    var lStr = Clipboard.GetText();
     // The clipboard text is accepted only if it is wrapped in SUBTREE tags.
-    Result = fStr.StartsWith("<SUBTREE>") && fStr.EndsWith("</SUBTREE>");
+    Result = lStr.StartsWith("<SUBTREE>") && lStr.EndsWith("</SUBTREE>");
     return Result;
   }
 
   private bool CanPasteSubtree(DexiAttribute aAtt)
   {
-    var __self__ = this;
-
     var Result = false;
     // Paste replaces a basic, non-top-level attribute. An in-app copy needs a compatible scale.
     // Clipboard text needs the target to have no scale, and both cases need the target to have no
@@ -641,7 +586,6 @@ public partial class CtrlFormModel : CtrlForm
   /// </summary>
   protected void OnExpandedDataWrite(int aIndex, int aCount)
   {
-    var __self__ = this;
     if (fFormRunner == null)
       return;
     if (fFormRunner.Cancelled)
@@ -673,20 +617,18 @@ public partial class CtrlFormModel : CtrlForm
 
   protected void SetupForm()
   {
-    var __self__ = this;
-
     var s = DexiModelExtend.AppSettings(fModel);
     if (s == null)
       return;
-    var fst = s.MainFormMaximized ? FormWindowState.Maximized : FormWindowState.Normal;
+    var lWindowState = s.MainFormMaximized ? FormWindowState.Maximized : FormWindowState.Normal;
     // Width and height are restored one at a time, and each only when it differs, so that
     // unchanged sizes cause no resize.
     if (AppData.AppForm.Size.Width != s.MainFormSize.Width)
       AppData.AppForm.Size = new Size(s.MainFormSize.Width, AppData.AppForm.Size.Height);
     if (AppData.AppForm.Size.Height != s.MainFormSize.Height)
       AppData.AppForm.Size = new Size(AppData.AppForm.Size.Width, s.MainFormSize.Height);
-    if (AppData.AppForm.WindowState != fst)
-      AppData.AppForm.WindowState = fst;
+    if (AppData.AppForm.WindowState != lWindowState)
+      AppData.AppForm.WindowState = lWindowState;
     // The visibility strings and widths are restored, then the columns are rebuilt so that the
     // restored visibility takes effect.
     VisibleElements = s.ModelFormVisibleElements;
@@ -699,8 +641,6 @@ public partial class CtrlFormModel : CtrlForm
 
   protected void SetModel(DexiModel aModel)
   {
-    var __self__ = this;
-
     fModel = aModel;
     // The renderers get the new model's settings, which are null when the model is cleared.
     ColScale.Renderer = new CompositeModelScaleRenderer() { Settings = fModel?.Settings };
@@ -714,13 +654,11 @@ public partial class CtrlFormModel : CtrlForm
   /// </summary>
   protected void SelectRootIfUnselected(DexiAttribute lNode)
   {
-    var __self__ = this;
-
     if (lNode == null)
     {
-      var fa = Model?.First;
-      if (fa != null)
-        TreeViewModel.SelectObject(fa);
+      var lAtt = Model?.First;
+      if (lAtt != null)
+        TreeViewModel.SelectObject(lAtt);
     }
     else
       for (; lNode != null; lNode = lNode.Parent)
@@ -734,8 +672,6 @@ public partial class CtrlFormModel : CtrlForm
 
   protected void SetNameDesc(string aName, string aDesc)
   {
-    var __self__ = this;
-
     // The level is raised so that the TextChanged handlers do not treat this programmatic set as a
     // user edit.
     fUpdateLevel++;
@@ -756,8 +692,6 @@ public partial class CtrlFormModel : CtrlForm
   /// </summary>
   protected DexiScale MakeScaleForEditing(DexiAttribute aAtt)
   {
-    var __self__ = this;
-
     DexiScale Result = null;
     if (aAtt == null)
       return Result;
@@ -770,12 +704,12 @@ public partial class CtrlFormModel : CtrlForm
       // The user is asked for discrete or continuous only when the attribute is the single input
       // of a parent without a function. In every other case a discrete scale is created.
       if (aAtt.IsBasic && p != null && p.Funct == null && p.InpCount == 1)
-        using (var fForm = new FormScaleCreate())
+        using (var lForm = new FormScaleCreate())
         {
-          fForm.SetForm(aAtt);
-          if (fForm.ShowDialog() != DialogResult.OK)
+          lForm.SetForm(aAtt);
+          if (lForm.ShowDialog() != DialogResult.OK)
             return Result;
-          discrete = fForm.Discrete;
+          discrete = lForm.Discrete;
         }
       Result = (discrete ? DexiScale.MetaClass.Instance.NewDiscreteScale()
         : DexiScale.MetaClass.Instance.NewContinuousScale());
@@ -785,8 +719,6 @@ public partial class CtrlFormModel : CtrlForm
 
   protected int[] GetColumnWidths()
   {
-    var __self__ = this;
-
     var Result = Utils.NewIntArray(4, 0);
     Result[0] = ColName.Width;
     Result[1] = ColDescription.Width;
@@ -797,8 +729,6 @@ public partial class CtrlFormModel : CtrlForm
 
   protected void SetColumnWidths(int[] aWidths)
   {
-    var __self__ = this;
-
     // Null or empty widths leave the designer defaults. Missing entries and non-positive widths
     // are skipped one by one.
     if ((aWidths?.Length ?? 0) == 0)
@@ -811,8 +741,6 @@ public partial class CtrlFormModel : CtrlForm
 
   protected override void Dispose(bool disposing)
   {
-    var __self__ = this;
-
     if (disposing)
     {
       if (components != null)
@@ -827,16 +755,12 @@ public partial class CtrlFormModel : CtrlForm
 
   private void FormSplit_DoubleClick(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     // The 2 pixels of slack keep the widest row from being clipped.
     TreeViewModel.Width = TreeViewModel.CalcTreeWidth() + 2;
   }
 
   private void TextDescription_TextChanged(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     // The edit is applied only when the user typed in this box. Programmatic sets are blocked by
     // the update level and by the active-control check.
     if (fUpdateLevel <= 0 && ActiveControl == TextDescription && SelectedNode != null)
@@ -849,8 +773,6 @@ public partial class CtrlFormModel : CtrlForm
 
   private void TextName_TextChanged(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     if (fUpdateLevel <= 0 && ActiveControl == TextName && SelectedNode != null)
     {
       SelectedNode.Name = TextName.Text;
@@ -867,8 +789,6 @@ public partial class CtrlFormModel : CtrlForm
   /// </summary>
   private void Text_Leave(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     if (!fEditChanged)
       return;
     SaveState();
@@ -878,23 +798,17 @@ public partial class CtrlFormModel : CtrlForm
 
   private void TreeViewModel_Enter(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     fEditChanged = false;
     UpdateForm();
   }
 
   private void TreeViewModel_SelectionChanged(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     SelectionChanged();
   }
 
   private void TreeViewModel_CellEditFinished(object sender, CellEditEventArgs e)
   {
-    var __self__ = this;
-
     // The edit finishes with a full SelectionChanged so that the side panel shows the new text.
     var s = e.NewValue.ToString();
     if (e.Column == ColName)
@@ -919,8 +833,6 @@ public partial class CtrlFormModel : CtrlForm
 
   private void TreeViewModel_CellEditStarting(object sender, CellEditEventArgs e)
   {
-    var __self__ = this;
-
     TreeViewModel.SelectObject(e.RowObject);
     TreeViewModel.FocusedObject = e.RowObject;
     // The editor is narrowed so that it does not cover the neighbouring column. For the
@@ -938,8 +850,6 @@ public partial class CtrlFormModel : CtrlForm
 
   private void TreeViewModel_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     // Clicking empty space clears the selection, so the last selected attribute is selected again.
     if (TreeViewModel.SelectedObject == null && fLastSelected != null)
       TreeViewModel.SelectObject(fLastSelected);
@@ -947,8 +857,6 @@ public partial class CtrlFormModel : CtrlForm
 
   private void TreeViewModel_Collapsing(object sender, TreeBranchCollapsingEventArgs e)
   {
-    var __self__ = this;
-
     // The selection is recorded before the collapse, because collapsing can drop a selected row
     // that is hidden.
     fCollapsingObject = e.Model;
@@ -957,8 +865,6 @@ public partial class CtrlFormModel : CtrlForm
 
   private void TreeViewModel_Collapsed(object sender, TreeBranchCollapsedEventArgs e)
   {
-    var __self__ = this;
-
     if (e.Model == fCollapsingObject && fPreCollapseSelected != null)
     {
       var o = TreeViewModel.SelectedObject;
@@ -974,15 +880,11 @@ public partial class CtrlFormModel : CtrlForm
 
   private void TreeViewModel_Expanded(object sender, TreeBranchExpandedEventArgs e)
   {
-    var __self__ = this;
-
     UpdateForm();
   }
 
   private void TreeViewModel_ModelCanDrop(object sender, ModelDropEventArgs e)
   {
-    var __self__ = this;
-
     // Dropping is denied by default. It is allowed only for a single attribute dragged within this
     // tree onto another attribute, when joining or moving is possible.
     e.Effect = DragDropEffects.None;
@@ -991,36 +893,34 @@ public partial class CtrlFormModel : CtrlForm
     if (e.SourceListView != TreeViewModel || e.TargetModel as DexiAttribute == null
       || e.SourceModels.Count != 1 || e.SourceModels[0] as DexiAttribute == null)
       return;
-    var tAtt = e.SourceModels[0] as DexiAttribute;
-    var aAtt = e.TargetModel as DexiAttribute;
-    if (Model.CanJoinAttributes(tAtt, aAtt) || Model.CanMoveSubtree(tAtt, aAtt))
+    var lSource = e.SourceModels[0] as DexiAttribute;
+    var lTarget = e.TargetModel as DexiAttribute;
+    if (Model.CanJoinAttributes(lSource, lTarget) || Model.CanMoveSubtree(lSource, lTarget))
       e.Effect = DragDropEffects.Move;
   }
 
   private void TreeViewModel_ModelDropped(object sender, ModelDropEventArgs e)
   {
-    var __self__ = this;
-
     if (e.SourceListView != TreeViewModel || e.TargetModel as DexiAttribute == null
       || e.SourceModels.Count != 1 || e.SourceModels[0] as DexiAttribute == null)
       return;
-    var aAtt = e.SourceModels[0] as DexiAttribute;
-    var tAtt = e.TargetModel as DexiAttribute;
-    var p = aAtt.Parent;
+    var lSource = e.SourceModels[0] as DexiAttribute;
+    var lTarget = e.TargetModel as DexiAttribute;
+    var p = lSource.Parent;
     if (p == null)
       return;
 
     if (Model.Settings.Warnings)
     {
-      var fd = Model.MoveSubtreeDeletes(aAtt, tAtt);
-      if (fd != null)
+      var lAffected = Model.MoveSubtreeDeletes(lSource, lTarget);
+      if (lAffected != null)
       {
         // A confirmation is built only for one or two affected functions. For any other count the
         // prompt text is empty.
-        var ss = fd.Count switch
+        var ss = lAffected.Count switch
         {
-          1 => $"Moving subtree \"{aAtt.Name}\" to \"{tAtt.Name}\" will delete the function of \"{fd[0].Str}\".\rMove anyway?",
-          2 => $"Moving subtree \"{aAtt.Name}\" to \"{tAtt.Name}\" will delete the functions of \"{fd[0].Str}\" and \"{fd[1].Str}\".\rMove anyway?",
+          1 => $"Moving subtree \"{lSource.Name}\" to \"{lTarget.Name}\" will delete the function of \"{lAffected[0].Str}\".\rMove anyway?",
+          2 => $"Moving subtree \"{lSource.Name}\" to \"{lTarget.Name}\" will delete the functions of \"{lAffected[0].Str}\" and \"{lAffected[1].Str}\".\rMove anyway?",
           _ => "",
         };
         if (MessageBox.Show(ss, "Confirm", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) != DialogResult.Yes)
@@ -1033,26 +933,24 @@ public partial class CtrlFormModel : CtrlForm
     if (p != null && p.InpCount == 1)
       TreeViewModel.Collapse(p);
     // Joining takes precedence over moving, which matches the order used in ModelCanDrop.
-    if (Model.CanJoinAttributes(aAtt, tAtt))
-      Model.JoinAttributes(aAtt, tAtt);
-    else if (Model.CanMoveSubtree(aAtt, tAtt))
-      Model.MoveSubtree(aAtt, tAtt);
-    TreeViewModel.Expand(tAtt);
-    Model.LinkAttributes(); Model.Modify(); SaveState(); UpdateAfterRestructure(aAtt);
+    if (Model.CanJoinAttributes(lSource, lTarget))
+      Model.JoinAttributes(lSource, lTarget);
+    else if (Model.CanMoveSubtree(lSource, lTarget))
+      Model.MoveSubtree(lSource, lTarget);
+    TreeViewModel.Expand(lTarget);
+    Model.LinkAttributes(); Model.Modify(); SaveState(); UpdateAfterRestructure(lSource);
   }
 
   private void ItemMenuCollapseAll_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     fUpdateLevel++;
     try
     {
-      var fa = TreeViewModel.SelectedObject as DexiAttribute;
+      var lAtt = TreeViewModel.SelectedObject as DexiAttribute;
       TreeViewModel.CollapseAll();
       // After a full collapse, the former selection is mapped to its top-level ancestor, which
       // stays visible.
-      SelectRootIfUnselected(fa);
+      SelectRootIfUnselected(lAtt);
     }
     finally { fUpdateLevel--; }
     UpdateForm();
@@ -1060,8 +958,6 @@ public partial class CtrlFormModel : CtrlForm
 
   private void ItemMenuCollapseOne_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     fUpdateLevel++;
     try
     {
@@ -1073,8 +969,6 @@ public partial class CtrlFormModel : CtrlForm
 
   private void ItemMenuExpandAll_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     fUpdateLevel++;
     try
     {
@@ -1086,8 +980,6 @@ public partial class CtrlFormModel : CtrlForm
 
   private void ItemMenuExpandOne_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     fUpdateLevel++;
     try
     {
@@ -1099,8 +991,6 @@ public partial class CtrlFormModel : CtrlForm
 
   private void ItemMenuSearch_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     // The shared menu shortcuts can still fire while this control is hidden, so they are ignored
     // then.
     if (!Visible)
@@ -1115,7 +1005,6 @@ public partial class CtrlFormModel : CtrlForm
 
   private void ItemMenuFindNext_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
     if (!Visible)
       return;
     FindNext();
@@ -1123,16 +1012,12 @@ public partial class CtrlFormModel : CtrlForm
 
   private void ItemMenuViewAttributePanel_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     fAttPanelVisible = !fAttPanelVisible;
     UpdateForm();
   }
 
   private void ItemMenuViewDescription_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     fDescrVisible = !fDescrVisible;
     AppUtils.Show(fDescrVisible, ColDescription);
     TreeViewModel.RebuildColumns();
@@ -1141,8 +1026,6 @@ public partial class CtrlFormModel : CtrlForm
 
   private void ItemMenuViewScale_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     fScaleVisible = !fScaleVisible;
     AppUtils.Show(fScaleVisible, ColScale);
     TreeViewModel.RebuildColumns();
@@ -1151,8 +1034,6 @@ public partial class CtrlFormModel : CtrlForm
 
   private void ItemMenuViewFunction_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     fFunctVisible = !fFunctVisible;
     AppUtils.Show(fFunctVisible, ColFunction);
     TreeViewModel.RebuildColumns();
@@ -1161,8 +1042,6 @@ public partial class CtrlFormModel : CtrlForm
 
   private void ItemMenuViewAddReport_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     FormModel f = AppUtils.ModelForm(this);
     if (f != null)
       f.NewReport(null);
@@ -1170,8 +1049,6 @@ public partial class CtrlFormModel : CtrlForm
 
   private void ItemMenuViewTree_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     FormModel f = AppUtils.ModelForm(this);
     if (f != null)
       f.OpenTreeGraphic();
@@ -1179,8 +1056,6 @@ public partial class CtrlFormModel : CtrlForm
 
   private void ItemMenuModelDescr_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     FormNameEdit f = AppData.NameEditForm;
     f.SetForm("Model name and description", "Model &name", "Model &description");
     f.SetTexts(Model.Name, Model.Description);
@@ -1193,8 +1068,6 @@ public partial class CtrlFormModel : CtrlForm
 
   private void ItemToolAttDescr_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     if (SelectedNode == null)
       return;
     FormNameEdit f = AppData.NameEditForm;
@@ -1211,45 +1084,39 @@ public partial class CtrlFormModel : CtrlForm
 
   private void ItemToolAddAttribute_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     if (!Visible || !Model.CanAddSibling(SelectedNode))
       return;
     if (Model.Settings.Warnings)
     {
-      var fd = Model.AddSiblingDeletes(SelectedNode);
-      if (fd != null)
+      var lAffected = Model.AddSiblingDeletes(SelectedNode);
+      if (lAffected != null)
       {
         var ss = "Adding a new attribute will delete the function \"{0}\".\rDo you still want to add a new attribute?";
         if (MessageBox.Show(String.Format(ss, SelectedNode?.Parent?.Name), "Confirm", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) != DialogResult.Yes)
           return;
       }
     }
-    var fa = Model.AddSibling(SelectedNode);
-    Model.LinkAttributes(); Model.Modify(); SaveState(); UpdateAfterRestructure(fa);
+    var lAtt = Model.AddSibling(SelectedNode);
+    Model.LinkAttributes(); Model.Modify(); SaveState(); UpdateAfterRestructure(lAtt);
     fAttInserted = true;
   }
 
   private void ItemToolDuplicateAttribute_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     if (!Visible || !Model.CanDuplicateSubtree(SelectedNode))
       return;
-    var fa = Model.DuplicateSubtree(SelectedNode);
-    Model.LinkAttributes(); Model.Modify(); SaveState(); UpdateAfterRestructure(fa);
+    var lAtt = Model.DuplicateSubtree(SelectedNode);
+    Model.LinkAttributes(); Model.Modify(); SaveState(); UpdateAfterRestructure(lAtt);
   }
 
   private void ItemToolAddChild_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     if (!Visible || !Model.CanAddInputTo(SelectedNode))
       return;
     if (Model.Settings.Warnings)
     {
-      var fd = Model.AddInputToDeletes(SelectedNode);
-      if (fd != null)
+      var lAffected = Model.AddInputToDeletes(SelectedNode);
+      if (lAffected != null)
       {
         var ss = "Adding a new attribute will delete the function \"{0}\".\rDo you still want to add a new attribute?";
         if (MessageBox.Show(String.Format(ss, SelectedNode?.Name), "Confirm", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) != DialogResult.Yes)
@@ -1257,19 +1124,17 @@ public partial class CtrlFormModel : CtrlForm
       }
     }
 
-    var fa = Model.AddInputTo(SelectedNode);
+    var lAtt = Model.AddInputTo(SelectedNode);
     // The tree is rebuilt once so that the parent's new child exists, then the parent is expanded,
     // then the tree is rebuilt again to select the new child.
     Model.LinkAttributes(); Model.Modify(); SaveState(); UpdateAfterRestructure();
     TreeViewModel.Expand(SelectedNode);
-    UpdateAfterRestructure(fa);
+    UpdateAfterRestructure(lAtt);
     fAttInserted = true;
   }
 
   private void ItemToolMoveDown_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     if (!Visible || !Model.CanMoveNext(SelectedNode))
       return;
     Model.MoveNext(SelectedNode);
@@ -1278,8 +1143,6 @@ public partial class CtrlFormModel : CtrlForm
 
   private void ItemToolMoveUp_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     if (!Visible || !Model.CanMovePrev(SelectedNode))
       return;
     Model.MovePrev(SelectedNode);
@@ -1288,34 +1151,32 @@ public partial class CtrlFormModel : CtrlForm
 
   private void BtnEditScale_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     if (SelectedNode == null)
       return;
     if (Model.Settings.Warnings)
     {
-      var fd = Model.EditScaleAffects(SelectedNode);
-      if (fd != null)
+      var lAffected = Model.EditScaleAffects(SelectedNode);
+      if (lAffected != null)
       {
-        var ss = fd.Count switch
+        var ss = lAffected.Count switch
         {
-          1 => $"Editing the scale of \"{SelectedNode.Name}\" may affect the function of \"{fd[0].Str}\".\rEdit anyway?",
-          2 => $"Editing the scale of \"{SelectedNode.Name}\" may affect the functions of \"{fd[0].Str}\" and {fd[1].Str}.\rEdit anyway?",
+          1 => $"Editing the scale of \"{SelectedNode.Name}\" may affect the function of \"{lAffected[0].Str}\".\rEdit anyway?",
+          2 => $"Editing the scale of \"{SelectedNode.Name}\" may affect the functions of \"{lAffected[0].Str}\" and {lAffected[1].Str}.\rEdit anyway?",
           _ => "",
         };
         if (MessageBox.Show(ss, "Confirm", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) != DialogResult.Yes)
           return;
       }
     }
-    var fScale = MakeScaleForEditing(SelectedNode);
-    if (fScale == null)
+    var lScale = MakeScaleForEditing(SelectedNode);
+    if (lScale == null)
       return;
-    switch (fScale)
+    switch (lScale)
     {
       case DexiDiscreteScale:
         using (var f = new FormScaleEditDiscrete())
         {
-          f.SetForm(Model, SelectedNode, fScale as DexiDiscreteScale);
+          f.SetForm(Model, SelectedNode, lScale as DexiDiscreteScale);
           if (f.ShowDialog() == DialogResult.OK)
           {
             // The discrete editor can return changed functions for the parent and for the
@@ -1333,7 +1194,7 @@ public partial class CtrlFormModel : CtrlForm
       case DexiContinuousScale:
         using (var f = new FormScaleEditContinuous())
         {
-          f.SetForm(SelectedNode, fScale as DexiContinuousScale);
+          f.SetForm(SelectedNode, lScale as DexiContinuousScale);
           if (f.ShowDialog() == DialogResult.OK)
           {
             SelectedNode.Scale = f.Scale;
@@ -1348,28 +1209,25 @@ public partial class CtrlFormModel : CtrlForm
 
   private void BtnError_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
   }
 
   private void BtnSelectScale_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     if (SelectedNode == null)
       return;
-    DexiScaleList fl = Model.GetScalesFor(SelectedNode);
+    DexiScaleList lScales = Model.GetScalesFor(SelectedNode);
     using (var f = new FormScaleSelect())
     {
-      f.SetForm(SelectedNode, fl, Model.DefaultScale);
+      f.SetForm(SelectedNode, lScales, Model.DefaultScale);
       if (f.ShowDialog() == DialogResult.OK)
       {
         Model.DefaultScale = f.DefaultScale;
-        var fScale = f.SelectedScale;
+        var lScale = f.SelectedScale;
         // The default scale is saved even when the chosen scale cannot be set. The chosen scale is
         // copied so that attributes never share one scale object.
-        if (SelectedNode.CanSetScale(fScale))
+        if (SelectedNode.CanSetScale(lScale))
         {
-          SelectedNode.Scale = (fScale?.CopyScale() as DexiScale);
+          SelectedNode.Scale = (lScale?.CopyScale() as DexiScale);
           Model.LinkAttributes();
           Model.Modify();
           SaveState();
@@ -1383,19 +1241,17 @@ public partial class CtrlFormModel : CtrlForm
 
   private void ItemMenuDeleteScale_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     if (SelectedNode == null || SelectedNode.Scale == null)
       return;
     if (Model.Settings.Warnings)
     {
-      var fd = Model.DeleteScaleDeletes(SelectedNode);
-      if (fd != null)
+      var lAffected = Model.DeleteScaleDeletes(SelectedNode);
+      if (lAffected != null)
       {
-        var ss = fd.Count switch
+        var ss = lAffected.Count switch
         {
-          1 => $"Deleting the scale of \"{SelectedNode.Name}\" will also delete the function of \"{fd[0].Str}\".\rDelete anyway?",
-          2 => $"Deleting the scale of \"{SelectedNode.Name}\" will also delete the functions of \"{fd[0].Str}\" and {fd[1].Str}.\rDelete anyway?",
+          1 => $"Deleting the scale of \"{SelectedNode.Name}\" will also delete the function of \"{lAffected[0].Str}\".\rDelete anyway?",
+          2 => $"Deleting the scale of \"{SelectedNode.Name}\" will also delete the functions of \"{lAffected[0].Str}\" and {lAffected[1].Str}.\rDelete anyway?",
           _ => "",
         };
         if (MessageBox.Show(ss, "Confirm", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) != DialogResult.Yes)
@@ -1419,19 +1275,17 @@ public partial class CtrlFormModel : CtrlForm
 
   private void ItemMenuReverseScale_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     if (SelectedNode == null || SelectedNode.Scale == null || SelectedNode.Scale.Order == DexiOrder.None)
       return;
     if (Model.Settings.Warnings)
     {
-      var fd = Model.ReverseScaleAffects(SelectedNode);
-      if (fd != null)
+      var lAffected = Model.ReverseScaleAffects(SelectedNode);
+      if (lAffected != null)
       {
-        var ss = fd.Count switch
+        var ss = lAffected.Count switch
         {
-          1 => $"Reversing the scale of \"{SelectedNode.Name}\" will affect the function of \"{fd[0].Str}\".\rReverse anyway?",
-          2 => $"Reversing the scale of \"{SelectedNode.Name}\" will affect the functions of \"{fd[0].Str}\" and {fd[1].Str}.\rReverse anyway?",
+          1 => $"Reversing the scale of \"{SelectedNode.Name}\" will affect the function of \"{lAffected[0].Str}\".\rReverse anyway?",
+          2 => $"Reversing the scale of \"{SelectedNode.Name}\" will affect the functions of \"{lAffected[0].Str}\" and {lAffected[1].Str}.\rReverse anyway?",
           _ => "",
         };
         if (MessageBox.Show(ss, "Confirm", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) != DialogResult.Yes)
@@ -1442,10 +1296,10 @@ public partial class CtrlFormModel : CtrlForm
     // the parent table's column for this input, and the alternative values.
     SelectedNode.Scale.Reverse();
     SelectedNode.Funct?.ReverseClass();
-    var fAtt = SelectedNode.Parent;
-    var fFunct = fAtt?.Funct;
-    if (fFunct != null && fFunct is DexiTabularFunction)
-      (fFunct as DexiTabularFunction).ReverseAttr(fAtt.InpIndex(SelectedNode));
+    var lAtt = SelectedNode.Parent;
+    var lFunct = lAtt?.Funct;
+    if (lFunct != null && lFunct is DexiTabularFunction)
+      (lFunct as DexiTabularFunction).ReverseAttr(lAtt.InpIndex(SelectedNode));
     SelectedNode.ReverseAltValues();
     Model.LinkAttributes();
     Model.Modify();
@@ -1457,12 +1311,10 @@ public partial class CtrlFormModel : CtrlForm
 
   private void ItemMenuEditFunction_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     if (SelectedNode == null || SelectedNode?.Scale == null)
       return;
-    var fFunct = SelectedNode?.Funct;
-    if (fFunct == null)
+    var lFunct = SelectedNode?.Funct;
+    if (lFunct == null)
     {
       if (DexiTabularFunction.MetaClass.Instance.CanCreateOn(SelectedNode))
       {
@@ -1475,32 +1327,32 @@ public partial class CtrlFormModel : CtrlForm
             return;
         }
         // A new table starts with Rounding -1.
-        fFunct = new DexiTabularFunction(SelectedNode) { Rounding = -1 };
+        lFunct = new DexiTabularFunction(SelectedNode) { Rounding = -1 };
       }
       else if (DexiDiscretizeFunction.MetaClass.Instance.CanCreateOn(SelectedNode))
       {
-        fFunct = new DexiDiscretizeFunction(SelectedNode);
-        (fFunct as DexiDiscretizeFunction).AdaptIntervalsToInputScale();
+        lFunct = new DexiDiscretizeFunction(SelectedNode);
+        (lFunct as DexiDiscretizeFunction).AdaptIntervalsToInputScale();
       }
       else
         return;
     }
-    switch (fFunct)
+    switch (lFunct)
     {
       case DexiTabularFunction:
         using (var f = new FormFunctEditTabular())
         {
           // The editor works on a copy and its result is applied only on OK. The original is still
           // passed in so that its display format can be read and saved.
-          var fFunctCopy = (DexiTabularFunction)(fFunct as DexiTabularFunction).CopyFunction();
-          f.SetForm(Model, SelectedNode, fFunctCopy);
-          f.FormatForm(fFunct);
+          var lFunctCopy = (DexiTabularFunction)(lFunct as DexiTabularFunction).CopyFunction();
+          f.SetForm(Model, SelectedNode, lFunctCopy);
+          f.FormatForm(lFunct);
           if (f.ShowDialog() == DialogResult.OK)
           {
             if (f.Funct != null)
             {
               SelectedNode.Funct = f.Funct;
-              f.SaveFormFormat(fFunct, f.Funct);
+              f.SaveFormFormat(lFunct, f.Funct);
             }
             Model.Modify(); SaveState(); SelectionChanged(); UpdateForm();
           }
@@ -1509,8 +1361,8 @@ public partial class CtrlFormModel : CtrlForm
       case DexiDiscretizeFunction:
         using (var f = new FormFunctEditDiscretize())
         {
-          var fFunctCopy = (DexiDiscretizeFunction)(fFunct as DexiDiscretizeFunction).CopyFunction();
-          f.SetForm(Model, SelectedNode, fFunctCopy);
+          var lFunctCopy = (DexiDiscretizeFunction)(lFunct as DexiDiscretizeFunction).CopyFunction();
+          f.SetForm(Model, SelectedNode, lFunctCopy);
           if (f.ShowDialog() == DialogResult.OK)
           {
             if (f.Funct != null)
@@ -1524,8 +1376,6 @@ public partial class CtrlFormModel : CtrlForm
 
   private void ItemMenuDeleteFunction_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     if (SelectedNode == null || SelectedNode.Funct == null)
       return;
     SelectedNode.Funct = null;
@@ -1538,8 +1388,6 @@ public partial class CtrlFormModel : CtrlForm
 
   private void ItemToolCopy_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     if (!Visible || !CanCopySubtree(SelectedNode))
       return;
     CopySubtree(SelectedNode);
@@ -1547,29 +1395,27 @@ public partial class CtrlFormModel : CtrlForm
 
   private void ItemToolPaste_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     if (!Visible || !CanPasteSubtree(SelectedNode))
       return;
-    DexiAttribute fAtt = null;
+    DexiAttribute lAtt = null;
     // Clipboard text takes precedence over the in-app copy when both are available.
     if (CanPasteFromClipboard())
     {
-      var lsl = new List<string>();
+      var lLines = new List<string>();
       string s = Clipboard.GetText();
-      lsl.Add(s);
-      fAtt = Model.LoadFromStringList(lsl);
+      lLines.Add(s);
+      lAtt = Model.LoadFromStringList(lLines);
     }
     else if (CanPasteFromApp())
-      fAtt = Model.CloneSubtree(AppData.SubtreeCopy);
-    if (fAtt == null)
+      lAtt = Model.CloneSubtree(AppData.SubtreeCopy);
+    if (lAtt == null)
       return;
     // The pasted subtree replaces the selected basic attribute in its position.
-    DexiAttribute.MetaClass.Instance.ReplaceAttribute(SelectedNode, fAtt);
+    DexiAttribute.MetaClass.Instance.ReplaceAttribute(SelectedNode, lAtt);
     Model.LinkAttributes();
     Model.Modify();
     SaveState();
-    UpdateAfterRestructure(fAtt);
+    UpdateAfterRestructure(lAtt);
   }
 
   /// <summary>
@@ -1578,8 +1424,8 @@ public partial class CtrlFormModel : CtrlForm
   /// </summary>
   private string DeleteQuestion(DexiAttribute aAtt, bool aCut)
   {
-    var fd = !Model.Settings.Warnings ? null : aCut ? CutSubtreeDeletes(aAtt) as object : Model.DeleteSubtreeDeletes(aAtt);
-    if (fd == null)
+    var lAffected = !Model.Settings.Warnings ? null : aCut ? CutSubtreeDeletes(aAtt) as object : Model.DeleteSubtreeDeletes(aAtt);
+    if (lAffected == null)
       return null;
     return String.Format("{0} {1} \"{2}\" will delete the function of \"{3}\".\r{4} anyway?", aCut ? "Cutting" : "Deleting",
       aAtt.IsAggregate ? "subtree" : "attribute", aAtt.Name, aAtt.Parent.Name, aCut ? "Cut" : "Delete");
@@ -1599,18 +1445,16 @@ public partial class CtrlFormModel : CtrlForm
     var q = DeleteQuestion(aAtt, aCut);
     if (q != null && MessageBox.Show(q, "Confirm", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question) != DialogResult.Yes)
       return;
-    var fa = SelectionAfterRemove(aAtt);
+    var lAtt = SelectionAfterRemove(aAtt);
     // A cut first puts the subtree on the in-app and system clipboards.
     if (aCut)
       CopySubtree(aAtt);
     Model.DeleteSubtree(aAtt);
-    Model.LinkAttributes(); Model.Modify(); SaveState(); UpdateAfterRestructure(fa);
+    Model.LinkAttributes(); Model.Modify(); SaveState(); UpdateAfterRestructure(lAtt);
   }
 
   private void ItemToolCut_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     if (!Visible || !CanCutSubtree(SelectedNode))
       return;
     RemoveSubtree(SelectedNode, true);
@@ -1618,8 +1462,6 @@ public partial class CtrlFormModel : CtrlForm
 
   private void ItemToolDeleteAttribute_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
-
     if (!Visible || !CanDeleteSubtree(SelectedNode))
       return;
     RemoveSubtree(SelectedNode, false);
@@ -1638,8 +1480,6 @@ public partial class CtrlFormModel : CtrlForm
   /// </summary>
   protected string GetVisibleElements()
   {
-    var __self__ = this;
-
     string Flag(bool b) => b ? "1" : "0";
     return Flag(fAttPanelVisible) + Flag(fDescrVisible) + Flag(fScaleVisible) + Flag(fFunctVisible);
   }
@@ -1647,8 +1487,6 @@ public partial class CtrlFormModel : CtrlForm
   /// <summary>Reads the flags of GetVisibleElements; a missing flag leaves its part as it is.</summary>
   protected void SetVisibleElements(string aElements)
   {
-    var __self__ = this;
-
     if (aElements == null)
       return;
     bool Flag(int i, bool b) => i < aElements.Length ? aElements[i] == '1' : b;
@@ -1660,7 +1498,6 @@ public partial class CtrlFormModel : CtrlForm
 
   private void ItemMenuFlatten_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
     if (!CanFlattenTables())
       return;
     FlattenTables();
@@ -1668,7 +1505,6 @@ public partial class CtrlFormModel : CtrlForm
 
   private void ItemMenuDecompose_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
     // The guard uses CanFlattenTables, and DecomposeTable shows its own dialog to choose the
     // decomposition.
     if (!CanFlattenTables())
@@ -1678,7 +1514,6 @@ public partial class CtrlFormModel : CtrlForm
 
   private void ItemMenuResizeColumns_Click(object sender, EventArgs e)
   {
-    var __self__ = this;
     ResizeColumns();
   }
 
@@ -1689,29 +1524,28 @@ public partial class CtrlFormModel : CtrlForm
   /// </summary>
   public void ExpandTables()
   {
-    var __self__ = this;
     if (!CanExpandTables())
       return;
     fExpandTablesForm = new FormExportExpanded();
     try
     {
-      var fForm = fExpandTablesForm;
-      fForm.SetForm(Model, SelectedNode);
-      if (fForm.ShowDialog() != DialogResult.OK || ExportTabDialog.ShowDialog() != DialogResult.OK)
+      var lForm = fExpandTablesForm;
+      lForm.SetForm(Model, SelectedNode);
+      if (lForm.ShowDialog() != DialogResult.OK || ExportTabDialog.ShowDialog() != DialogResult.OK)
         return;
-      var fSize = (int)fForm.SamplingSize;
-      var fSampler = !fForm.Sampling ? new DexiSampler(fForm.Inputs)
-        : fForm.Unique ? new DexiRandomDistinctSampler(fForm.Inputs, fSize) : new DexiRandomSampler(fForm.Inputs, fSize);
-      fDataWriter = new DexiExpandedDataWriter(new DexiSamplingEvaluator(Model, fSampler, fForm.Root));
+      var lSize = (int)lForm.SamplingSize;
+      var lSampler = !lForm.Sampling ? new DexiSampler(lForm.Inputs)
+        : lForm.Unique ? new DexiRandomDistinctSampler(lForm.Inputs, lSize) : new DexiRandomSampler(lForm.Inputs, lSize);
+      fDataWriter = new DexiExpandedDataWriter(new DexiSamplingEvaluator(Model, lSampler, lForm.Root));
       fDataWriter.OnDataWrite = OnExpandedDataWrite;
-      var fFileName = ExportTabDialog.FileName;
-      var fAsCsv = ExportTabDialog.FilterIndex == 2;
+      var lFileName = ExportTabDialog.FileName;
+      var lAsCsv = ExportTabDialog.FilterIndex == 2;
       fFormRunner = new FormRunner();
       fFormRunner.OnRun = () => {
-        if (fAsCsv)
-          fDataWriter.SaveToCsv(fFileName, fForm.DataType, fForm.CsvInvariant);
+        if (lAsCsv)
+          fDataWriter.SaveToCsv(lFileName, lForm.DataType, lForm.CsvInvariant);
         else
-          fDataWriter.SaveToTab(fFileName, fForm.DataType);
+          fDataWriter.SaveToTab(lFileName, lForm.DataType);
       };
       fFormRunner.ShowDialog();
     }
