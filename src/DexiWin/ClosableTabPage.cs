@@ -47,13 +47,13 @@ namespace DexiWin
       Bitmap res = new Bitmap( 16, 16 );
       res.MakeTransparent();
 
-      using ( Graphics b = Graphics.FromImage( res ) )
+      using ( Graphics g = Graphics.FromImage( res ) )
       using ( System.Drawing.Drawing2D.GraphicsPath gp = new System.Drawing.Drawing2D.GraphicsPath() )
       {
         if ( aType == CloseButtonState.Hover )
-          b.Clear( Color.Firebrick );
+          g.Clear( Color.Firebrick );
         else if ( aType == CloseButtonState.Press )
-          b.Clear( Color.DarkRed );
+          g.Clear( Color.DarkRed );
 
         Point[] points = new Point[]{
         new Point(4, 4),
@@ -84,9 +84,9 @@ namespace DexiWin
         {
           // The polygon is outlined and then filled in the same colour so its edge pixels are
           // covered too.
-          b.DrawPolygon( p, gp.PathPoints );
+          g.DrawPolygon( p, gp.PathPoints );
           using ( System.Drawing.Brush br = new SolidBrush( c ) )
-            b.FillPolygon( br, gp.PathPoints );
+            g.FillPolygon( br, gp.PathPoints );
         }
       }
 

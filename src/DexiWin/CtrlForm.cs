@@ -51,11 +51,11 @@ namespace DexiWin {
         } // CtrlForm_VisibleChanged
 
         protected virtual void MergeMenuTool(MenuStrip aMenu, ToolStrip aTool) {
-            FormModel vModel = AppUtils.ModelForm(this);
+            FormModel lModelForm = AppUtils.ModelForm(this);
             // Without an owning model form the menu and toolbar are shown where they are;
             // otherwise the model form merges them.
-            AppUtils.Show(vModel == null, aMenu, aTool);
-            if (vModel != null) vModel.Merge(aMenu, aTool); 
+            AppUtils.Show(lModelForm == null, aMenu, aTool);
+            if (lModelForm != null) lModelForm.Merge(aMenu, aTool); 
         } // MergeMenuTool
 
         private MenuStrip fCtrlMenu = null;

@@ -246,41 +246,38 @@ namespace DexiWin
     /// </summary>
     protected int[] UpdateAltOrder(int[] aFrom)
     {
-      int[] Result = Utils.RangeArray(Model.AltCount, 0, 1);
+      int[] lFree = Utils.RangeArray(Model.AltCount, 0, 1);
       if (aFrom == null)
       {
-        return Result;
+        return lFree;
       }
-      int ltop;
-      int[] lOrd = Utils.NewIntArray(Model.AltCount, 0);
-      ltop = 0;
-      int nLoopMax;
-      int nLoopCounter;
-      int li;
+      int lCount;
+      int[] Result = Utils.NewIntArray(Model.AltCount, 0);
+      lCount = 0;
+      int lAlt;
 
-      nLoopMax = aFrom.Length-1;
-      for(nLoopCounter=0;nLoopCounter<=nLoopMax;nLoopCounter++)
+      for (int i = 0; i < aFrom.Length; i++)
       {
-        li = aFrom[nLoopCounter];
-        // Marking a taken index as -1 in Result makes the Result[li] == li test reject later
+        lAlt = aFrom[i];
+        // Marking a taken index as -1 in lFree makes the lFree[lAlt] == lAlt test reject later
         // duplicates. It also keeps the second loop from adding that index again.
-        if ((0 <= li) && (li < Result.Length) && (Result[li] == li)) 
+        if ((0 <= lAlt) && (lAlt < lFree.Length) && (lFree[lAlt] == lAlt)) 
         {
-          lOrd[ltop] = li; 
-          ltop++;
-          Result[li] = -1;
+          Result[lCount] = lAlt; 
+          lCount++;
+          lFree[lAlt] = -1;
         }
       }
-      foreach (int lRest in Result)
+      foreach (int lRest in lFree)
       {
         if (lRest >= 0) 
         {
-          lOrd[ltop] = lRest;
-          ltop++;
+          Result[lCount] = lRest;
+          lCount++;
         }
       }
 
-      return lOrd;
+      return Result;
     }
 
     protected List<AlternativeObject> AltListFromOrder(int[] aAltOrder)
@@ -323,10 +320,8 @@ namespace DexiWin
     {
       int lSelInd;
       int[] lSel;
-      int ltop;
-      int nLoopMax;
-      int nLoopCounter;
-      int li;
+      int lCount;
+      int lAlt;
 
       lSelInd = AltList.SelectedIndex;
       if (!((0 <= lSelInd) && (lSelInd < fAltList.Count) && (fParameters.AttCount > 2) && 
@@ -337,50 +332,47 @@ namespace DexiWin
       // lSel is indexed by position in fAltOrder but sized from fAltList. This relies on both
       // holding one entry per model alternative.
       lSel = Utils.NewIntArray(fAltList.Count, 0);
-      ltop = 0;
-      nLoopMax = fAltOrder.Length-1;
-      for(nLoopCounter=0;nLoopCounter<=nLoopMax;nLoopCounter++)
+      lCount = 0;
+      for (int i = 0; i < fAltOrder.Length; i++)
       {
-        li = fAltOrder[nLoopCounter];
-        if (fParameters.IsSelected(li))
+        lAlt = fAltOrder[i];
+        if (fParameters.IsSelected(lAlt))
         {
-          lSel[nLoopCounter] = li;
-          ltop++;
+          lSel[i] = lAlt;
+          lCount++;
         }
         else
         {
-          lSel[nLoopCounter] = -1;
+          lSel[i] = -1;
         }
       }
-      nLoopMax = lSel.Length-1;
-      for(nLoopCounter=0;nLoopCounter<=nLoopMax;nLoopCounter++)
+      for (int i = 0; i < lSel.Length; i++)
       {
         // The two break conditions stop trimming once the rest fits the grid, or once the selected
         // row is reached. The selected alternative is therefore never dropped, even if more than
         // GridSize remain.
-        if (ltop <= fParameters.GridSize)
+        if (lCount <= fParameters.GridSize)
         {
           break;
         }
-        if (nLoopCounter >= lSelInd)
+        if (i >= lSelInd)
         {
           break;
         }
-        if (lSel[nLoopCounter] >= 0)
+        if (lSel[i] >= 0)
         {
-          lSel[nLoopCounter] = -1;
-          ltop--;
+          lSel[i] = -1;
+          lCount--;
         }
       }
-      int[] Result = Utils.NewIntArray(ltop, 0);
-      ltop = 0;
-      nLoopMax = lSel.Length-1;
-      for(nLoopCounter=0;nLoopCounter<=nLoopMax;nLoopCounter++)
+      int[] Result = Utils.NewIntArray(lCount, 0);
+      lCount = 0;
+      for (int i = 0; i < lSel.Length; i++)
       {
-        if (lSel[nLoopCounter] >= 0)
+        if (lSel[i] >= 0)
         {
-          Result[ltop] = lSel[nLoopCounter];
-          ltop++;
+          Result[lCount] = lSel[i];
+          lCount++;
         }
       }
       return Result;
@@ -783,7 +775,7 @@ namespace DexiWin
             }
             finally
             {
-              if (lBitmap is IDisposable) ((IDisposable)(lBitmap)).Dispose();
+              lBitmap.Dispose();
             }
             break;
         }
@@ -802,7 +794,7 @@ namespace DexiWin
       }
       finally
       {
-        if (lMetafile is IDisposable) ((IDisposable)(lMetafile)).Dispose();
+        lMetafile.Dispose();
       }
     }
 
@@ -819,7 +811,7 @@ namespace DexiWin
       }
       finally
       {
-        if (lBitmap is IDisposable) ((IDisposable)(lBitmap)).Dispose();
+        lBitmap.Dispose();
       }
     }
 

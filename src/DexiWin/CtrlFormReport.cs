@@ -942,9 +942,9 @@ namespace DexiWin {
 		private Action fOnRemake;
 
 		private void ItemMenuViewAddReport_Click(object sender, EventArgs e) {
-			var aMainForm = AppUtils.ModelForm(this);
-			if (aMainForm != null) {
-				aMainForm.NewReport(null);
+			var lModelForm = AppUtils.ModelForm(this);
+			if (lModelForm != null) {
+				lModelForm.NewReport(null);
 			}
 		}
 
@@ -1460,9 +1460,9 @@ namespace DexiWin {
 				MessageBox.Show(e.Message);
 				MessageBox.Show("HTML reports will be enforced hereafter.");
 				AppSettings.ForcedHtmlReports = true;
-				var aMainForm = AppUtils.ModelForm(Model);
-				if (aMainForm != null) {
-					aMainForm.ChangeReportTabs();
+				var lModelForm = AppUtils.ModelForm(Model);
+				if (lModelForm != null) {
+					lModelForm.ChangeReportTabs();
 				}
 			}
 			UpdateForm();
@@ -1587,9 +1587,9 @@ namespace DexiWin {
 		}
 
 		public void SaveState() {
-			var aMainForm = AppUtils.ModelForm(this.Model);
-			if (aMainForm != null) {
-				aMainForm.SaveState();
+			var lModelForm = AppUtils.ModelForm(this.Model);
+			if (lModelForm != null) {
+				lModelForm.SaveState();
 			}
 		}
 

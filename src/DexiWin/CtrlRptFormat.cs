@@ -362,13 +362,13 @@ namespace DexiWin
     /// </summary>
     private void BtnFont_Click(object sender, EventArgs e)
     {
-      FontDialog FD = new FontDialog();
-      FD.Font = fFont;
+      FontDialog lDialog = new FontDialog();
+      lDialog.Font = fFont;
       try
       {
-        if (FD.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+        if (lDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
         {
-          fFont = FD.Font;
+          fFont = lDialog.Font;
           fFormat.FontName = fFont.Name;
           fFormat.FontSize = fFont.Size;
           UpdateForm();
@@ -376,8 +376,7 @@ namespace DexiWin
       }
       finally
       {
-        if (FD is IDisposable)
-          ((IDisposable)FD).Dispose();
+        lDialog.Dispose();
       }
     }
 

@@ -29,8 +29,8 @@ namespace DexiWin
     private TabPage[] fTabPageState = null;
     ClosableTabPage fPreDraggedTab = null;
 
-    private System.Int32 fMinimumHorizontalDragDistanceCropped = 5;
-    private System.Int32 fMinimumVerticalDragDistanceCropped = 5;
+    private System.Int32 fMinimumHorizontalDragDistance = 5;
+    private System.Int32 fMinimumVerticalDragDistance = 5;
 
     private void InitializeComponent()
     {
@@ -96,8 +96,8 @@ namespace DexiWin
         {
           if ( obj is ClosableTabPage )
           {
-            ClosableTabPage closing = (ClosableTabPage)obj;
-            if ( TabCtrl.GetTabRect( closing.Index ).Contains( loc ) &&
+            ClosableTabPage target = (ClosableTabPage)obj;
+            if ( TabCtrl.GetTabRect( target.Index ).Contains( loc ) &&
               e.Data.GetDataPresent( typeof( ClosableTabPage ) ) )
             {
               e.Effect = DragDropEffects.Move;
@@ -107,7 +107,7 @@ namespace DexiWin
               // The swap moves the dragged page under the pointer while the drag is still live, so
               // the order changes as the pointer passes over each tab; returning stops after the
               // first match.
-              SwapTabPages( source.Index, closing.Index );
+              SwapTabPages( source.Index, target.Index );
               return;
             }
           }
@@ -130,12 +130,12 @@ namespace DexiWin
         {
           if ( obj is ClosableTabPage )
           {
-            ClosableTabPage sel = obj as ClosableTabPage;
-            Rectangle r = TabCtrl.GetTabRect( sel.Index );
+            ClosableTabPage page = obj as ClosableTabPage;
+            Rectangle r = TabCtrl.GetTabRect( page.Index );
 
-            sel.IsHovering = false;
-            sel.IsHoveringClose = false;
-            sel.IsHoveringPress = false;
+            page.IsHovering = false;
+            page.IsHoveringClose = false;
+            page.IsHoveringPress = false;
 
             TabCtrl.Invalidate( r );
           }
@@ -151,47 +151,47 @@ namespace DexiWin
         {
           if ( obj is ClosableTabPage )
           {
-            ClosableTabPage sel = obj as ClosableTabPage;
-            Rectangle r = TabCtrl.GetTabRect( sel.Index );
+            ClosableTabPage page = obj as ClosableTabPage;
+            Rectangle r = TabCtrl.GetTabRect( page.Index );
 
             // Test if the pointer is hovering over the 'Close' button
-            if ( sel.CloseButtonRectangle != null )
+            if ( page.CloseButtonRectangle != null )
             {
-              if ( sel.CloseButtonRectangle.Value.Contains( e.Location ) &&
-                !sel.IsHoveringClose )
+              if ( page.CloseButtonRectangle.Value.Contains( e.Location ) &&
+                !page.IsHoveringClose )
               {
-                sel.IsHoveringClose = true;
-                sel.IsHoveringPress = false;
+                page.IsHoveringClose = true;
+                page.IsHoveringPress = false;
                 TabCtrl.Invalidate( r );
               }
-              else if ( !sel.CloseButtonRectangle.Value.Contains( e.Location ) &&
-                sel.IsHoveringClose )
+              else if ( !page.CloseButtonRectangle.Value.Contains( e.Location ) &&
+                page.IsHoveringClose )
               {
-                sel.IsHoveringClose = false;
-                sel.IsHoveringPress = false;
+                page.IsHoveringClose = false;
+                page.IsHoveringPress = false;
                 TabCtrl.Invalidate( r );
               }
             }
 
             // Test if the pointer is on an inactive tab
-            if ( TabCtrl.GetTabRect( sel.Index ).Contains( e.Location )
-              && !sel.IsHovering )
+            if ( TabCtrl.GetTabRect( page.Index ).Contains( e.Location )
+              && !page.IsHovering )
             {
-              sel.IsHovering = true;
+              page.IsHovering = true;
               TabCtrl.Invalidate( r );
             }
-            else if ( !TabCtrl.GetTabRect( sel.Index ).Contains( e.Location ) &&
-              sel.IsHovering )
+            else if ( !TabCtrl.GetTabRect( page.Index ).Contains( e.Location ) &&
+              page.IsHovering )
             {
-              sel.IsHovering = false;
+              page.IsHovering = false;
               TabCtrl.Invalidate( r );
             }
 
             // Start dragging if need
             if ( TabCtrl.AllowDrop &&
-              sel.AllowMove &&
-              sel.IsHovering &&
-              sel == fPreDraggedTab &&
+              page.AllowMove &&
+              page.IsHovering &&
+              page == fPreDraggedTab &&
               e.Button == MouseButtons.Left &&
               IsDragGesture( fDragStartPoint, e.Location ) )
               BeginMove();
@@ -210,13 +210,13 @@ namespace DexiWin
           {
             if ( obj is ClosableTabPage )
             {
-              ClosableTabPage sel = obj as ClosableTabPage;
+              ClosableTabPage page = obj as ClosableTabPage;
 
               // The close rectangle is the one set by the last paint of that tab, so a tab must
               // have been drawn before its button reacts.
-              if ( sel.CloseButtonRectangle != null && sel.CloseButtonRectangle.Value.Contains( e.Location ) )
+              if ( page.CloseButtonRectangle != null && page.CloseButtonRectangle.Value.Contains( e.Location ) )
               {
-                sel.Close();
+                page.Close();
                 return;
               }
             }
@@ -235,22 +235,22 @@ namespace DexiWin
           {
             if ( obj is ClosableTabPage )
             {
-              ClosableTabPage sel = obj as ClosableTabPage;
-              Rectangle r = TabCtrl.GetTabRect( sel.Index );
+              ClosableTabPage page = obj as ClosableTabPage;
+              Rectangle r = TabCtrl.GetTabRect( page.Index );
 
               // A press on the close button only shows the pressed image and never arms a drag.
-              if ( sel.IsHoveringClose )
+              if ( page.IsHoveringClose )
               {
-                sel.IsHoveringPress = true;
+                page.IsHoveringPress = true;
                 TabCtrl.Invalidate( r );
                 return;
               }
 
-              if ( TabCtrl.AllowDrop && sel.AllowMove && r.Contains( e.Location ) )
+              if ( TabCtrl.AllowDrop && page.AllowMove && r.Contains( e.Location ) )
               {
                 // Remembers the pressed tab and point; MouseMove starts the drag only for this
                 // same tab once the pointer moves past the thresholds.
-                fPreDraggedTab = sel;
+                fPreDraggedTab = page;
                 fDragStartPoint = e.Location;
               }
             }
@@ -261,7 +261,7 @@ namespace DexiWin
 
     private void TabCtrl_DrawItem( object sender, DrawItemEventArgs e )
     {
-      Int32 imageLocation;
+      Int32 textLeft;
       Int32 xOffset = e.Bounds.X;
       Int32 yOffset = 0;
       Int32 xCloseButtonOffset = e.Bounds.Right;
@@ -343,19 +343,19 @@ namespace DexiWin
         new Font( e.Font, FontStyle.Bold ) : e.Font;
       SizeF drawingFontSize = e.Graphics.MeasureString( text, drawingFont );
 
-      imageLocation = xOffset + TabPadding;
+      textLeft = xOffset + TabPadding;
       float yTextOffset = ( bounds.Height - drawingFontSize.Height + bounds.Y ) / 2.0f;
 
       // Text that would run into the close button, less one padding, is cut to the room left;
       // without a close image the limit is the tab's right edge.
-      if ( imageLocation + drawingFontSize.Width > xCloseButtonOffset - TabPadding )
+      if ( textLeft + drawingFontSize.Width > xCloseButtonOffset - TabPadding )
       {
         text = TrimTextToFit( e.Graphics, text, drawingFont,
-          xCloseButtonOffset - TabPadding - imageLocation );
+          xCloseButtonOffset - TabPadding - textLeft );
       }
 
       e.Graphics.DrawString( text, drawingFont, Brushes.Black,
-        imageLocation, yTextOffset + bounds.Y );
+        textLeft, yTextOffset + bounds.Y );
     }
 
     protected void BeginMove()
@@ -393,8 +393,8 @@ namespace DexiWin
     {
       // A drag begins when either axis moves strictly more than its threshold; with the default 5,
       // a 6 pixel move starts it and 5 does not.
-      return ( Math.Abs( aStart.X - aCurrent.X ) > this.fMinimumHorizontalDragDistanceCropped ||
-        Math.Abs( aStart.Y - aCurrent.Y ) > this.fMinimumVerticalDragDistanceCropped );
+      return ( Math.Abs( aStart.X - aCurrent.X ) > this.fMinimumHorizontalDragDistance ||
+        Math.Abs( aStart.Y - aCurrent.Y ) > this.fMinimumVerticalDragDistance );
     }
 
     protected TabPage[] GetTabPages()
@@ -452,14 +452,14 @@ namespace DexiWin
 
     public Int32 MinimumHorizontalDragDistance
     {
-      get { return fMinimumHorizontalDragDistanceCropped; }
-      set { fMinimumHorizontalDragDistanceCropped = value; }
+      get { return fMinimumHorizontalDragDistance; }
+      set { fMinimumHorizontalDragDistance = value; }
     }
 
     public Int32 MinimumVerticalDragDistance
     {
-      get { return fMinimumVerticalDragDistanceCropped; }
-      set { fMinimumVerticalDragDistanceCropped = value; }
+      get { return fMinimumVerticalDragDistance; }
+      set { fMinimumVerticalDragDistance = value; }
     }
     public TabPage[] TabPages { get { return this.GetTabPages(); } set { this.SetTabPages( value ); } }
     public Int32 PageIndex { get { return this.GetPageIndex(); } }

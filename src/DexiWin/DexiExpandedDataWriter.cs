@@ -41,7 +41,6 @@ namespace DexiWin
         /// </summary>
         public void SaveToFile(string aFileName, ValueStringType aValueType, bool aAsCsv, bool aInvariant)
         {
-            var a = new CsvChoice { aAsCsv = aAsCsv };
             var lSep = !aAsCsv ? "\t" : aInvariant ? "," : CultureInfo.CurrentCulture.TextInfo.ListSeparator;
             var lStrings = new DexiScaleStrings(aInvariant, aValueType, -1);
             var lAtts = new List<DexiAttribute>(fSamplingEvaluator.Inputs) { fSamplingEvaluator.Root };
@@ -52,11 +51,11 @@ namespace DexiWin
             fCancelled = false;
             using (var lWriter = new StreamWriter(aFileName))
             {
-                lWriter.WriteLine(String.Join(lSep, lAtts.Select(x => CsvQuoted(ref a, x.Name))));
+                lWriter.WriteLine(String.Join(lSep, lAtts.Select(x => CsvQuoted(aAsCsv, x.Name))));
                 var lIdx = 0;
                 foreach (var lAlt in fSamplingEvaluator.Records())
                 {
-                    lWriter.WriteLine(String.Join(lSep, lAtts.Select(x => CsvQuoted(ref a, lStrings.ValueOnScaleComposite(lAlt[x], x.Scale).AsString))));
+                    lWriter.WriteLine(String.Join(lSep, lAtts.Select(x => CsvQuoted(aAsCsv, lStrings.ValueOnScaleComposite(lAlt[x], x.Scale).AsString))));
                     if (lIdx % lStep == 0 || lIdx == lCount - 1)
                         fOnDataWrite?.Invoke(lIdx, lCount);
                     lIdx++;
@@ -79,20 +78,11 @@ namespace DexiWin
         }
 
         /// <summary>
-        /// Carries the CSV choice into CsvQuoted by reference.
-        /// </summary>
-        struct CsvChoice
-        {
-            public bool aAsCsv;
-        }
-
-        /// <summary>
         /// Wraps the string in double quotes only for CSV. Tab output is written as is.
         /// </summary>
-        static string CsvQuoted(ref CsvChoice a, string aStr)
+        static string CsvQuoted(bool aAsCsv, string aStr)
         {
-            string R = a.aAsCsv ? Utils.QuoteStr(aStr, '\"', "") : aStr;
-            return R;
+            return aAsCsv ? Utils.QuoteStr(aStr, '\"', "") : aStr;
         }
     }
 }

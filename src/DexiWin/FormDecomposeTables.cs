@@ -20,20 +20,20 @@ namespace DexiWin
             ViewDecompositions.SelectedBackColor = AppSettings.SelectedColor;
             ViewDecompositions.SelectedForeColor = ViewDecompositions.ForeColor;
             ViewDecompositions.BooleanCheckStatePutter = delegate (object x, bool chk) {
-                bool tmv;
+                bool lWasChecked;
                 if (x is DecompositionObject) {
                     // Read the old state before the loop below clears it. Otherwise a click could
                     // only ever tick a row and never untick it.
-                    tmv = (x as DecompositionObject).Checked;
+                    lWasChecked = (x as DecompositionObject).Checked;
                     // uncheck all
                     if (fDecompositions != null) {
                         // Clearing every row before toggling keeps at most one tick, like radio
                         // buttons. Ticking an already ticked row leaves none ticked.
-                        foreach (DecompositionObject tmat in fDecompositions) {
-                            tmat.Checked = false;
+                        foreach (DecompositionObject lDecomposition in fDecompositions) {
+                            lDecomposition.Checked = false;
                         }
                     }
-                    (x as DecompositionObject).Checked = !(tmv);
+                    (x as DecompositionObject).Checked = !(lWasChecked);
                     UpdateForm();   // update form after change
                 }
                 return false;   // don't update listview after change
@@ -83,15 +83,15 @@ namespace DexiWin
                 return;
             }
             // update OK button
-            int tmpCount = 0;
+            int lCheckedCount = 0;
             for (int i = 0; i <= fDecompositions.Count - 1; i++)
             {
                 if ((fDecompositions[i]).Checked) {
-                    tmpCount++;
+                    lCheckedCount++;
                 }
             }
             // Confirming is allowed only with exactly one row ticked.
-            BtnOK.Enabled = (tmpCount == 1);
+            BtnOK.Enabled = (lCheckedCount == 1);
         }
         
         /// <summary>
@@ -141,16 +141,16 @@ namespace DexiWin
         /// </summary>
         protected DecompositionObject GetSelectedDecomposition()
         {
-            DecompositionObject tmr = null;
+            DecompositionObject lResult = null;
             if (fDecompositions != null) {
-                foreach (DecompositionObject tmo in fDecompositions) {
-                    if (tmo.Checked) {
-                        tmr = tmo;
+                foreach (DecompositionObject lDecomposition in fDecompositions) {
+                    if (lDecomposition.Checked) {
+                        lResult = lDecomposition;
                         break;
                     }
                 }
             }
-            return tmr;
+            return lResult;
         }
 
         private DexiModel fModel;

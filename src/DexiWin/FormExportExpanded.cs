@@ -422,8 +422,8 @@ namespace DexiWin
       fError = null;
       if (fSpaceSize < 0)
         fError = "Not all input attributes have discrete scales";
-      else if (fSpaceSize > Int32.MaxValue - 1)
-        fError = String.Format("Too large space size: {0} > {1}", fSpaceSize, Int32.MaxValue - 1);
+      else if (fSpaceSize > DexiSampler.MaxSpaceSize)
+        fError = String.Format("Too large space size: {0} > {1}", fSpaceSize, DexiSampler.MaxSpaceSize);
       else if (SampleSize <= 0)
         fError = "Nothing to export";
     }

@@ -524,7 +524,7 @@ namespace DexiWin {
 						}
 					}
 					DexiLibrary.DexiAlternatives alts = response.Alternatives;
-					ids = Model.AddAlternatives(alts as DexiLibrary.IDexiAlternatives, true, false);
+					ids = Model.AddAlternatives(alts, true, false);
 				} else {
 					System.Windows.Forms.MessageBox.Show(String.Join(Environment.LineBreak, response.Errors), "Error(s)",
 								System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
@@ -624,7 +624,7 @@ namespace DexiWin {
 		/// <summary>
 		/// Returns the index of the page whose first control is aForm, or -1 when no page holds it.
 		/// </summary>
-		public int TabIndex(CtrlForm aForm) {
+		public int PageIndexOf(CtrlForm aForm) {
 			int result = -1;
 			var tabPages = TabPages;
 			if (tabPages != null) {
@@ -639,7 +639,7 @@ namespace DexiWin {
 		}
 
 		public void OpenTab(CtrlForm aForm) {
-			int i = TabIndex(aForm);
+			int i = PageIndexOf(aForm);
 			if (i >= 0)
 				ModelTabs.TabsCtrl.SelectedIndex = i;
 		}

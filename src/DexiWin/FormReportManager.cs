@@ -156,12 +156,12 @@ namespace DexiWin
         if (frmModel == null)
             return;
 
-        DexiReportFormat frm = new DexiReportFormat(fReports.Format, null);
-        DexiReportParameters select = new DexiReportParameters(fReports.Parameters);
+        DexiReportFormat lFormat = new DexiReportFormat(fReports.Format, null);
+        DexiReportParameters lParameters = new DexiReportParameters(fReports.Parameters);
 
         // The new tab starts with copies of this group's format and parameters and holds one copy
         // of the element, so edits in either tab leave the other unchanged.
-        DexiReportGroup reps = new DexiReportGroup(select, frm);
+        DexiReportGroup reps = new DexiReportGroup(lParameters, lFormat);
         reps.Title = SelectedReport.Title;
         fModel.Reports.Add(reps);
         
@@ -497,7 +497,6 @@ namespace DexiWin
 
         if (fModel.Reports != null)
           {
-            int dx = 0;
             foreach (DexiReportGroup rps in fModel.Reports)
               {
                 // The current group is skipped, so an element can be copied or moved only to

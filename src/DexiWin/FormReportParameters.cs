@@ -1560,9 +1560,9 @@ namespace DexiWin
         foreach(var i in fParameters.Columns)
           switch(i)
           {
-            case -1: ChkAttDescription.Checked = true; break;
-            case -2: ChkAttScale.Checked = true; break;
-            case -3: ChkAttFunct.Checked = true; break;
+            case DexiReport.ColDescr: ChkAttDescription.Checked = true; break;
+            case DexiReport.ColScale: ChkAttScale.Checked = true; break;
+            case DexiReport.ColFunct: ChkAttFunct.Checked = true; break;
           }
     }
 
@@ -1573,9 +1573,9 @@ namespace DexiWin
     protected void ElementsToColumns()
     {
       var x = new List<int>();
-      if (ChkAttDescription.Checked) x.Add(-1);
-      if (ChkAttScale.Checked) x.Add(-2);
-      if (ChkAttFunct.Checked) x.Add(-3);
+      if (ChkAttDescription.Checked) x.Add(DexiReport.ColDescr);
+      if (ChkAttScale.Checked) x.Add(DexiReport.ColScale);
+      if (ChkAttFunct.Checked) x.Add(DexiReport.ColFunct);
       fParameters.Columns = x.ToArray();
     }
 

@@ -2888,9 +2888,9 @@ namespace DexiWin
     /// Reverse of BreakToIndex. For "Custom" the number box supplies the stored break, so index 0
     /// with 25 lines stores 25.
     /// </summary>
-    protected int IndexToBreak(int aBreak, int aNumber)
+    protected int IndexToBreak(int aIndex, int aNumber)
     {
-      return aBreak == 1 ? 0 : aBreak == 2 ? -1 : aBreak == 3 ? -2 : aNumber;
+      return aIndex == 1 ? 0 : aIndex == 2 ? -1 : aIndex == 3 ? -2 : aNumber;
     }
 
     protected void SettingsToRptFonts()
@@ -2898,18 +2898,18 @@ namespace DexiWin
       // One FontData serves all three fonts. The report font is created first and afterwards only
       // Style is replaced. As a result, bad and good fonts share its face and size and differ only
       // in bold, italic and underline.
-      DexiUtils.FontData FncInfo = new DexiUtils.FontData(fSettings.ReportFontInfo);
-      fRptFont = FncInfo.NewFont();
-      FncInfo.Style = fSettings.BadStyle;
-      ChkBadBold.Checked = FncInfo.Bold;
-      ChkBadItalic.Checked = FncInfo.Italic;
-      ChkBadUnderline.Checked = FncInfo.Underline;
-      fBadFont = FncInfo.NewFont();
-      FncInfo.Style = fSettings.GoodStyle;
-      ChkGoodBold.Checked = FncInfo.Bold;
-      ChkGoodItalic.Checked = FncInfo.Italic;
-      ChkGoodUnderline.Checked = FncInfo.Underline;
-      fGoodFont = FncInfo.NewFont();
+      DexiUtils.FontData lFontData = new DexiUtils.FontData(fSettings.ReportFontInfo);
+      fRptFont = lFontData.NewFont();
+      lFontData.Style = fSettings.BadStyle;
+      ChkBadBold.Checked = lFontData.Bold;
+      ChkBadItalic.Checked = lFontData.Italic;
+      ChkBadUnderline.Checked = lFontData.Underline;
+      fBadFont = lFontData.NewFont();
+      lFontData.Style = fSettings.GoodStyle;
+      ChkGoodBold.Checked = lFontData.Bold;
+      ChkGoodItalic.Checked = lFontData.Italic;
+      ChkGoodUnderline.Checked = lFontData.Underline;
+      fGoodFont = lFontData.NewFont();
       LblRptFont.Font = fRptFont;
       LblRptFont.Text = String.Format("{0} [{1}]", fRptFont.Name, fRptFont.Size);
       LblRptBadFont.Font = fBadFont;
@@ -2922,12 +2922,12 @@ namespace DexiWin
 
     protected void SettingsToChartFontsAndColors()
     {
-      DexiUtils.FontData ChartInfo = new DexiUtils.FontData(fChartParameters.AltFontInfo);
-      fAltFont = ChartInfo.NewFont();
-      ChartInfo = new DexiUtils.FontData(fChartParameters.AttFontInfo);
-      fAttFont = ChartInfo.NewFont();
-      ChartInfo = new DexiUtils.FontData(fChartParameters.ValFontInfo);
-      fValFont = ChartInfo.NewFont();
+      DexiUtils.FontData lFontData = new DexiUtils.FontData(fChartParameters.AltFontInfo);
+      fAltFont = lFontData.NewFont();
+      lFontData = new DexiUtils.FontData(fChartParameters.AttFontInfo);
+      fAttFont = lFontData.NewFont();
+      lFontData = new DexiUtils.FontData(fChartParameters.ValFontInfo);
+      fValFont = lFontData.NewFont();
       LblAltFont.Font = fAltFont;
       LblAttFont.Font = fAttFont;
       LblValFont.Font = fValFont;
@@ -3107,7 +3107,7 @@ namespace DexiWin
       fSettings.UseDexiStringValues = EditAltValues.SelectedIndex >= 3;
       // With DEXi strings chosen, ValueType is stored as 2, the "Text" position, so it always
       // holds a valid combo index.
-      fSettings.ValueType = (ValueStringType)(fSettings.UseDexiStringValues ? 2 : EditAltValues.SelectedIndex);
+      fSettings.ValueType = (ValueStringType)(fSettings.UseDexiStringValues ? (int)ValueStringType.Text : EditAltValues.SelectedIndex);
       fSettings.AltDataAll = EditAltAttributes.SelectedIndex == 0; 
       fSettings.AttId = (AttributeIdentification)EditAltAttId.SelectedIndex;
       fSettings.AltTranspose = EditAltOrientation.SelectedIndex == 1;
@@ -3212,11 +3212,11 @@ namespace DexiWin
       fChartParameters.GridX = (int)EditGridX.Value;
       fChartParameters.GridY = (int)EditGridY.Value;
       // One "Text gaps" control drives all four gap values, while loading reads only AttGap.
-      int vInt = (int)EditTextGaps.Value;
-      fChartParameters.AltGap = vInt;
-      fChartParameters.AttGap = vInt;
-      fChartParameters.ScaleGap = vInt;
-      fChartParameters.ValGap = vInt;
+      int lGap = (int)EditTextGaps.Value;
+      fChartParameters.AltGap = lGap;
+      fChartParameters.AttGap = lGap;
+      fChartParameters.ScaleGap = lGap;
+      fChartParameters.ValGap = lGap;
       fChartParameters.LineWidth = (int)EditLineWidth.Value;
       // The double cast avoids integer division, so 75 becomes 0.75 rather than 0.
       fChartParameters.BarExtent = (double)(int)EditBarWidth.Value / 100;

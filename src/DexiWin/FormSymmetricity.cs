@@ -240,7 +240,7 @@ namespace DexiWin
             Att2Edit.Items.Clear();
             try
             {
-                for (int i = 0, loopTo = fAttribute.InpCount - 1; i <= loopTo; i++)
+                for (int i = 0; i < fAttribute.InpCount; i++)
                 {
                     Att1Edit.Items.Add(fAttribute[i].Name);
                     Att2Edit.Items.Add(fAttribute[i].Name);

@@ -354,7 +354,7 @@ namespace DexiWin
 
         private void BtnCollect_Click(object sender, EventArgs e)
         {
-            GC.Collect((int)GC.MaxGeneration);
+            GC.Collect(GC.MaxGeneration);
             GC.WaitForPendingFinalizers();
             GC.Collect();
             UpdateForm();
@@ -388,9 +388,9 @@ namespace DexiWin
             if (f is FormModel)
             {
                 GrpUndoRedo.Visible = true;
-                FormModel modf = (FormModel)f;
-                LblNumUndo.Text = Utils.IntToStr(modf.UndoCount);
-                LblNumRedo.Text = Utils.IntToStr(modf.RedoCount);
+                FormModel lModelForm = (FormModel)f;
+                LblNumUndo.Text = Utils.IntToStr(lModelForm.UndoCount);
+                LblNumRedo.Text = Utils.IntToStr(lModelForm.RedoCount);
             }
             else
                 GrpUndoRedo.Visible = false;

@@ -356,13 +356,12 @@ namespace DexiWin
         protected List<CategoryObject> MakeCategories()
         {
                 List<CategoryObject> Result = null;
-                List<string> vAltCats = null;
+                List<string> lNames = null;
                 Result = new List<CategoryObject>();
-                vAltCats = this.fScale.NameList();
-                var loopTo = vAltCats.Count - 1;
-                for (int i = 0; i <= loopTo; i++)
+                lNames = this.fScale.NameList();
+                for (int i = 0; i < lNames.Count; i++)
                 {
-                    Result.Add(new CategoryObject() { Index = i, Name = vAltCats[i] });
+                    Result.Add(new CategoryObject() { Index = i, Name = lNames[i] });
                 }
 
                 return Result;
@@ -372,19 +371,18 @@ namespace DexiWin
         {
             int[] vIntSet = !DexiValue.ValueIsUndefined(aValue) ? aValue.AsIntSet : DexiUtils.Values.EmptySet();
             DexiUtils.Distribution vDistr = !DexiValue.ValueIsUndefined(aValue) ? aValue.AsDistribution : DexiUtils.Values.EmptyDistr();
-            var loopTo = fCategories.Count - 1;
-            for (int i = 0; i <= loopTo; i++)
+            for (int i = 0; i < fCategories.Count; i++)
             {
-                CategoryObject LastComboBox = fCategories[i];
-                LastComboBox.Checked = DexiUtils.Values.IntSetMember(vIntSet, i);
-                LastComboBox.Membership = DexiUtils.Values.GetDistribution(vDistr, i);
+                CategoryObject lCategory = fCategories[i];
+                lCategory.Checked = DexiUtils.Values.IntSetMember(vIntSet, i);
+                lCategory.Membership = DexiUtils.Values.GetDistribution(vDistr, i);
             }
         }
 
 
         protected void SetValueType(DexiValue aValue)
         {
-            int vIndex = DexiValue.ValueIsDefined(aValue) ? aValue.IsSingle ? 1 : aValue.IsSet ? 2 : 3 : 0;
+            int vIndex = DexiValue.ValueIsDefined(aValue) ? aValue.IsSingle ? (int)EditCategories.Single : aValue.IsSet ? (int)EditCategories.Multiple : (int)EditCategories.Distrib : (int)EditCategories.Undef;
             ComboValueType.SelectedIndex = vIndex;
         }
 
@@ -393,8 +391,7 @@ namespace DexiWin
             int Result = this.fLastChangedIndex;
             if (Result < 0 || !fCategories[Result].Checked)
             {
-                var loopTo = fCategories.Count - 1;
-                for (int i = 0; i <= loopTo; i++)
+                for (int i = 0; i < fCategories.Count; i++)
                 {
                     if (fCategories[i].Checked)
                     {
@@ -415,8 +412,7 @@ namespace DexiWin
         protected void Singlify()
         {
             int vIndex = SingleIndex();
-            var loopTo = fCategories.Count - 1;
-            for (int i = 0; i <= loopTo; i++)
+            for (int i = 0; i < fCategories.Count; i++)
             {
                 fCategories[i].Checked = i == vIndex;
                 fCategories[i].Membership = !fCategories[i].Checked ? 0d : 1d;
@@ -425,16 +421,14 @@ namespace DexiWin
 
         protected void Multify()
         {
-            var loopTo = fCategories.Count - 1;
-            for (int i = 0; i <= loopTo; i++)
+            for (int i = 0; i < fCategories.Count; i++)
                 fCategories[i].Checked = !DexiUtils.Utils.FloatZero(fCategories[i].Membership);
         }
 
 
         protected void Distrify()
         {
-            var loopTo = fCategories.Count - 1;
-            for (int i = 0; i <= loopTo; i++)
+            for (int i = 0; i < fCategories.Count; i++)
             {
                 if (fCategories[i].Checked)
                 {
@@ -494,8 +488,7 @@ namespace DexiWin
         protected int[] GetIntSet()
         {
             int[] Result = DexiUtils.Values.EmptySet();
-            var loopTo = fCategories.Count - 1;
-            for (int i = 0; i <= loopTo; i++)
+            for (int i = 0; i < fCategories.Count; i++)
             {
                 if (fCategories[i].Checked)
                 {
@@ -511,8 +504,7 @@ namespace DexiWin
             double[] Result = { };
             Result = new double[fCategories.Count];
 
-            var loopTo = fCategories.Count - 1;
-            for (int i = 0; i <= loopTo; i++)
+            for (int i = 0; i < fCategories.Count; i++)
                 Result[i] = fCategories[i].Membership;
 
             return Result;
@@ -520,8 +512,7 @@ namespace DexiWin
 
         protected void SetMemberships(double[] aMem)
         {
-            var loopTo = fCategories.Count - 1;
-            for (int i = 0; i <= loopTo; i++)
+            for (int i = 0; i < fCategories.Count; i++)
                 fCategories[i].Membership = aMem[i];
         }
 
@@ -625,9 +616,7 @@ namespace DexiWin
             }
 
             var vCatObj = e.RowObject as CategoryObject;
-            var value = AppUtils.EditedFloatNumber(((TextBox)e.Control).Text);
-
-            var vNumVal = value;
+            var vNumVal = AppUtils.EditedFloatNumber(((TextBox)e.Control).Text);
 
             vCatObj.Membership = (double)vNumVal;
             if (vNumVal != 0d)

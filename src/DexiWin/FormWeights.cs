@@ -43,7 +43,7 @@ namespace DexiWin {
       GetReqFromFunct();
       fWeights = new List<WeightObject>();
       // One row per function argument, so row i lines up with index i of both weight arrays.
-      for (int i = 0, iDir = 1, iEnd = fFunct.ArgCount - 1, iStop = iEnd + iDir; i != iStop; i += iDir) {
+      for (int i = 0; i < fFunct.ArgCount; i++) {
         fWeights.Add(new WeightObject { Name = fAttribute[i].Name });
         }
       WeightsToTable();
@@ -73,14 +73,14 @@ namespace DexiWin {
       }
 
     protected void WeightsToTable() {
-      for (int i = 0, iDir = 1, iEnd = fWeights.Count - 1, iStop = iEnd + iDir; i != iStop; i += iDir) {
+      for (int i = 0; i < fWeights.Count; i++) {
         fWeights[i].Required = WeightFltToInt(fRequiredWeights[i]);
         fWeights[i].Actual = WeightFltToInt(fActualWeights[i]);
         } 
       }
 
     protected void TableToWeights() {
-      for (int i = 0, iDir = 1, iEnd = fWeights.Count - 1, iStop = iEnd + iDir; i != iStop; i += iDir) {
+      for (int i = 0; i < fWeights.Count; i++) {
         fRequiredWeights[i] = fWeights[i].Required;
         fActualWeights[i] = fWeights[i].Actual;
         }
@@ -95,7 +95,7 @@ namespace DexiWin {
       }
 
     protected void GetReqFromTable() {
-      for (int i = 0, iDir = 1, iEnd = fWeights.Count - 1, iStop = iEnd + iDir; i != iStop; i += iDir) {
+      for (int i = 0; i < fWeights.Count; i++) {
         fRequiredWeights[i] = fWeights[i].Required;
         }
       }
