@@ -33,11 +33,11 @@ namespace DexiLibrary
       fValue = Values.IntoBounds(fValue, aLow, aHigh);
     }
 
-    // The Values edits shift only entries at or above Base, so the distribution is first widened
-    // down to aIdx: otherwise an edit below Base (after a Reverse, say) would not move it.
+    // DistrInsertValue shifts the whole distribution when aIdx lies below Base (after a Reverse,
+    // say); the delete and duplicate edits shift only entries at or above Base, so for them the
+    // distribution is first widened down to aIdx.
     public override void Insert(int aIdx)
     {
-      Values.DistrExpand(ref fValue, aIdx);
       fValue = Values.DistrInsertValue(fValue, aIdx);
     }
 
