@@ -540,16 +540,14 @@ namespace DexiWin {
 						tab.LoadFromCSVFile(ImportAltDialog.FileName, Model);
 						break;
 				}
-				// The table rows are written into the model before the unmatched attributes
-				// warning appears, so Cancel there skips only the visibility update, undo state
-				// and refresh.
-				tab.SaveToModel(false);
+				// As with JSON, Cancel at the unmatched attributes warning leaves the model as it was.
 				string u = tab.UnmatchedAttributes;
 				if (!String.IsNullOrEmpty(u))
 					if (System.Windows.Forms.MessageBox.Show(String.Format("Unmatched attribute IDs while loading data: {0}", u), "Warning",
 							System.Windows.Forms.MessageBoxButtons.OKCancel, System.Windows.Forms.MessageBoxIcon.Warning) == System.Windows.Forms.DialogResult.Cancel)
 						return;
 
+				tab.SaveToModel(false);
 				ids = tab.AddedAlternatives;
 			}
 
