@@ -7,7 +7,7 @@ namespace DexiTests
 {
   public class ReportImageTests
   {
-    private static RptImageFormatter Format(RptReport aReport)
+    private static RptImageFormatter Format(RptReport aReport, bool aRender = true)
     {
       // An A4 page with one-inch borders at 96 DPI, as a report tab lays it out.
       var lFormatter = new RptImageFormatter(aReport,
@@ -16,7 +16,8 @@ namespace DexiTests
         new FmtLengths(96, 96), null);
       lFormatter.UseMetafile = false;
       lFormatter.Format();
-      lFormatter.Render();
+      if (aRender)
+        lFormatter.Render();
       return lFormatter;
     }
 
@@ -74,8 +75,21 @@ namespace DexiTests
     }
 
     [Fact]
+    public void LineUnitsHaveTheLineHeightFromTheFirstFormat()
+    {
+      var lReport = new RptReport();
+      var lSection = lReport.NewSection("Section", 0);
+      lSection.NewParagraph("Two lines high").VDimension = new RptDimension(2, RptUnit.Line);
+      lSection.NewParagraph("One line");
+      var lBoxes = Format(lReport, false).Boxes[0];
+      Assert.True(lBoxes[1].Height > 0);
+      Assert.Equal(2 * lBoxes[1].Height, lBoxes[0].Height);
+    }
+
+    [Fact]
     public void SmallReportGivesOneDrawnPageAndLongReportBreaksIntoPages()
     {
+      Assert.False(Format(SmallReport(3), false).HasImage(0));
       var lSmall = Format(SmallReport(3));
       Assert.Equal(1, lSmall.PageCount);
       Assert.Equal(1, lSmall.ImagePageCount);

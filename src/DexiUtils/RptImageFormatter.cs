@@ -334,8 +334,8 @@ public class RptImageFormatter : RptFormatter
 		{ // BeginFormat
 		base.BeginFormat();
 		PushFormat(new Font(fDefaultFont, FontStyle.Regular));
-		fLineHeightStack.Push(InitLineHeight(new RptLine()));
 		PrepareImage();
+		fLineHeightStack.Push(InitLineHeight(new RptLine()));
 		} // BeginFormat
 
 	protected override void EndFormat()
@@ -759,7 +759,7 @@ public class RptImageFormatter : RptFormatter
 
 	public bool HasImage(int aIdx)
 		{ // HasImage
-		return aIdx >= 0 && aIdx < PageCount && (this[aIdx]).HasImage();
+		return aIdx >= 0 && aIdx < ImagePageCount && (this[aIdx]).HasImage();
 		} // HasImage
 
 	public Image GetImage(int aIdx)
