@@ -411,10 +411,10 @@ namespace DexiUtils
 namespace DexiUtils
 { 
 	public partial class SetOfChar {
-		public static bool EqualSets(SetOfInt aSet1, SetOfInt aSet2) {
+		public static bool EqualSets(SetOfChar aSet1, SetOfChar aSet2) {
 			// Two nulls are equal through ReferenceEquals; exactly one null is unequal.
 			bool result = ReferenceEquals(aSet1,aSet2)
-				? true : (Utils.BothNonNil(aSet1,aSet2) && aSet1.EqualsTo(aSet2));
+				? true : (Utils.BothNonNil(aSet1,aSet2) && aSet1.fChars.All(aSet2.Contains) && aSet2.fChars.All(aSet1.Contains));
 			return result;
 		}
 
